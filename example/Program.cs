@@ -1,0 +1,60 @@
+// The start: the host's part. Registers the scenes, starts the local stand-in site, loads scene 0 (or the one named by
+// the first argument), and plays typed commands from standard input, one a line, printing what a player sees change.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+
+static class Program
+{
+    static void Main(string[] args)
+    {
+        Site.Start();
+        int scene = args.Length > 0 ? int.Parse(args[0]) : 0;
+        Host.Load(scene);
+        var shown = Show(new List<KeyValuePair<string, string>>());
+        string line;
+        while ((line = Console.ReadLine()) != null)
+        {
+            var w = line.Trim().Split(' ', 2, StringSplitOptions.RemoveEmptyEntries);
+            if (w.Length == 0 || w[0].StartsWith("#")) continue;
+            string arg = w.Length > 1 ? w[1] : "";
+            Console.WriteLine("> " + line.Trim());
+            try
+            {
+                switch (w[0])
+                {
+                    case "tap": if (!Host.Tap(arg)) Console.WriteLine("  (" + arg + " can't be pressed)"); break;
+                    case "down": Host.Down(arg); break;
+                    case "up": Host.Up(arg); break;
+                    case "touch":
+                        var xy = arg.Split(' ');
+                        Host.Touch(float.Parse(xy[0], CultureInfo.InvariantCulture), float.Parse(xy[1], CultureInfo.InvariantCulture));
+                        break;
+                    case "type": var nt = arg.Split(' ', 2); Host.Type(nt[0], nt.Length > 1 ? nt[1] : ""); break;
+                    case "focus": Host.Focus(arg == "on"); break;
+                    case "scene": Host.Load(int.Parse(arg)); break;
+                    case "wait": Host.Wait(float.Parse(arg, CultureInfo.InvariantCulture)); break;
+                    case "screen":
+                        foreach (var p in Host.Screen()) Console.WriteLine("  " + p.Key + ": " + Flat(p.Value));
+                        break;
+                    case "quit": Site.Stop(); return;
+                    default: Console.WriteLine("  commands: tap NAME, down NAME, up NAME, touch X Y, type NAME TEXT, focus on|off, scene N, wait SECONDS, screen, quit"); break;
+                }
+            }
+            catch (ArgumentException e) { Console.WriteLine("  " + e.Message); }
+            shown = Show(shown);
+        }
+        Site.Stop();
+    }
+
+    static string Flat(string s) => (s ?? "").Replace("\n", " | ");
+
+    /// <summary>Prints the texts that changed since the last look, and returns what is shown now.</summary>
+    static List<KeyValuePair<string, string>> Show(List<KeyValuePair<string, string>> before)
+    {
+        var now = Host.Screen();
+        foreach (var p in now.Except(before)) Console.WriteLine("  " + p.Key + ": " + Flat(p.Value));
+        return now;
+    }
+}
