@@ -26,7 +26,7 @@ public class BossSpawner : MonoBehaviour
         monsterSpawnSound.GetComponent<AudioSource>().Play();
         // health is a field, so each call adds half the player level on top of the previous call's
         // total.
-        health = health + GameInformation.information.playerLevel/2;
+        health = health + AvatarInformation.information.playerLevel/2;
         // With int arguments Random.Range returns 1 to 19; the upper bound is excluded.
         float rand = Random.Range(1, 20);
         Debug.Log("RandomNumForBoss: " + rand);

@@ -29,7 +29,7 @@ public class CurrencyConverter : MonoBehaviour
     /// Suffixes are checked largest first, with two decimals: 1500 gives "1.50 K", 2345678 gives
     /// "2.35 M". Values under 1000 print as they are, so 12.5 stays "12.5".
     /// </summary>
-    public string GetCurrencyIntoString(float valueToConvert, bool currencyPerSec, bool CurrencyPerClick)
+    public string GetCurrencyIntoString(float valueToConvert, bool currencyPerSec = false, bool CurrencyPerClick = false)
     {
         string currencyText;
 

@@ -25,10 +25,14 @@ public static class Host
         PlayerLoop.Frame();
     }
 
-    /// <summary>Every object of the running game, active or not, in hierarchy order.</summary>
+    /// <summary>Every object of the running game, active or not, in hierarchy order: the scene's, then the kept ones.</summary>
     public static IEnumerable<GameObject> All()
     {
-        foreach (var root in SceneManager.GetActiveScene().GetRootGameObjects())
+        var probe = new GameObject("probe");
+        UnityEngine.Object.DontDestroyOnLoad(probe);
+        var kept = probe.scene;
+        UnityEngine.Object.DestroyImmediate(probe);
+        foreach (var root in SceneManager.GetActiveScene().GetRootGameObjects().Concat(kept.GetRootGameObjects()))
             foreach (var t in root.GetComponentsInChildren<Transform>(true))
                 yield return t.gameObject;
     }
