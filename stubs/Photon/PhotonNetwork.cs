@@ -14,7 +14,7 @@ public static class PhotonNetwork
 
     public static PhotonLogLevel logLevel = PhotonLogLevel.ErrorsOnly;
     public static bool automaticallySyncScene;
-    public static PhotonPlayer player { get; internal set; } = new PhotonPlayer(true, "");
+    public static PhotonPlayer player { get; } = new PhotonPlayer(true, "");
     public static readonly NetworkingPeer networkingPeer = new NetworkingPeer();
 
     /// <summary>The game's ConnectionState value (looked up by name, as this assembly cannot name the game's enum).</summary>

@@ -33,6 +33,7 @@ public static class PhotonServer
         return r;
     }
 
+    /// <summary>Back to a fresh server and a disconnected client (registered prefabs and live views stay: they belong to the scenes).</summary>
     public static void Reset()
     {
         Refuse = null;
@@ -40,10 +41,10 @@ public static class PhotonServer
         Rooms.Clear();
         Opponent = new PhotonOpponent();
         PhotonNetwork.state = 0;
-        PhotonNetwork.player = new PhotonPlayer(true, "");
+        PhotonNetwork.player.room = null;
+        PhotonNetwork.player.ID = -1;
         PhotonNetwork.automaticallySyncScene = false;
-        PhotonNetwork.Prefabs.Clear();
-        PhotonView.Views.Clear();
+        PhotonView.Views.RemoveAll(v => v == null);
         PhotonHandler.Clear();
     }
 
