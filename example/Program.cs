@@ -38,8 +38,9 @@ static class Program
                     case "screen":
                         foreach (var p in Host.Screen()) Console.WriteLine("  " + p.Key + ": " + Flat(p.Value));
                         break;
+                    case "opponent": Opponent(arg); break;
                     case "quit": Site.Stop(); return;
-                    default: Console.WriteLine("  commands: tap NAME, down NAME, up NAME, touch X Y, type NAME TEXT, focus on|off, scene N, wait SECONDS, screen, quit"); break;
+                    default: Console.WriteLine("  commands: tap NAME, down NAME, up NAME, touch X Y, type NAME TEXT, focus on|off, scene N, wait SECONDS, screen, quit, opponent [create ROOM MODE|join [ROOM]|leave|rpc OBJECT METHOD ARGS|spawn PREFAB UPGRADE TIER]"); break;
                 }
             }
             catch (ArgumentException e) { Console.WriteLine("  " + e.Message); }
@@ -47,6 +48,31 @@ static class Program
         }
         Site.Stop();
     }
+
+    /// <summary>The second player (the Photon stand-in's opponent); alone, prints what it received since the last look.</summary>
+    static void Opponent(string arg)
+    {
+        var o = PhotonServer.Opponent;
+        var a = arg.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+        object[] rest = a.Skip(a.Length > 0 && a[0] == "rpc" ? 3 : 2).Select(Value).ToArray();
+        try
+        {
+            switch (a.Length > 0 ? a[0] : "")
+            {
+                case "create": o.CreateRoom(a[1], new ExitGames.Client.Photon.Hashtable { { "m", int.Parse(a[2]) } }); break;
+                case "join": if (!o.JoinRoom(a.Length > 1 ? a[1] : PhotonNetwork.room?.Name)) Console.WriteLine("  (no room to join)"); break;
+                case "leave": o.Leave(); break;
+                case "rpc": o.RPC(a[1], a[2], rest); break;
+                case "spawn": o.Instantiate("Prefabs/Enemies/Slimes/" + a[1], UnityEngine.Vector3.zero, UnityEngine.Quaternion.identity, o.Player.NickName, rest.Length > 0 ? rest[0] : 0, rest.Length > 1 ? rest[1] : 0); break;
+                default: foreach (var m in o.Received) Console.WriteLine("  opponent got " + m); o.Received.Clear(); break;
+            }
+        }
+        catch (Exception e) when (e is InvalidOperationException || e is IndexOutOfRangeException) { Console.WriteLine("  " + e.Message); }
+        UnityEngine.PlayerLoop.Frame();
+    }
+
+    static object Value(string s) => int.TryParse(s, out int i) ? i : float.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out float f) ? f
+        : bool.TryParse(s, out bool b) ? b : (object)s;
 
     static string Flat(string s) => (s ?? "").Replace("\n", " | ");
 
