@@ -55,6 +55,8 @@ public class Bullet1 : MonoBehaviour
         }
     }
 
+    void OnTriggerEnter(Collider col) { tempTarget = col.gameObject; }
+
     void TargetHit()
     {
 

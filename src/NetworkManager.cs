@@ -422,7 +422,7 @@ public class NetworkManager : MonoBehaviour
         PhotonNetwork.player.NickName = userID;
         // A saved name is applied only when curUserInde is inside the list; with an empty list the
         // label keeps its old text.
-        if (ExtraSaves.info.userNames.Count - 1 >= curUserInde)
+        if (curUserInde >= 0 && ExtraSaves.info.userNames.Count - 1 >= curUserInde)
         {
             userName = ExtraSaves.info.userNames[curUserInde];
             ExtraSaves.info.multiplayerNameMy = userName;

@@ -52,6 +52,9 @@ public class SpawnManager : MonoBehaviour
 
 	public void SetSpawner() {
 
+		// Waves are local units without instantiation data: in multiplayer only sent minions walk the lane.
+		foreach (GameObject s in mySpawners) s.SetActive(!GameInformation.information.multiPlayer);
+		foreach (GameObject s in enemySpawners) s.SetActive(!GameInformation.information.multiPlayer);
 	}
 
 	public void SpawnMinion(int minion, int upgrad, int tier) {

@@ -117,7 +117,7 @@ public class StartMenuPrizeManager : MonoBehaviour
             float timer = AvatarInformation.information.prizeTimeGet - AvatarInformation.information.prizeTimeNow;
             float minutes = Mathf.Floor(timer / 60);
             float seconds = Mathf.RoundToInt(timer % 60);
-            timerTxt.text = minutes + "." + seconds;
+            timerTxt.text = minutes.ToString("00") + "." + seconds.ToString("00");
             // The countdown ends after spawning once. The next cycle starts only from a kill in
             // DamageEnemy.
             if (timer <= 0)

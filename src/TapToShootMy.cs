@@ -42,6 +42,7 @@ public class TapToShootMy : MonoBehaviour {
         }
         nextFire = Time.time + fireRate;
         GetRaycastResults(pos);
+        ShootButton.info.Shoot(null, pos);
     }
     public void GetRaycastResults(Vector3 pos) {
         // Generate a set of random non extreme variables

@@ -62,7 +62,7 @@ public class TurretUpgradePanel : MonoBehaviour {
         ShootBullet turret = turretBase.turretHolder.GetChild(0).GetComponent<ShootBullet>();
         for (int i = 0; i < upgradeHolder.childCount; i++) {
             bool bought = GameInformation.information.turretUpgrades[turretBase.turretPos][i + 1] > 0;
-            upgradeHolder.GetChild(i).GetComponentInChildren<Text>().text = bought ? "Bought" : turret.upgradeCost[i].ToString();
+            upgradeHolder.GetChild(i).GetComponentInChildren<Text>(true).text = bought ? "Bought" : turret.upgradeCost[i].ToString();
             upgradeHolder.GetChild(i).GetComponent<Button>().interactable = CanBuyUpgrade(i);
         }
     }

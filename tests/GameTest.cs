@@ -18,6 +18,13 @@ public abstract class GameTest : IDisposable
         PhotonServer.Reset();
         GooglePlayGames.PlayGamesPlatform.Reset();
         UnityEngine.Random.InitState(1);
+        Site.LatestVersion = null;
+        Site.Now = () => DateTime.UtcNow;
+        Application.OpenedUrls.Clear();
+        Application.Screenshots.Clear();
+        Application.QuitCalled = false;
+        UnityEngine.Advertisements.Advertisement.shown.Clear();
+        UnityEngine.Advertisements.Advertisement.viewerResult = UnityEngine.Advertisements.ShowResult.Skipped;
     }
 
     public void Dispose()

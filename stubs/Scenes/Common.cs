@@ -13,9 +13,12 @@ public static class Common
         b.Root("PlayerLevel").AddComponent<PlayerLevel>();
         b.Root("CurrencyConverter").AddComponent<CurrencyConverter>();
         var score = b.Root("ScoreManager").AddComponent<ScoreManagerMy>();
+        // By the callers' indices: 0-3 pickaxes (basic, advanced, ultimate, golden), 4-7 castle levels 1, 2, 3, 5, 8 first pump,
+        // 9-12 auto miners (small, medium, diamond, UFM), 13 launches, 14 ads, 15 castle level 12, 16 back on the game page,
+        // 17-19 minions sent, 20-22 minions defeated, 23-25 stars, 26-28 multiplayer stars, 29 nuke, 30-33 levels 1, 10, 20, 40.
         score.achievements = new List<string> {
-            GPGSIDs.achievement_got_tools, GPGSIDs.achievement_got_better_tools, GPGSIDs.achievement_now_youre_golden,
-            GPGSIDs.achievement_playing_with_fire, GPGSIDs.achievement_foundation, GPGSIDs.achievement_getting_there,
+            GPGSIDs.achievement_got_tools, GPGSIDs.achievement_got_better_tools, GPGSIDs.achievement_playing_with_fire,
+            GPGSIDs.achievement_now_youre_golden, GPGSIDs.achievement_foundation, GPGSIDs.achievement_getting_there,
             GPGSIDs.achievement_higher_and_higher, GPGSIDs.achievement_too_high_for_me, GPGSIDs.achievement_whatya_pumpn_,
             GPGSIDs.achievement_what_an_interesting_machine, GPGSIDs.achievement_gaining_new_awesome_upgrades,
             GPGSIDs.achievement_uuuu_shiny, GPGSIDs.achievement_advancing_, GPGSIDs.achievement_true_player,
