@@ -39,12 +39,13 @@ static class Program
                         foreach (var p in Host.Screen()) Console.WriteLine("  " + p.Key + ": " + Flat(p.Value));
                         break;
                     case "opponent": Opponent(arg); break;
-                    case "quit": Site.Stop(); return;
+                    case "quit": Host.Focus(false); Site.Stop(); return;
                     default: Console.WriteLine("  commands: tap NAME, down NAME, up NAME, touch X Y, type NAME TEXT, focus on|off, scene N, wait SECONDS, screen, quit, opponent [create ROOM MODE|join [ROOM]|leave|rpc OBJECT METHOD ARGS|spawn PREFAB UPGRADE TIER]"); break;
                 }
             }
             catch (ArgumentException e) { Console.WriteLine("  " + e.Message); }
             shown = Show(shown);
+            if (UnityEngine.Application.QuitCalled) { Console.WriteLine("  (the game quits)"); break; }
         }
         Site.Stop();
     }
@@ -76,11 +77,27 @@ static class Program
 
     static string Flat(string s) => (s ?? "").Replace("\n", " | ");
 
-    /// <summary>Prints the texts that changed since the last look, and returns what is shown now.</summary>
+    static int urls, shots, ads, achievementScreens, leaderboardScreens;
+    static string console;
+
+    /// <summary>Prints the texts that changed since the last look, and what the stand-ins showed in the meantime
+    /// (pages opened, screenshots, ads, the Play Games screens, the log console); returns the texts shown now.</summary>
     static List<KeyValuePair<string, string>> Show(List<KeyValuePair<string, string>> before)
     {
         var now = Host.Screen();
         foreach (var p in now.Except(before)) Console.WriteLine("  " + p.Key + ": " + Flat(p.Value));
+        foreach (var u in UnityEngine.Application.OpenedUrls.Skip(urls)) Console.WriteLine("  (opens " + u + ")");
+        foreach (var f in UnityEngine.Application.Screenshots.Skip(shots)) Console.WriteLine("  (screenshot " + f + ")");
+        foreach (var a in UnityEngine.Advertisements.Advertisement.shown.Skip(ads)) Console.WriteLine("  (ad shown: " + a + ")");
+        if (GooglePlayGames.PlayGamesPlatform.AchievementsUIShown > achievementScreens) Console.WriteLine("  (Play Games achievements screen)");
+        if (GooglePlayGames.PlayGamesPlatform.LeaderboardUIShown > leaderboardScreens) Console.WriteLine("  (Play Games leaderboards screen)");
+        if (UnityEngine.GUI.LastTextArea != console) Console.WriteLine("  console, newest line: " + UnityEngine.GUI.LastTextArea?.Split('\n')[0]);
+        urls = UnityEngine.Application.OpenedUrls.Count;
+        shots = UnityEngine.Application.Screenshots.Count;
+        ads = UnityEngine.Advertisements.Advertisement.shown.Count;
+        achievementScreens = GooglePlayGames.PlayGamesPlatform.AchievementsUIShown;
+        leaderboardScreens = GooglePlayGames.PlayGamesPlatform.LeaderboardUIShown;
+        console = UnityEngine.GUI.LastTextArea;
         return now;
     }
 }

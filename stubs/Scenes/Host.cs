@@ -37,8 +37,13 @@ public static class Host
                 yield return t.gameObject;
     }
 
-    /// <summary>The active object of that name, or null.</summary>
-    public static GameObject Find(string name) => All().FirstOrDefault(g => g.activeInHierarchy && g.name == name);
+    /// <summary>The active object of that name, or null; "NAME#n" is the n-th (from 0) active object of that name.</summary>
+    public static GameObject Find(string name)
+    {
+        int hash = name.LastIndexOf('#'), n = 0;
+        if (hash > 0 && int.TryParse(name.Substring(hash + 1), out n)) name = name.Substring(0, hash);
+        return All().Where(g => g.activeInHierarchy && g.name == name).Skip(n).FirstOrDefault();
+    }
 
     static GameObject Need(string name) => Find(name) ?? throw new ArgumentException("nothing active is named " + name);
 

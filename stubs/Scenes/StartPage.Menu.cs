@@ -17,7 +17,7 @@ public static partial class StartPage
     const int MultiplayerPrizes = 4;                      // prize buttons: 9, 13, 32, 52 multiplayer stars
     const int Boards = 3;                                 // leaderboard panels: daily, weekly, all time
     const float StartBulletSpeed = 300, StartBulletGap = 300; // start-page bullets reach their targets in 1 s
-    const string StoreLink = "https://play.google.com/store/apps/details?id=com.example.TapnBuild2";
+    const string StoreLink = "https://play.google.com/store/apps/details?id=com.example.game";
 
     static partial void Menu(SceneBuild b)
     {

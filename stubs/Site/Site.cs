@@ -52,9 +52,8 @@ public static class Site
         System.Net.Http.HttpClient.DefaultProxy = oldDefaultProxy;
     }
 
-    /// <summary>The page text for a request target (absolute URI or path).</summary>
-    static string Page(string path) =>
-        path.TrimEnd('/').EndsWith("/tapnbuild2") ? "Version : " + (LatestVersion ?? UnityEngine.Application.version) : path == "/" ? "game-site" : null;
+    /// <summary>Every page of the site names the latest version (the time server's page only needs its Date header).</summary>
+    static string Page() => "Version : " + (LatestVersion ?? UnityEngine.Application.version);
 
     static void Serve(TcpClient c)
     {
@@ -67,9 +66,8 @@ public static class Site
                 string[] line = (r.ReadLine() ?? "").Split(' ');
                 if (line.Length < 3) return;
                 while (!string.IsNullOrEmpty(r.ReadLine())) { }
-                string target = line[1];
-                string path = Uri.TryCreate(target, UriKind.Absolute, out Uri u) ? u.AbsolutePath : target.Split('?')[0];
-                string body = Page(path);
+                // A tunnel (CONNECT) is not offered: https goes to this site as plain HTTP through the proxy setting.
+                string body = line[0] == "CONNECT" ? null : Page();
                 DateTime now = Now();
                 if (now.Kind == DateTimeKind.Local) now = now.ToUniversalTime();
                 byte[] b = Encoding.UTF8.GetBytes(body ?? "Not Found");
