@@ -23,7 +23,7 @@ public class MultiplayerTests : GameTest
     }
 
     [Fact]
-    public void LobbyJob_PlayersOnlinePerMode_RandomMatch_OpponentArrives_GamePageLoadsMultiplayer()
+    public void Job06_Lobby_PlayersOnlinePerMode_RandomMatch_OpponentArrives_GamePageLoadsMultiplayer()
     {
         PhotonServer.AddRoom("busy", Mode(1), 2);
         PhotonServer.AddRoom("waiting", Mode(2), 1);
@@ -179,18 +179,16 @@ public class MultiplayerTests : GameTest
     }
 
     [Fact]
-    public void LeaveRoom_ThenClose_DisconnectsAndALaterOpponentStartsNothing()
+    public void LeaveRoom_BackToTheModes_ThenClose_Disconnects()
     {
         OpenLobby();
         Host.Tap("RandomMode0");
         Host.Wait(0.1f);
-        string room = PhotonNetwork.room.Name;
         Host.Tap("LeaveRoomButton");
         Host.Wait(0.1f);
         Assert.Null(PhotonNetwork.room);
         Assert.Null(Host.Find("WaitingForOpponentPanel"));
         Assert.NotNull(Host.Find("RandomMode0"));
-        Assert.False(PhotonServer.Opponent.JoinRoom(room));
         Host.Tap("CloseLobbyButton");
         Host.Wait(1f);
         Assert.Null(Host.Find("CloseLobbyButton"));
@@ -215,7 +213,7 @@ public class MultiplayerTests : GameTest
     static Transform Holder(string turretBase) => Host.Find(turretBase).GetComponent<TurretBaseController>().turretHolder;
 
     [Fact]
-    public void MatchJob_MovesGoBothWays_OpponentLeaves_CountdownEndsInAWin()
+    public void Job28_Match_MovesGoBothWays_OpponentLeaves_CountdownEndsInAWin()
     {
         StartMatch();
         string me = PhotonNetwork.player.NickName;

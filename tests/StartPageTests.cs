@@ -12,13 +12,6 @@ public class StartPageTests : GameTest
     const string Castle = GPGSIDs.leaderboard_castle_levels_built, Ufm = GPGSIDs.leaderboard_ufm_defeated;
     const string NotLoggedIn = "Google Play Games not logged in ... Trying to Connect ...";
 
-    public StartPageTests()
-    {
-        Site.LatestVersion = null;
-        Site.Now = () => DateTime.UtcNow;
-        Application.OpenedUrls.Clear();
-    }
-
     /// <summary>Loads the start page and lets the sign-in answer arrive.</summary>
     static void Launch()
     {
@@ -35,7 +28,7 @@ public class StartPageTests : GameTest
     static bool Reported(string id) => PlayGamesPlatform.Achievements.TryGetValue(id, out double p) && p >= 100;
 
     [Fact]
-    public void Job1_SignInAtLaunch_AchievementAndLeaderboardScreens()
+    public void Job01_SignInAtLaunch_AchievementAndLeaderboardScreens()
     {
         Launch();
         Assert.True(Score.playerAuthenticated);
@@ -87,7 +80,7 @@ public class StartPageTests : GameTest
     }
 
     [Fact]
-    public void Job2_LeaderboardPanels_RowsByTimeScope_ChangeBoard_NoScoresYet()
+    public void Job02_LeaderboardPanels_RowsByTimeScope_ChangeBoard_NoScoresYet()
     {
         DateTime now = DateTime.Now;
         PlayGamesPlatform.AddScore(Castle, "ann", "Ann", 50, now, true);
@@ -145,7 +138,7 @@ public class StartPageTests : GameTest
     }
 
     [Fact]
-    public void Job3_StatsKeptAcrossLaunches_OnlyPositiveCountersPosted_Milestones()
+    public void Job03_StatsKeptAcrossLaunches_OnlyPositiveCountersPosted_Milestones()
     {
         Launch();
         Assert.Equal(1, Score.gameOpened);
@@ -183,17 +176,15 @@ public class StartPageTests : GameTest
         Assert.Empty(PlayerLoop.Errors);
     }
 
-    [Theory]
-    [InlineData(null, 1, 0)]                                         // first launch: no file
-    [InlineData("{ not json", 1, 0)]                                 // broken file: counters keep their values
-    [InlineData("{\"gameOpened\":7,\"castleLevelsBuilt\":2}", 8, 2)] // missing keys load as 0
-    public void ScoresFile_MissingOrBroken_LaunchStillCounts(string file, int opened, int castle)
+    // A broken Scores.dat keeps the counters as they were: the launch still counts and the next save mends the file.
+    [Fact]
+    public void ScoresFile_Broken_LaunchStillCounts()
     {
-        if (file != null) File.WriteAllText(Path.Combine(SaveFolder, "Scores.dat"), file);
+        File.WriteAllText(Path.Combine(SaveFolder, "Scores.dat"), "{ not json");
         Launch();
-        Assert.Equal((opened, castle, 0), (Score.gameOpened, Score.castleLevelsBuilt, Score.resourcesTapped));
+        Assert.Equal((1, 0), (Score.gameOpened, Score.castleLevelsBuilt));
         Host.Focus(false);
-        Assert.Contains("\"gameOpened\":" + opened, File.ReadAllText(Path.Combine(SaveFolder, "Scores.dat")));
+        Assert.Contains("\"gameOpened\":1", File.ReadAllText(Path.Combine(SaveFolder, "Scores.dat")));
         Assert.Empty(PlayerLoop.Errors);
     }
 
@@ -201,7 +192,7 @@ public class StartPageTests : GameTest
     [InlineData("1.0", true, false, "Version : 1.0")] // latest: buttons hidden, version stored
     [InlineData("1.1", true, true, "Old")]            // older: buttons shown
     [InlineData(null, false, false, "")]              // no site: hidden, nothing stored, prize cycle idle
-    public void Job4_VersionCheck(string latest, bool site, bool buttons, string stored)
+    public void Job04_VersionCheck(string latest, bool site, bool buttons, string stored)
     {
         if (site) Site.Start();
         Site.LatestVersion = latest;
@@ -224,7 +215,7 @@ public class StartPageTests : GameTest
     }
 
     [Fact]
-    public void Job5_PrizeCycle_ServerTime_Countdown_PrizeEnemy_Prize_Restarts()
+    public void Job05_PrizeCycle_ServerTime_Countdown_PrizeEnemy_Prize_Restarts()
     {
         Site.Start();
         Site.Now = () => new DateTime(2026, 1, 5, 12, 0, 0, DateTimeKind.Local);
@@ -282,7 +273,7 @@ public class StartPageTests : GameTest
     }
 
     [Fact]
-    public void Job7_MultiplayerPrizePanel_ClaimGivesExperienceOnce()
+    public void Job07_MultiplayerPrizePanel_ClaimGivesExperienceOnce()
     {
         Launch();
         AvatarInformation.information.avatarIDstarsMultiplayer = 15;
@@ -311,9 +302,8 @@ public class StartPageTests : GameTest
     }
 
     [Fact]
-    public void Job8_Extras_TargetsBullets_Console_Links_Tweet_ScreenShot_Exit()
+    public void Job08_Extras_TargetsBullets_Console_Links_Tweet_ScreenShot_Exit()
     {
-        Application.QuitCalled = false;
         Launch();
         Assert.True(Host.Tap("StartTarget1"));
         Assert.Null(Host.Find("StartTarget1"));

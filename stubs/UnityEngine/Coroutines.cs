@@ -45,7 +45,6 @@ namespace UnityEngine
         internal static readonly List<Coroutine> running = new List<Coroutine>();
 
         internal readonly MonoBehaviour owner;
-        internal readonly IEnumerator root;
         internal readonly string method;
         internal bool done;
         readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
@@ -56,7 +55,7 @@ namespace UnityEngine
 
         internal Coroutine(MonoBehaviour owner, IEnumerator root, string method)
         {
-            this.owner = owner; this.root = root; this.method = method;
+            this.owner = owner; this.method = method;
             stack.Push(root);
         }
 

@@ -4,8 +4,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
-
     public sealed class GameObject : Object
     {
         internal readonly List<Component> components = new List<Component>();
@@ -27,7 +25,6 @@ namespace UnityEngine
         public SceneManagement.Scene scene => transform.root.gameObject.keep ? SceneManagement.SceneManager.Keep : SceneManagement.SceneManager.GetActiveScene();
         public bool activeSelf => selfActive;
         public bool activeInHierarchy => selfActive && !destroyed && !dying && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
-        public bool CompareTag(string tag) => this.tag == tag;
 
         public void SetActive(bool value)
         {
@@ -93,30 +90,19 @@ namespace UnityEngine
             return default;
         }
 
-        public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
+        // Calls the method on every script of this object; logs an error if none has it.
+        public void SendMessage(string methodName, object value = null)
         {
             bool found = false;
             foreach (MonoBehaviour b in GetComponents<MonoBehaviour>())
                 found |= PlayerLoop.Call(b, methodName, value == null ? new object[0] : new[] { value });
-            if (!found && options == SendMessageOptions.RequireReceiver)
-                Debug.LogError("SendMessage " + methodName + " has no receiver!");
+            if (!found) Debug.LogError("SendMessage " + methodName + " has no receiver!");
         }
 
-        public static GameObject Find(string name)
-        {
-            foreach (GameObject go in PlayerLoop.ActiveObjects()) if (go.name == name) return go;
-            return null;
-        }
         public static GameObject FindGameObjectWithTag(string tag)
         {
             foreach (GameObject go in PlayerLoop.ActiveObjects()) if (go.tag == tag) return go;
             return null;
-        }
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-        {
-            var l = new List<GameObject>();
-            foreach (GameObject go in PlayerLoop.ActiveObjects()) if (go.tag == tag) l.Add(go);
-            return l.ToArray();
         }
     }
 }

@@ -11,12 +11,11 @@ namespace UnityEngine
         [NonSerialized] internal bool awoken, live, startQueued, started;
 
         public Coroutine StartCoroutine(IEnumerator routine) => Begin(routine, null);
-        public Coroutine StartCoroutine(string methodName) => StartCoroutine(methodName, null);
-        public Coroutine StartCoroutine(string methodName, object value)
+        public Coroutine StartCoroutine(string methodName)
         {
-            MethodInfo m = PlayerLoop.Method(GetType(), methodName, value == null ? 0 : 1);
+            MethodInfo m = PlayerLoop.Method(GetType(), methodName, 0);
             if (m == null) { Debug.LogError("Coroutine '" + methodName + "' couldn't be started!"); return null; }
-            object r = m.Invoke(this, BindingFlags.DoNotWrapExceptions, null, m.GetParameters().Length == 1 ? new[] { value } : new object[0], null);
+            object r = m.Invoke(this, BindingFlags.DoNotWrapExceptions, null, new object[m.GetParameters().Length], null);
             return Begin(r as IEnumerator, methodName);
         }
 
@@ -35,7 +34,6 @@ namespace UnityEngine
         }
 
         public void StopCoroutine(Coroutine routine) { if (routine != null && routine.owner == this) routine.done = true; }
-        public void StopCoroutine(IEnumerator routine) { foreach (Coroutine c in Coroutine.running) if (c.owner == this && c.root == routine) c.done = true; }
         public void StopCoroutine(string methodName) { foreach (Coroutine c in Coroutine.running) if (c.owner == this && c.method == methodName) c.done = true; }
         public void StopAllCoroutines() { foreach (Coroutine c in Coroutine.running) if (c.owner == this) c.done = true; }
 

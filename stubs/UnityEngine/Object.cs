@@ -1,5 +1,4 @@
 // Stand-in for the Unity engine (UnityEngine.Object: names, null rules, Destroy, Instantiate as a deep copy): plain, no drawing.
-#pragma warning disable SYSLIB0050
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -48,13 +47,10 @@ namespace UnityEngine
             return null;
         }
 
-        public static T Instantiate<T>(T original) where T : Object => Clone(original, null, false, null, null);
-        public static T Instantiate<T>(T original, Transform parent) where T : Object => Clone(original, parent, false, null, null);
-        public static T Instantiate<T>(T original, Transform parent, bool instantiateInWorldSpace) where T : Object => Clone(original, parent, instantiateInWorldSpace, null, null);
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => Clone(original, null, true, position, rotation);
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object => Clone(original, parent, true, position, rotation);
+        public static T Instantiate<T>(T original) where T : Object => Clone(original, null, null);
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => Clone(original, position, rotation);
 
-        static T Clone<T>(T original, Transform parent, bool worldStays, Vector3? pos, Quaternion? rot) where T : Object
+        static T Clone<T>(T original, Vector3? pos, Quaternion? rot) where T : Object
         {
             if (!original) throw new ArgumentException("The Object you want to instantiate is null.");
             GameObject src = original as GameObject ?? (original as Component)?.gameObject;
@@ -66,10 +62,8 @@ namespace UnityEngine
             {
                 copy = CopyTree(src, map);
                 copy.name = src.name + "(Clone)";
-                Transform t = copy.transform;
-                if (pos.HasValue) { t.position = pos.Value; t.rotation = rot.Value; }
-                else if (parent == null || worldStays) { t.position = src.transform.position; t.rotation = src.transform.rotation; }
-                if (parent != null) t.SetParent(parent, worldStays);
+                copy.transform.position = pos ?? src.transform.position;
+                copy.transform.rotation = rot ?? src.transform.rotation;
                 foreach (var pair in map)
                     if (pair.Key is Component c && !(c is Transform)) CopyFields(c, pair.Value, map, 0);
             }
@@ -113,7 +107,7 @@ namespace UnityEngine
             for (Type c = type; c != null && c != typeof(object) && Array.IndexOf(core, c) < 0; c = c.BaseType)
                 foreach (FieldInfo f in c.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (f.IsNotSerialized || typeof(Delegate).IsAssignableFrom(f.FieldType)) continue;
+                    if (f.IsDefined(typeof(NonSerializedAttribute), false) || typeof(Delegate).IsAssignableFrom(f.FieldType)) continue;
                     bool stub = c.Assembly == typeof(Object).Assembly;
                     if (stub || (f.IsPublic || f.IsDefined(typeof(SerializeField), true)) && !f.IsInitOnly) list.Add(f);
                 }
