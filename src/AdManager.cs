@@ -7,17 +7,15 @@ using UnityEngine.Advertisements;
 /// </summary>
 public class AdManager : MonoBehaviour
 {
-    public string placementId = "video";
-
     public void GameOverAd()
     {
-        if (AvatarInformation.information.noAds == 1 || !Advertisement.IsReady(placementId))
+        if (AvatarInformation.information.noAds == 1 || !Advertisement.IsReady("video"))
         {
             return;
         }
         ShowOptions options = new ShowOptions();
         options.resultCallback = HandleShowResult;
-        Advertisement.Show(placementId, options);
+        Advertisement.Show("video", options);
     }
 
     void HandleShowResult(ShowResult result)

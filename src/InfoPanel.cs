@@ -18,7 +18,6 @@ public class InfoPanel : MonoBehaviour
     [Header("Effects")]
     // Props by kind: 0 gold coin, 1 XP, 2 glue, 3 ice, 4 fire, 5 hit.
     public GameObject[] enemProps;
-    public float propLifeSpan = 1f;
     public ExplosionMy explosionPrefab;
     public ExplosionMy stinkCloudPrefab;
     public ExplosionMy shrapnelPrefab;
@@ -26,8 +25,7 @@ public class InfoPanel : MonoBehaviour
     public TapMarkerMy tapMarkerPrefab;
     public GameObject upgradedStarPrefab;
     public GameObject starPrefab;
-    public float starSpeed = 300f;
-    public float starLifeSpan = 1f;
+    const float starSpeed = 300f;
 
     [Header("Gold")]
     public ResourceYielded goldCostPrefab;
@@ -38,7 +36,7 @@ public class InfoPanel : MonoBehaviour
     public int goldPrize = 100;
     public int xpPrize = 250;
     // Names by AvatarInformation.powerUps index: 0 double tap, 1 tower charge.
-    public string[] powerUpNames = { "Double Tap", "Tower Charge" };
+    static readonly string[] powerUpNames = { "Double Tap", "Tower Charge" };
 
     void Awake()
     {
@@ -75,7 +73,7 @@ public class InfoPanel : MonoBehaviour
     }
 
     /// <summary>
-    /// Puts a prop of the given kind on a unit or spot; it follows it and goes after propLifeSpan.
+    /// Puts a prop of the given kind on a unit or spot; it follows it and goes after a second.
     /// A scale of 0 keeps the prefab's size. sound plays the prop's own sound (left off for the
     /// hit, whose unit already sounds, and for the opponent's coins).
     /// </summary>
@@ -88,7 +86,7 @@ public class InfoPanel : MonoBehaviour
         {
             prop.GetComponent<AudioSource>().Play();
         }
-        Destroy(prop, propLifeSpan);
+        Destroy(prop, 1f);
     }
 
     /// <summary>
@@ -194,7 +192,7 @@ public class InfoPanel : MonoBehaviour
             // Each star flies up and sideways, then falls back under its own gravity.
             Vector3 velocity = new Vector3(Random.Range(-1f, 1f), Random.Range(0.5f, 1.5f), 0) * starSpeed;
             StartCoroutine(Fly(star.transform, velocity));
-            Destroy(star, starLifeSpan);
+            Destroy(star, 1f);
         }
     }
 

@@ -117,7 +117,7 @@ public class ItemManagerWood : MonoBehaviour
         if (count < 1)
             return;
         harvester.SetActive(true);
-        for (int i = 0; i < count && i < harvester.transform.childCount; i++)
+        for (int i = 0; i < count; i++)
             harvester.transform.GetChild(i).gameObject.SetActive(true);
     }
 

@@ -11,7 +11,6 @@ public class MinigameOreMy : MonoBehaviour {
     public bool justGive;
     public int yieldAmount;
     public float maxSize = 1;
-    public float growSpeed = 2;
 
     void Start() {
         if (!justGive)
@@ -20,7 +19,7 @@ public class MinigameOreMy : MonoBehaviour {
 
     void Update() {
         if (transform.localScale.x < maxSize) {
-            float size = Mathf.Min(transform.localScale.x + Time.deltaTime * growSpeed, maxSize);
+            float size = Mathf.Min(transform.localScale.x + Time.deltaTime * 2, maxSize);
             transform.localScale = new Vector3(size, size, size);
         } else if (justGive) {
             Collect();
@@ -28,7 +27,7 @@ public class MinigameOreMy : MonoBehaviour {
     }
 
     // Pays the coins once and removes the ore
-    public void Collect() {
+    void Collect() {
         GameInformation.information.goldCoins += yieldAmount;
         yieldAmount = 0;
         Destroy(gameObject);

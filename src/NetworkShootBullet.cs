@@ -18,7 +18,7 @@ public class NetworkShootBullet : MonoBehaviour
     [PunRPC]
     void Shoot()
     {
-        // CreateBullet is private to ShootBullet; SendMessage reaches it as Unity does.
+        // CreateBullet is private to ShootBullet; SendMessage reaches it as the engine does.
         SendMessage("CreateBullet");
     }
 }

@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class PanelEnlarge : MonoBehaviour
 {
-    public float speed = 6f;
+    const float speed = 6f;
 
     private bool closing;
 

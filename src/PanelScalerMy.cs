@@ -7,7 +7,7 @@ using UnityEngine;
 public class PanelScalerMy : MonoBehaviour
 {
     // Scale change per second; 6 opens or closes in about a sixth of a second.
-    public float speed = 6f;
+    const float speed = 6f;
 
     private float targetScale;
 

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// The Play Games achievement ids for the tool purchases, set on the scene's component and read by
+/// The achievement ids for the tool purchases, set on the scene's component and read by
 /// UpgradeManager.PurchaseUpgradeFree (Basic, Advanced, Golden and Ultimate pickaxe).
 /// </summary>
 public class PlayGames : MonoBehaviour

@@ -4,8 +4,9 @@ using UnityEngine.UI;
 using System.Collections.Generic;
 
 /// <summary>
-/// Tap input handler: on a finger lift it draws a tap marker and damages the first enemy under the
-/// touch point. Exposes itself through the static info field.
+/// Tap input handler: on a finger lift it draws a tap marker, damages the first enemy under the
+/// touch point and fires the crossbow at that point (when armed). Exposes itself through the static
+/// info field.
 /// </summary>
 public class TapToShootMy : MonoBehaviour {
     public static TapToShootMy info;

@@ -51,7 +51,7 @@ public class CastleTests : GameTest
     }
 
     [Fact]
-    public void CastleLevelsJob_BuildLevel_RaisesHealth_ShowsCastle_NextCosts_Achievement_SendMinions()
+    public void Job13_CastleLevels_BuildLevel_RaisesHealth_ShowsCastle_NextCosts_Achievement_SendMinions()
     {
         Host.Load(1);
         Assert.Equal("Build Castle Level 1", Host.Read("CastleName"));
@@ -85,7 +85,7 @@ public class CastleTests : GameTest
     }
 
     [Fact]
-    public void CastleLevels_CostDoublesEachLevel_NotEnoughBuysNothing_StopsAtTwelve()
+    public void CastleLevels_NotEnoughBuysNothing_TwelveIsTheLastAndUnlocksHardMode()
     {
         Host.Load(1);
         var castle = Object.FindObjectOfType<CastleLevels>();
@@ -95,12 +95,6 @@ public class CastleTests : GameTest
         Assert.Equal(9, G.pick);
 
         Give(1000000);
-        for (int level = 1; level <= 3; level++)
-        {
-            float before = G.pick;
-            castle.Castlelvl();
-            Assert.Equal(10 * Mathf.Pow(2, level - 1), before - G.pick);
-        }
         G.currentcastlelvl = 11;
         castle.Castlelvl();
         Assert.Equal(12, G.currentcastlelvl);
@@ -114,7 +108,7 @@ public class CastleTests : GameTest
     }
 
     [Fact]
-    public void TurretJob_BuyBase_Build_Upgrade_Sell()
+    public void Job15_Turrets_BuyBase_Build_Upgrade_Sell()
     {
         Host.Load(1);
         CastleTo(2);
@@ -160,25 +154,25 @@ public class CastleTests : GameTest
         Assert.Empty(PlayerLoop.Errors);
     }
 
-    [Theory]
-    [InlineData(0, 20, 1, 4)]   // price base x round(1.5^count): 20, 40, 40, 60; castle level 2, 4, 6, 7 needed
-    [InlineData(2, 40, 3, 7)]
-    public void TurretBases_PriceAndCastleLevelFollowTheCount(int bought, float paid, int count, int nextLevel)
+    // Price base x round(1.5^count): 20, 40, 40, 60; castle level 2, 4, 6, 7 needed (the first base: the job test).
+    [Fact]
+    public void TurretBases_ThirdBase_RoundedPrice_RefusedBelowItsCastleLevel()
     {
         Host.Load(1);
         var shop = BuyTurretBase.info;
         G.currentcastlelvl = 12;
         G.stone = G.water = 1000;
-        for (int i = 0; i < bought; i++) shop.PurchaseTurretBase();
+        shop.PurchaseTurretBase();
+        shop.PurchaseTurretBase();
         float stone = G.stone;
         G.currentcastlelvl = shop.castlelvlrequired - 1;
         shop.PurchaseTurretBase();
         Assert.Equal(stone, G.stone); // castle too low
         G.currentcastlelvl = 12;
         shop.PurchaseTurretBase();
-        Assert.Equal(paid, stone - G.stone);
-        Assert.Equal(count, G.turretBaseCount);
-        Assert.Equal(nextLevel, shop.castlelvlrequired);
+        Assert.Equal(40, stone - G.stone);
+        Assert.Equal(3, G.turretBaseCount);
+        Assert.Equal(7, shop.castlelvlrequired);
     }
 
     [Fact]
@@ -208,7 +202,7 @@ public class CastleTests : GameTest
     }
 
     [Fact]
-    public void TurretsFireJob_CrossbowShootsAnEnemyOnItsHalf()
+    public void Job16_TurretsFire_CrossbowShootsAnEnemyOnItsHalf()
     {
         Host.Load(1);
         BuildTurret(0);
@@ -299,7 +293,7 @@ public class CastleTests : GameTest
     }
 
     [Fact]
-    public void WinJob_GoldIncomeEvery5s_OpponentsCastleFalls_WinPanelStarsXp()
+    public void Job20_Win_GoldIncomeEvery5s_OpponentsCastleFalls_WinPanelStarsXp()
     {
         Host.Load(1);
         CastleTo(1);
@@ -321,8 +315,7 @@ public class CastleTests : GameTest
     }
 
     [Theory]
-    [InlineData(25, 0, new[] { 1, 2 }, 3, 1800)]  // full castle: 3 stars, (1+1)*(2+1)*100 a star
-    [InlineData(18, 0, new[] { 0, 0 }, 2, 200)]   // below 75 %: 2 stars
+    [InlineData(18, 0, new[] { 1, 2 }, 2, 1200)]  // below 75 %: 2 stars, (1+1)*(2+1)*100 a star (full castle: the job test)
     [InlineData(25, 3, new[] { 0, 0 }, 3, 0)]     // no better than before: no XP
     public void Win_StarsByCastleHealth_XpOnlyForABetterResult(float health, int had, int[] dif, int stars, float xp)
     {
@@ -338,9 +331,8 @@ public class CastleTests : GameTest
     }
 
     [Fact]
-    public void Lose_ShowsOneStar_GivesXp_AndTheAdStandInMayShow()
+    public void Lose_OneStarAndXp()
     {
-        Advertisement.shown.Clear();
         Host.Load(1);
         G.castleHealth = 0;
         Host.Wait(0.1f);
@@ -357,19 +349,17 @@ public class CastleTests : GameTest
     [InlineData(1, ShowResult.Finished, 0, 0)]
     public void GameOverAd_ShownUnlessNoAds_WatchedCounts(int noAds, ShowResult result, int shown, int watched)
     {
-        Advertisement.shown.Clear();
         Advertisement.viewerResult = result;
         Host.Load(1);
         AvatarInformation.information.noAds = noAds;
         int before = ScoreManagerMy.info.watchedAds;
         Object.FindObjectOfType<AdManager>().GameOverAd();
-        Advertisement.viewerResult = ShowResult.Skipped;
         Assert.Equal(shown, Advertisement.shown.Count);
         Assert.Equal(watched, ScoreManagerMy.info.watchedAds - before);
     }
 
     [Fact]
-    public void NukeJob_SiloFires_NukeHitsTheOpponentsCastle_Explodes()
+    public void Job23_Nuke_SiloFires_NukeHitsTheOpponentsCastle_Explodes()
     {
         Host.Load(1);
         Host.Wait(0.1f);

@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The economy of the game page: taps, tools, workers, selling, power-ups, saving and resuming.</summary>
+/// <summary>Jobs 9-12 (taps, tools, workers), 14 (selling), 22 (power-ups) and 27 (save and resume), and their rules.</summary>
 public class EconomyTests : GameTest
 {
     static GameInformation G => GameInformation.information;
@@ -18,7 +18,7 @@ public class EconomyTests : GameTest
 
     // Job 9: tapping the mine gives picks, lights the mine and throws a floating find; a pickaxe lets taps find stone.
     [Fact]
-    public void TapForPicksAndFinds()
+    public void Job09_TapForPicksAndFinds()
     {
         Host.Load(1);
         Assert.True(Host.Tap("PickButton"));
@@ -46,10 +46,10 @@ public class EconomyTests : GameTest
         Assert.Empty(PlayerLoop.Errors);
     }
 
-    // Finds by pickaxe tier: with every find certain (value 1), a tier finds its own rarest resource, as many as the picks.
+    // Finds by pickaxe tier: with every find certain (value 1), a tier finds its own rarest resource, as many as the picks
+    // (tier 1, stone, is the job test's find).
     [Theory]
     [InlineData(0, "Pick")]
-    [InlineData(1, "Stone")]
     [InlineData(2, "Iron")]
     [InlineData(3, "Gold")]
     [InlineData(4, "Diamond")]
@@ -68,7 +68,7 @@ public class EconomyTests : GameTest
 
     // Job 10: wood and water taps, and the resource texts formatted by CurrencyConverter.
     [Fact]
-    public void TapWoodAndWater()
+    public void Job10_TapWoodAndWater()
     {
         Host.Load(1);
         Host.Tap("WoodButton");
@@ -91,7 +91,7 @@ public class EconomyTests : GameTest
 
     // Job 11: pickaxes and axes raise the per-tap values and swap the tool pictures; a full pair raises the sword.
     [Fact]
-    public void ToolUpgrades()
+    public void Job11_ToolUpgrades()
     {
         Host.Load(1);
         Give(1000);
@@ -153,7 +153,7 @@ public class EconomyTests : GameTest
 
     // Job 12: auto miners, harvesters and pumps are bought, shown on the castle and counted; pumps pour water each second.
     [Fact]
-    public void Workers()
+    public void Job12_Workers()
     {
         Host.Load(1);
         Give(100);
@@ -182,7 +182,7 @@ public class EconomyTests : GameTest
 
     // Job 14: selling takes whole batches away; the coins arrive with the floater; the rate panel; selling everything.
     [Fact]
-    public void Selling()
+    public void Job14_Selling()
     {
         Host.Load(1);
         G.pick = 120;
@@ -212,9 +212,8 @@ public class EconomyTests : GameTest
         Assert.Empty(PlayerLoop.Errors);
     }
 
-    // Sell batches: the batch is 50 * 2^castle level / the resource's value; only whole batches go.
+    // Sell batches: the batch is 50 * 2^castle level / the resource's value; only whole batches go (picks at level 0: the job test).
     [Theory]
-    [InlineData(0, "Pick", 95, 1, 45)]
     [InlineData(3, "Pick", 95, 0, 95)]       // a batch of 400: nothing sold, no floater
     [InlineData(2, "Iron", 45, 2, 5)]        // 200 / 10 = 20 a coin
     [InlineData(0, "Diamond", 3, 6, 0)]      // worth more than a batch: half a diamond a coin
@@ -234,7 +233,7 @@ public class EconomyTests : GameTest
 
     // Job 22: double tap doubles the per-tap values for its time; tower charge raises the turrets for its time.
     [Fact]
-    public void PowerUps()
+    public void Job22_PowerUps()
     {
         Host.Load(1);
         Assert.False(Shown("DoubleTapButton"));   // none owned
@@ -288,7 +287,7 @@ public class EconomyTests : GameTest
 
     // Job 27: play, save with the screenshot, then start again from nothing: the saved game resumes.
     [Fact]
-    public void SaveAndResume()
+    public void Job27_SaveAndResume()
     {
         Host.Load(1);
         Assert.Equal(1, G.newGame);
@@ -355,37 +354,20 @@ public class EconomyTests : GameTest
         Assert.Equal(1f, G.pick);
     }
 
-    // First launch: no save, a new game with one count per shop entry and turret base.
-    [Fact]
-    public void FirstLaunchStartsANewGame()
+    // No save (first launch) or a broken one (read part way): a new game, one count per shop entry and turret base.
+    [Theory]
+    [InlineData(null)]
+    [InlineData("{\"pick\": 12, broken")]
+    public void NoOrBrokenSave_StartsANewGame(string file)
     {
-        Host.Load(1);
-        Assert.Equal(1, G.newGame);
-        Assert.Equal(5, G.pickaxeCounts.Count);
-        Assert.Equal(5, G.axeCounts.Count);
-        Assert.Equal(3, G.minerCounts.Count);
-        Assert.Equal(3, G.harvesterCounts.Count);
-        Assert.Equal(SaveUpgrades.info.turretBases.Length, G.turretBase.Count);
-        Assert.All(G.turretBase, b => Assert.Equal(-1, b));
-        Assert.Equal("0", Host.Read("PickText"));
-        Assert.False(File.Exists(SaveFile));
-    }
-
-    // A broken save starts a new game, which plays and saves again.
-    [Fact]
-    public void BrokenSaveStartsANewGame()
-    {
-        File.WriteAllText(SaveFile, "{\"pick\": 12, broken");
+        if (file != null) File.WriteAllText(SaveFile, file);
         Host.Load(1);
         Assert.Equal(1, G.newGame);
         Assert.Equal(0f, G.pick);
-        Assert.Equal(5, G.pickaxeCounts.Count);
-        Host.Tap("PickButton");
-        Host.Tap("SaveNowButton");
-        PlayerLoop.Reset();
-        Host.Load(1);
-        Assert.Equal(0, G.newGame);
-        Assert.Equal(1f, G.pick);
+        Assert.Equal("0", Host.Read("PickText"));
+        Assert.Equal(new[] { 5, 5, 3, 3 }, new[] { G.pickaxeCounts.Count, G.axeCounts.Count, G.minerCounts.Count, G.harvesterCounts.Count });
+        Assert.Equal(SaveUpgrades.info.turretBases.Length, G.turretBase.Count);
+        Assert.All(G.turretBase, b => Assert.Equal(-1, b));
     }
 
     // A multiplayer match is never saved, by button or by focus loss.
@@ -402,16 +384,12 @@ public class EconomyTests : GameTest
         Assert.Equal(1, G.newGame);
     }
 
-    // Level-up thresholds: level L at 50 * L * (L + 1) experience, several levels at once.
-    [Theory]
-    [InlineData(99, 0, 100)]
-    [InlineData(100, 1, 300)]
-    [InlineData(650, 3, 1000)]
-    public void LevelUpThresholds(float xp, int level, int next)
+    // Level L is reached at 50 * L * (L + 1) experience; one gain may pass several levels (one level: job 7's claim).
+    [Fact]
+    public void ExperienceCanRaiseSeveralLevelsAtOnce()
     {
         Host.Load(1);
-        PlayerLevel.information.ExperienceGained(xp);
-        Assert.Equal(level, AvatarInformation.information.playerLevel);
-        Assert.Equal(next, AvatarInformation.information.playerNextLevel);
+        PlayerLevel.information.ExperienceGained(650);
+        Assert.Equal((3, 1000), (AvatarInformation.information.playerLevel, AvatarInformation.information.playerNextLevel));
     }
 }

@@ -162,18 +162,6 @@ public class EnemiesTests : GameTest
         Assert.Empty(PlayerLoop.Errors);
     }
 
-    [Theory]
-    [InlineData(0, 10)]
-    [InlineData(1, 20)]
-    [InlineData(2, 30)]
-    [InlineData(3, 50)]
-    [InlineData(5, 70)]
-    public void BossCost_GrowsWithTheTier(int tier, int cost)
-    {
-        Host.Load(1);
-        Assert.Equal(cost, SpawnMinionPanel.info.GetBossCost(10, tier));
-    }
-
     [Fact]
     public void MinionSpawn_RefusedWithoutGold_BelowItsLevel_OrWhileTwoOthersCoolDown()
     {

@@ -20,23 +20,12 @@ namespace UnityEngine.Advertisements
         // Placements shown, in order.
         public static readonly List<string> shown = new List<string>();
 
-        public static bool IsReady(string placementId)
-        {
-            return ready;
-        }
+        public static bool IsReady(string placementId) => ready;
 
         public static void Show(string placementId, ShowOptions options)
         {
-            ShowResult result = ShowResult.Failed;
-            if (ready)
-            {
-                shown.Add(placementId);
-                result = viewerResult;
-            }
-            if (options != null && options.resultCallback != null)
-            {
-                options.resultCallback(result);
-            }
+            if (ready) shown.Add(placementId);
+            options?.resultCallback?.Invoke(ready ? viewerResult : ShowResult.Failed);
         }
     }
 }

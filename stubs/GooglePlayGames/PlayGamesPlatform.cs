@@ -23,7 +23,7 @@ namespace GooglePlayGames
         public static readonly List<PlayGamesScore> Scores = new List<PlayGamesScore>();
         static readonly Dictionary<string, PlayGamesUserProfile> users = new Dictionary<string, PlayGamesUserProfile>();
         /// <summary>Rows a leaderboard load returns at most (the plugin's maximum).</summary>
-        public const int MaxResults = 25;
+        const int MaxResults = 25;
 
         static PlayGamesPlatform instance;
         public static PlayGamesPlatform Instance => instance ?? (instance = new PlayGamesPlatform());
@@ -92,7 +92,7 @@ namespace GooglePlayGames
 
         public ILeaderboard CreateLeaderboard() => new PlayGamesLeaderboard();
 
-        /// <summary>The best kept score per user for the board's id, time scope and user scope, best first, ranked.</summary>
+        /// <summary>The best kept score per user for the board's id and time scope, best first.</summary>
         internal void LoadScores(PlayGamesLeaderboard board, Action<bool> callback)
         {
             bool ok = IsAuthenticated();
@@ -103,11 +103,9 @@ namespace GooglePlayGames
                     DateTime today = DateTime.Now.Date;
                     board.scores = Scores
                         .Where(s => s.leaderboardID == board.id
-                            && (board.timeScope == TimeScope.AllTime || s.date.Date == today || (board.timeScope == TimeScope.Week && s.date.Date > today.AddDays(-7)))
-                            && (board.userScope == UserScope.Global || s.userID == UserId || (users.TryGetValue(s.userID, out var u) && u.isFriend)))
+                            && (board.timeScope == TimeScope.AllTime || s.date.Date == today || (board.timeScope == TimeScope.Week && s.date.Date > today.AddDays(-7))))
                         .GroupBy(s => s.userID).Select(g => g.OrderByDescending(s => s.value).First())
-                        .OrderByDescending(s => s.value).Take(MaxResults)
-                        .Select((s, i) => (IScore)new PlayGamesScore(s.leaderboardID, s.userID, s.value, s.date, i + 1)).ToArray();
+                        .OrderByDescending(s => s.value).Take(MaxResults).ToArray<IScore>();
                 }
                 callback?.Invoke(ok);
             });
@@ -149,13 +147,11 @@ namespace GooglePlayGames
 
     public class PlayGamesScore : IScore
     {
-        public PlayGamesScore(string board, string user, long val, DateTime when, int rnk = 0)
-        { leaderboardID = board; userID = user; value = val; date = when; rank = rnk; }
-        public string leaderboardID { get; set; }
-        public long value { get; set; }
+        public PlayGamesScore(string board, string user, long val, DateTime when) { leaderboardID = board; userID = user; value = val; date = when; }
+        public string leaderboardID { get; }
+        public long value { get; }
         public string userID { get; }
         public DateTime date { get; }
-        public int rank { get; }
     }
 
     public class PlayGamesLeaderboard : ILeaderboard
@@ -206,10 +202,8 @@ namespace GooglePlayGames.BasicApi
     {
         public LeaderboardScoreData(string leaderboardId)
         {
-            Id = leaderboardId;
             PlayerScore = PlayGamesPlatform.Instance.LocalBest(leaderboardId);
         }
-        public string Id { get; }
         public IScore PlayerScore { get; }
     }
 }

@@ -22,7 +22,6 @@ public static class PhotonNetwork
     internal static bool connected => state == 2;
     public static Room room => player.room;
     public static bool isMasterClient => player.IsMasterClient;
-    public static PhotonPlayer[] otherPlayers => room == null ? new PhotonPlayer[0] : room.Players.Where(p => p != player).ToArray();
     /// <summary>Players online: in the lobby and in every room, this client included.</summary>
     public static int countOfPlayers => PhotonServer.LobbyPlayers + (connected && room == null ? 1 : 0) + PhotonServer.Rooms.Sum(r => r.PlayerCount);
 
@@ -64,11 +63,24 @@ public static class PhotonNetwork
     {
         if (!Ready("CreateRoom")) return false;
         roomName = string.IsNullOrEmpty(roomName) ? Guid.NewGuid().ToString() : roomName;
-        if (PhotonServer.Find(roomName) != null) { PhotonHandler.Send("OnPhotonCreateRoomFailed", (object)new object[] { (short)32766, "A game with the specified id already exist." }); return true; }
+        if (PhotonServer.Find(roomName) != null) return Fail("OnPhotonCreateRoomFailed", 32766, "A game with the specified id already exist.");
         Room r = PhotonServer.Open(roomName, roomOptions ?? new RoomOptions());
-        r.Add(player);
         PhotonHandler.Send("OnCreatedRoom");
+        return Enter(r);
+    }
+
+    // Joins the room; the scripts get OnJoinedRoom next frame.
+    static bool Enter(Room r)
+    {
+        r.Add(player);
         PhotonHandler.Send("OnJoinedRoom");
+        return true;
+    }
+
+    // The operation was sent and failed on the server: the scripts get that callback with the error code and message.
+    static bool Fail(string callback, short code, string message)
+    {
+        PhotonHandler.Send(callback, (object)new object[] { code, message });
         return true;
     }
 
@@ -77,13 +89,8 @@ public static class PhotonNetwork
         if (!Ready("JoinRoom")) return false;
         Room r = PhotonServer.Find(roomName);
         if (r == null || !r.CanJoin)
-        {
-            PhotonHandler.Send("OnPhotonJoinRoomFailed", (object)new object[] { (short)(r == null ? 32758 : r.IsOpen ? 32765 : 32764), r == null ? "Game does not exist" : r.IsOpen ? "Game full" : "Game closed" });
-            return true;
-        }
-        r.Add(player);
-        PhotonHandler.Send("OnJoinedRoom");
-        return true;
+            return Fail("OnPhotonJoinRoomFailed", (short)(r == null ? 32758 : r.IsOpen ? 32765 : 32764), r == null ? "Game does not exist" : r.IsOpen ? "Game full" : "Game closed");
+        return Enter(r);
     }
 
     public static bool JoinOrCreateRoom(string roomName, RoomOptions roomOptions, TypedLobby typedLobby)
@@ -97,10 +104,7 @@ public static class PhotonNetwork
         if (!Ready("JoinRandomRoom")) return false;
         Room r = PhotonServer.Rooms.FirstOrDefault(x => x.IsVisible && x.CanJoin && (expectedMaxPlayers == 0 || x.MaxPlayers == expectedMaxPlayers)
             && (expectedCustomRoomProperties == null || expectedCustomRoomProperties.All(kv => Equals(x.Listing().CustomProperties[kv.Key], kv.Value))));
-        if (r == null) { PhotonHandler.Send("OnPhotonRandomJoinFailed", (object)new object[] { (short)32760, "No match found" }); return true; }
-        r.Add(player);
-        PhotonHandler.Send("OnJoinedRoom");
-        return true;
+        return r == null ? Fail("OnPhotonRandomJoinFailed", 32760, "No match found") : Enter(r);
     }
 
     public static bool LeaveRoom()
@@ -114,7 +118,7 @@ public static class PhotonNetwork
 
     public static void LoadLevel(int levelNumber)
     {
-        if (automaticallySyncScene && isMasterClient) PhotonServer.Relay(new PhotonServer.Sent("", 0, "LoadLevel", new object[] { levelNumber }), true);
+        if (automaticallySyncScene && isMasterClient) PhotonServer.Relay(new PhotonServer.Sent("", "LoadLevel", new object[] { levelNumber }), true);
         SceneManager.LoadScene(levelNumber);
     }
 
@@ -123,7 +127,7 @@ public static class PhotonNetwork
     {
         if (room == null) { Debug.LogError("Failed to Instantiate prefab: " + prefabName + ". Client should be in a room."); return null; }
         GameObject go = Spawn(prefabName, position, rotation, data, player);
-        PhotonServer.Relay(new PhotonServer.Sent(prefabName, 0, "Instantiate", data ?? new object[0]), true);
+        PhotonServer.Relay(new PhotonServer.Sent(prefabName, "Instantiate", data ?? new object[0]), true);
         return go;
     }
 

@@ -11,10 +11,9 @@ public static class PhotonServer
     public class Sent
     {
         public readonly string View;
-        public readonly int ViewID;
         public readonly string Method;
         public readonly object[] Args;
-        public Sent(string view, int viewID, string method, object[] args) { View = view; ViewID = viewID; Method = method; Args = args; }
+        public Sent(string view, string method, object[] args) { View = view; Method = method; Args = args; }
         public override string ToString() => Method + "(" + string.Join(", ", Args.Select(a => a is object[] o ? "[" + string.Join(", ", o) + "]" : a)) + ") on " + View;
     }
 
@@ -26,9 +25,9 @@ public static class PhotonServer
     public static PhotonOpponent Opponent { get; private set; } = new PhotonOpponent();
 
     /// <summary>Adds a room made by other players online, holding that many of them; every property is listed in the lobby.</summary>
-    public static Room AddRoom(string name, Hashtable props, int players, bool visible = true, byte maxPlayers = 2)
+    public static Room AddRoom(string name, Hashtable props, int players)
     {
-        Room r = Open(name, Options(props, visible, maxPlayers));
+        Room r = Open(name, Options(props));
         for (int i = 0; i < players; i++) r.Add(new PhotonPlayer(false, name + "#" + (i + 1)));
         return r;
     }
@@ -42,16 +41,15 @@ public static class PhotonServer
         Opponent = new PhotonOpponent();
         PhotonNetwork.state = 0;
         PhotonNetwork.player.room = null;
-        PhotonNetwork.player.ID = -1;
         PhotonNetwork.automaticallySyncScene = false;
         PhotonView.Views.RemoveAll(v => v == null);
         PhotonHandler.Clear();
     }
 
-    internal static RoomOptions Options(Hashtable props, bool visible, byte maxPlayers) => new RoomOptions
+    // A visible room for two, every property listed in the lobby.
+    internal static RoomOptions Options(Hashtable props) => new RoomOptions
     {
-        IsVisible = visible, MaxPlayers = maxPlayers, CustomRoomProperties = props,
-        CustomRoomPropertiesForLobby = props == null ? new string[0] : props.Keys.OfType<string>().ToArray()
+        MaxPlayers = 2, CustomRoomProperties = props, CustomRoomPropertiesForLobby = props.Keys.OfType<string>().ToArray()
     };
 
     internal static Room Find(string name) => Rooms.FirstOrDefault(r => r.Name == name);
@@ -82,10 +80,10 @@ public class PhotonOpponent
     public Room Room => Player.room;
 
     /// <summary>Opens a room with the opponent as master client; every property is listed in the lobby.</summary>
-    public Room CreateRoom(string name, Hashtable props = null, bool visible = true, byte maxPlayers = 2)
+    public Room CreateRoom(string name, Hashtable props)
     {
         Leave();
-        Room r = PhotonServer.Open(name, PhotonServer.Options(props, visible, maxPlayers));
+        Room r = PhotonServer.Open(name, PhotonServer.Options(props));
         r.Add(Player);
         return r;
     }
@@ -108,15 +106,11 @@ public class PhotonOpponent
     }
 
     /// <summary>Calls the [PunRPC] methods on the client's PhotonView of the GameObject so named, as sent by the opponent; returns how many ran.</summary>
-    public int RPC(string viewName, string method, params object[] args) => Deliver(PhotonView.Views.FirstOrDefault(v => v != null && v.name == viewName), viewName, method, args);
-
-    /// <summary>The same, selecting the PhotonView by its viewID.</summary>
-    public int RPC(int viewID, string method, params object[] args) => Deliver(PhotonView.Views.FirstOrDefault(v => v != null && v.viewID == viewID), "#" + viewID, method, args);
-
-    int Deliver(PhotonView view, string which, string method, object[] args)
+    public int RPC(string viewName, string method, params object[] args)
     {
         SharedRoom();
-        if (view == null) { Debug.LogWarning("Received RPC \"" + method + "\" for PhotonView " + which + " but it does not exist."); return 0; }
+        PhotonView view = PhotonView.Views.FirstOrDefault(v => v != null && v.name == viewName);
+        if (view == null) { Debug.LogWarning("Received RPC \"" + method + "\" for PhotonView " + viewName + " but it does not exist."); return 0; }
         return view.Invoke(method, args ?? new object[0]);
     }
 

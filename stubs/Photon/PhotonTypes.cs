@@ -20,23 +20,19 @@ namespace ExitGames.Client.Photon
 [AttributeUsage(AttributeTargets.Method)]
 public class PunRPC : Attribute { }
 
-public enum PhotonTargets { All, Others, MasterClient, AllBuffered, OthersBuffered, AllViaServer, AllBufferedViaServer }
+public enum PhotonTargets { All, Others, MasterClient, AllBuffered, OthersBuffered, AllBufferedViaServer }
 
-public enum PhotonLogLevel { ErrorsOnly, Informational, Full }
+public enum PhotonLogLevel { ErrorsOnly, Full }
 
 public class PhotonPlayer
 {
     public string NickName { get; set; }
-    /// <summary>Actor number in the current room; -1 outside a room.</summary>
-    public int ID { get; internal set; } = -1;
     public bool IsLocal { get; }
     internal Room room;
 
     public PhotonPlayer(bool isLocal, string nickName) { IsLocal = isLocal; NickName = nickName; }
 
     public bool IsMasterClient => room != null && room.Master == this;
-
-    public override string ToString() => "#" + ID + " '" + NickName + "'";
 }
 
 /// <summary>A room as listed in the lobby: only the lobby-listed custom properties are included.</summary>
@@ -47,7 +43,7 @@ public class RoomInfo
     public byte MaxPlayers { get; internal set; }
     public bool IsOpen { get; internal set; }
     public bool IsVisible { get; internal set; }
-    public Hashtable CustomProperties { get; internal set; } = new Hashtable();
+    public Hashtable CustomProperties { get; } = new Hashtable();
 }
 
 /// <summary>A room on the server; the one the client is in is PhotonNetwork.room.</summary>
@@ -57,10 +53,8 @@ public class Room : RoomInfo
     internal string[] LobbyKeys = new string[0];
     internal readonly List<PhotonServer.Sent> Buffered = new List<PhotonServer.Sent>();
     internal PhotonPlayer Master;
-    int lastActor;
 
     public override int PlayerCount => Players.Count;
-    public new bool IsOpen { get { return base.IsOpen; } set { base.IsOpen = value; } }
     public new bool IsVisible { get { return base.IsVisible; } set { base.IsVisible = value; } }
 
     internal Room(string name, RoomOptions o)
@@ -84,7 +78,6 @@ public class Room : RoomInfo
 
     internal void Add(PhotonPlayer p)
     {
-        p.ID = ++lastActor;
         p.room = this;
         Players.Add(p);
         if (Master == null) Master = p;

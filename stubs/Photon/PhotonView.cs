@@ -32,7 +32,7 @@ public class PhotonView : Photon.MonoBehaviour
         if (target == PhotonTargets.MasterClient) local = PhotonNetwork.isMasterClient;
         if (local) Invoke(methodName, parameters);
         if (!local || target != PhotonTargets.MasterClient)
-            PhotonServer.Relay(new PhotonServer.Sent(name, viewID, methodName, parameters),
+            PhotonServer.Relay(new PhotonServer.Sent(name, methodName, parameters),
                 target == PhotonTargets.AllBuffered || target == PhotonTargets.OthersBuffered || target == PhotonTargets.AllBufferedViaServer);
     }
 

@@ -12,32 +12,27 @@ public static class Site
     public static string LatestVersion;
     /// <summary>The server time sent in every Date header (UTC; a Local time is converted).</summary>
     public static Func<DateTime> Now = () => DateTime.UtcNow;
-    /// <summary>Number of requests answered, for tests.</summary>
-    public static int Requests;
-    public static string BaseAddress { get; private set; }
-
     static TcpListener listener;
     static IWebProxy oldWebProxy, oldDefaultProxy;
     static readonly string[] ProxyVars = { "http_proxy", "https_proxy", "HTTP_PROXY", "HTTPS_PROXY" };
 
-    /// <summary>Listens on 127.0.0.1 (port 0 = any free port), points the process's proxy settings here and returns the base address.</summary>
-    public static string Start(int port = 0)
+    /// <summary>Listens on a free port of 127.0.0.1 and points the process's proxy settings here.</summary>
+    public static void Start()
     {
-        if (listener != null) return BaseAddress;
-        listener = new TcpListener(IPAddress.Loopback, port);
+        if (listener != null) return;
+        listener = new TcpListener(IPAddress.Loopback, 0);
         listener.Start();
-        BaseAddress = "http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port + "/";
-        foreach (string v in ProxyVars) Environment.SetEnvironmentVariable(v, BaseAddress);
+        string address = "http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port + "/";
+        foreach (string v in ProxyVars) Environment.SetEnvironmentVariable(v, address);
         oldWebProxy = WebRequest.DefaultWebProxy;
         oldDefaultProxy = System.Net.Http.HttpClient.DefaultProxy;
-        WebRequest.DefaultWebProxy = System.Net.Http.HttpClient.DefaultProxy = new WebProxy(BaseAddress);
+        WebRequest.DefaultWebProxy = System.Net.Http.HttpClient.DefaultProxy = new WebProxy(address);
         TcpListener l = listener;
         Task.Run(async () =>
         {
             try { while (true) { TcpClient c = await l.AcceptTcpClientAsync(); _ = Task.Run(() => Serve(c)); } }
             catch (Exception) { }
         });
-        return BaseAddress;
     }
 
     /// <summary>Stops the site and restores the proxy settings; requests then fail as offline.</summary>
@@ -46,7 +41,6 @@ public static class Site
         if (listener == null) return;
         listener.Stop();
         listener = null;
-        BaseAddress = null;
         foreach (string v in ProxyVars) Environment.SetEnvironmentVariable(v, null);
         WebRequest.DefaultWebProxy = oldWebProxy;
         System.Net.Http.HttpClient.DefaultProxy = oldDefaultProxy;
@@ -76,7 +70,6 @@ public static class Site
                 byte[] h = Encoding.ASCII.GetBytes(head);
                 s.Write(h, 0, h.Length);
                 if (line[0] != "HEAD") s.Write(b, 0, b.Length);
-                System.Threading.Interlocked.Increment(ref Requests);
             }
             catch (IOException) { }
         }

@@ -48,7 +48,7 @@ namespace UnityEngine
             for (; t != null && t != typeof(object) && t != typeof(ValueType); t = t.BaseType) chain.Insert(0, t);
             foreach (var c in chain)
                 foreach (var f in c.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    if ((f.IsPublic || f.IsDefined(typeof(SerializeField), true)) && (f.Attributes & FieldAttributes.NotSerialized) == 0 && !f.IsInitOnly && Serializable(f.FieldType))
+                    if ((f.IsPublic || f.IsDefined(typeof(SerializeField), true)) && !f.IsDefined(typeof(NonSerializedAttribute), false) && !f.IsInitOnly && Serializable(f.FieldType))
                         yield return f;
         }
 
@@ -60,7 +60,7 @@ namespace UnityEngine
             if (t.IsPrimitive || t.IsEnum || t == typeof(string)) return true;
             if (typeof(Object).IsAssignableFrom(t) || t.IsPointer || t.IsAbstract || t.IsInterface) return false;
             var e = Element(t);
-            if (e != null) return (t.IsArray ? t.GetArrayRank() == 1 : true) && Serializable(e);
+            if (e != null) return (!t.IsArray || t.GetArrayRank() == 1) && Serializable(e);
             return !t.IsGenericTypeDefinition && t.IsDefined(typeof(SerializableAttribute), false) && (t.IsValueType || t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null);
         }
 

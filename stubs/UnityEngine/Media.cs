@@ -14,15 +14,12 @@ namespace UnityEngine
     public class Sprite : Object
     {
         public Texture2D texture { get; private set; }
-        public Rect rect { get; private set; }
-        public Vector2 pivot { get; private set; }
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) =>
-            new Sprite { texture = texture, rect = rect, pivot = pivot };
+        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) => new Sprite { texture = texture };
     }
 
     public class Font : Object { }
 
-    public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }
+    public enum FontStyle { Normal, Italic }
 
     public class AudioClip : Object
     {
@@ -48,12 +45,10 @@ namespace UnityEngine
             playingUntil = Until(clip);
             looping = loop;
         }
-        public void PlayOneShot(AudioClip clip) => PlayOneShot(clip, 1f);
         public void PlayOneShot(AudioClip clip, float volumeScale)
         {
             if (clip != null) playingUntil = Math.Max(playingUntil, Until(clip));
         }
-        public void Stop() { playingUntil = -1f; looping = false; }
         public bool isPlaying => enabled && gameObject.activeInHierarchy && (looping || Time.time < playingUntil);
     }
 
@@ -66,12 +61,10 @@ namespace UnityEngine
         public float speed = 1f;
         [NonSerialized] Dictionary<string, object> parameters;
         Dictionary<string, object> P => parameters ??= new Dictionary<string, object>();
-        T Get<T>(string name) => P.TryGetValue(name, out var v) && v is T t ? t : default;
 
         public void SetBool(string name, bool value) => P[name] = value;
-        public bool GetBool(string name) => Get<bool>(name);
+        public bool GetBool(string name) => P.TryGetValue(name, out var v) && v is bool b && b;
         public void SetInteger(string name, int value) => P[name] = value;
-        public int GetInteger(string name) => Get<int>(name);
         public void SetTrigger(string name) => P[name] = true;
     }
 }

@@ -145,7 +145,7 @@ namespace UnityEngine
                 foreach (object e in (IList)v) { object c = CopyValue(e, map, depth + 1); n.Add(c == Skip ? null : c); }
                 return n;
             }
-            if ((t.Attributes & TypeAttributes.Serializable) != 0 && !t.IsAbstract)
+            if (t.IsDefined(typeof(SerializableAttribute), false) && !t.IsAbstract)
             {
                 object n = t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null
                     ? Activator.CreateInstance(t, true) : System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(t);

@@ -4,8 +4,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
-
     /// <summary>A collider is a unit box unless it is a sphere or a sized box; its bounds follow the world position and scale.</summary>
     public class Collider : Component
     {
@@ -47,12 +45,10 @@ namespace UnityEngine
         public bool isKinematic;
         public bool useGravity = true;
 
-        public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
+        /// <summary>A force for one fixed step: the velocity changes by force * step / mass.</summary>
+        public void AddForce(Vector3 force)
         {
-            if (isKinematic) return;
-            float dt = Time.fixedDeltaTime;
-            velocity += mode == ForceMode.Force ? force * (dt / mass) : mode == ForceMode.Acceleration ? force * dt
-                : mode == ForceMode.Impulse ? force / mass : force;
+            if (!isKinematic) velocity += force * (Time.fixedDeltaTime / mass);
         }
     }
 

@@ -213,9 +213,7 @@ namespace UnityEngine
             {
                 GameObject[] tree = go.GetComponentsInChildren<Transform>(true).Select(x => x.gameObject).ToArray();
                 foreach (GameObject g in tree) g.dying = true;
-                MonoBehaviour[] all = go.GetComponentsInChildren<MonoBehaviour>(true);
-                foreach (MonoBehaviour b in all) if (b.live) { b.live = false; Call(b, "OnDisable"); }
-                foreach (MonoBehaviour b in all) { b.StopAllCoroutines(); if (b.awoken) Call(b, "OnDestroy"); }
+                TearDown(go.GetComponentsInChildren<MonoBehaviour>(true));
                 Transform t = go.transform;
                 (t._parent == null ? roots : t._parent.children).Remove(t);
                 MarkDestroyed(t);
@@ -223,16 +221,18 @@ namespace UnityEngine
             else if (obj is Component c)
             {
                 c.dying = true;
-                if (c is MonoBehaviour b)
-                {
-                    if (b.live) { b.live = false; Call(b, "OnDisable"); }
-                    b.StopAllCoroutines();
-                    if (b.awoken) Call(b, "OnDestroy");
-                }
+                if (c is MonoBehaviour b) TearDown(new[] { b });
                 c.go.components.Remove(c);
                 c.destroyed = true;
             }
             else obj.destroyed = true;
+        }
+
+        // OnDisable for every script still enabled, then its coroutines stop and OnDestroy for every awoken one.
+        static void TearDown(MonoBehaviour[] all)
+        {
+            foreach (MonoBehaviour b in all) if (b.live) { b.live = false; Call(b, "OnDisable"); }
+            foreach (MonoBehaviour b in all) { b.StopAllCoroutines(); if (b.awoken) Call(b, "OnDestroy"); }
         }
 
         static void MarkDestroyed(Transform t)
@@ -253,7 +253,7 @@ namespace UnityEngine
                     if (!t.gameObject.keep) DestroyNow(t.gameObject);
                 SceneManager.active = index;
                 hold++;
-                try { SceneManager.scenes[index].build(); }
+                try { SceneManager.scenes[index](); }
                 finally { hold--; }
                 var all = new List<MonoBehaviour>();
                 foreach (Transform t in roots.ToArray())

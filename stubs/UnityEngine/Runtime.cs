@@ -21,7 +21,6 @@ namespace UnityEngine
     public struct Keyframe
     {
         public float time, value, inTangent, outTangent;
-        public Keyframe(float time, float value) : this(time, value, 0f, 0f) { }
         public Keyframe(float time, float value, float inTangent, float outTangent)
         { this.time = time; this.value = value; this.inTangent = inTangent; this.outTangent = outTangent; }
     }
@@ -48,7 +47,7 @@ namespace UnityEngine
         }
     }
 
-    public enum LogType { Error, Assert, Warning, Log, Exception }
+    public enum LogType { Error, Warning, Log, Exception }
 
     public static class Application
     {
@@ -56,9 +55,8 @@ namespace UnityEngine
         public static event LogCallback logMessageReceived;
         internal static void RaiseLog(string condition, string stackTrace, LogType type) => logMessageReceived?.Invoke(condition, stackTrace, type);
 
-        /// <summary>The game's version as the build names it; the host may set it.</summary>
-        public static string version { get; private set; } = "1.0";
-        public static void SetVersion(string v) => version = v;
+        /// <summary>The game's version as the build names it.</summary>
+        public static string version => "1.0";
 
         static string dataPath;
         /// <summary>GAME_DATA_PATH, else ~/.config/unity3d/Game, unless the host set another folder; created on use.</summary>
@@ -110,11 +108,10 @@ namespace UnityEngine
         public static void LogException(Exception e) => Write(e.GetType().Name + ": " + e.Message, e.StackTrace ?? "", LogType.Exception);
     }
 
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+    public enum TouchPhase { Began, Ended }
 
     public struct Touch
     {
-        public int fingerId { get; set; }
         public Vector2 position { get; set; }
         public TouchPhase phase { get; set; }
         public float pressure { get; set; }
@@ -127,7 +124,6 @@ namespace UnityEngine
         /// <summary>Host: the touches the device reports from now on (none clears them).</summary>
         public static void SetTouches(params Touch[] touches) => current = (Touch[])touches.Clone();
         public static int touchCount => current.Length;
-        public static Touch[] touches => (Touch[])current.Clone();
         public static Touch GetTouch(int index) => current[index];
         /// <summary>The device tilt; the host sets it.</summary>
         public static Vector3 acceleration { get; set; }
@@ -135,9 +131,8 @@ namespace UnityEngine
 
     public static class Screen
     {
-        public static int width { get; private set; } = 1080;
-        public static int height { get; private set; } = 1920;
-        public static void SetResolution(int width, int height, bool fullscreen) { Screen.width = width; Screen.height = height; }
+        public static int width => 1080;
+        public static int height => 1920;
     }
 
     public static class GUI

@@ -8,7 +8,6 @@ namespace UnityEngine.SceneManagement
     public struct Scene
     {
         public int buildIndex { get; internal set; }
-        public string name { get; internal set; }
         // DontDestroyOnLoad objects live in their own scene (buildIndex -1), as in Unity.
         public GameObject[] GetRootGameObjects()
         {
@@ -19,12 +18,11 @@ namespace UnityEngine.SceneManagement
 
     public static class SceneManager
     {
-        internal static readonly Dictionary<int, (Action build, string name)> scenes = new Dictionary<int, (Action, string)>();
+        internal static readonly Dictionary<int, Action> scenes = new Dictionary<int, Action>();
         internal static int active;
         internal static int? pending;
 
-        public static void Register(int buildIndex, Action build, string name = null) =>
-            scenes[buildIndex] = (build, name ?? "Scene" + buildIndex);
+        public static void Register(int buildIndex, Action build) => scenes[buildIndex] = build;
 
         // Inside a frame the load waits for the end of that frame; from the host it happens at once.
         public static void LoadScene(int sceneBuildIndex)
@@ -34,8 +32,7 @@ namespace UnityEngine.SceneManagement
             else PlayerLoop.Load(sceneBuildIndex);
         }
 
-        internal static Scene Keep => new Scene { buildIndex = -1, name = "DontDestroyOnLoad" };
-        public static Scene GetActiveScene() =>
-            new Scene { buildIndex = active, name = scenes.TryGetValue(active, out var s) ? s.name : "" };
+        internal static Scene Keep => new Scene { buildIndex = -1 };
+        public static Scene GetActiveScene() => new Scene { buildIndex = active };
     }
 }

@@ -20,7 +20,7 @@ namespace UnityEngine
 namespace UnityEngine.SocialPlatforms
 {
     public enum TimeScope { Today, Week, AllTime }
-    public enum UserScope { Global, FriendsOnly }
+    public enum UserScope { Global }
 
     public interface ISocialPlatform
     {
@@ -44,16 +44,12 @@ namespace UnityEngine.SocialPlatforms
     public interface ILocalUser : IUserProfile
     {
         void Authenticate(Action<bool> callback);
-        bool authenticated { get; }
     }
 
     public interface IScore
     {
-        string leaderboardID { get; set; }
-        long value { get; set; }
+        long value { get; }
         string userID { get; }
-        DateTime date { get; }
-        int rank { get; }
     }
 
     public interface ILeaderboard
@@ -70,8 +66,7 @@ namespace UnityEngine.SocialPlatforms.GameCenter
 {
     public static class GameCenterPlatform
     {
-        /// <summary>Whether the completion banner would be shown (Game Center only; kept, nothing drawn).</summary>
-        public static bool BannerShown { get; private set; }
-        public static void ShowDefaultAchievementCompletionBanner(bool value) => BannerShown = value;
+        /// <summary>Game Center (iOS) only: nothing on this platform.</summary>
+        public static void ShowDefaultAchievementCompletionBanner(bool value) { }
     }
 }

@@ -6,8 +6,6 @@ namespace UnityEngine
         public static float time => (float)PlayerLoop.time;
         public static float deltaTime { get; internal set; } = PlayerLoop.FixedStep;
         public static float fixedDeltaTime => PlayerLoop.FixedStep;
-        public static float unscaledTime => (float)PlayerLoop.unscaled;
-        public static float unscaledDeltaTime => PlayerLoop.FixedStep;
         public static float realtimeSinceStartup => (float)PlayerLoop.unscaled;
         public static float timeScale { get; set; } = 1f;
         public static int frameCount { get; internal set; }

@@ -9,7 +9,7 @@ namespace UnityEngine.Events
 {
     public delegate void UnityAction();
 
-    public enum PersistentListenerMode { EventDefined, Void, Object, Int, Float, String, Bool }
+    public enum PersistentListenerMode { Void, Object, Int, Float, String, Bool }
 
     /// <summary>One inspector-made listener: a method on a target object, with at most one fixed argument.</summary>
     [Serializable]
@@ -27,17 +27,11 @@ namespace UnityEngine.Events
         internal void Invoke()
         {
             if (target == null || string.IsNullOrEmpty(methodName)) return;
-            object arg = mode switch
+            var (arg, argType) = mode switch
             {
-                PersistentListenerMode.Object => objectArgument, PersistentListenerMode.Int => intArgument,
-                PersistentListenerMode.Float => floatArgument, PersistentListenerMode.String => stringArgument,
-                PersistentListenerMode.Bool => boolArgument, _ => null
-            };
-            Type argType = mode switch
-            {
-                PersistentListenerMode.Object => typeof(Object), PersistentListenerMode.Int => typeof(int),
-                PersistentListenerMode.Float => typeof(float), PersistentListenerMode.String => typeof(string),
-                PersistentListenerMode.Bool => typeof(bool), _ => null
+                PersistentListenerMode.Object => ((object)objectArgument, typeof(Object)), PersistentListenerMode.Int => (intArgument, typeof(int)),
+                PersistentListenerMode.Float => (floatArgument, typeof(float)), PersistentListenerMode.String => (stringArgument, typeof(string)),
+                PersistentListenerMode.Bool => (boolArgument, typeof(bool)), _ => (null, null)
             };
             for (Type t = target.GetType(); t != null; t = t.BaseType)
                 foreach (var m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
@@ -64,7 +58,6 @@ namespace UnityEngine.Events
         List<UnityAction> Runtime => runtime ??= new List<UnityAction>();
 
         public void AddListener(UnityAction call) => Runtime.Add(call);
-        public void RemoveListener(UnityAction call) => Runtime.Remove(call);
         public void RemoveAllListeners() => Runtime.Clear();
 
         /// <summary>Wires a method of target as a scene's inspector does; argument is an int, float, string, bool, Object or null.</summary>
@@ -154,18 +147,16 @@ namespace UnityEngine.UI
     {
         [Serializable] public class ButtonClickedEvent : UnityEvent { }
         [SerializeField] ButtonClickedEvent m_OnClick = new ButtonClickedEvent();
-        public ButtonClickedEvent onClick { get => m_OnClick; set => m_OnClick = value; }
+        public ButtonClickedEvent onClick => m_OnClick;
     }
 
-    /// <summary>value stays within minValue..maxValue, re-clamped when the range changes.</summary>
+    /// <summary>value stays within 0..maxValue, re-clamped when the maximum changes.</summary>
     public class Slider : Selectable
     {
-        [SerializeField] float m_MinValue;
         [SerializeField] float m_MaxValue = 1f;
         [SerializeField] float m_Value;
-        public float minValue { get => m_MinValue; set { m_MinValue = value; this.value = m_Value; } }
         public float maxValue { get => m_MaxValue; set { m_MaxValue = value; this.value = m_Value; } }
-        public float value { get => m_Value; set => m_Value = Mathf.Clamp(value, m_MinValue, m_MaxValue); }
+        public float value { get => m_Value; set => m_Value = Mathf.Clamp(value, 0f, m_MaxValue); }
     }
 
     public class InputField : Selectable

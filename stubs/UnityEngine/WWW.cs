@@ -12,26 +12,17 @@ namespace UnityEngine
     /// the host's game-time stepping never races the wall clock. With http_proxy/https_proxy set, the request goes to
     /// the proxy as a plain HTTP request for the same path and Host (the local stand-in site answers it); else direct.
     /// </summary>
-    public class WWW : CustomYieldInstruction
+    public class WWW
     {
-        public string url { get; }
-        public string text { get; private set; } = "";
-        public byte[] bytes { get; private set; } = new byte[0];
-        public string error { get; private set; }
         /// <summary>Header names upper-cased as Unity gives them, with STATUS holding the status line.</summary>
         public Dictionary<string, string> responseHeaders { get; private set; } = new Dictionary<string, string>();
         readonly Task request;
 
-        public WWW(string url)
-        {
-            this.url = url;
-            request = Task.Run(Fetch);
-        }
+        public WWW(string url) { request = Task.Run(() => Fetch(url)); }
 
         public bool isDone => request.Wait(TimeSpan.FromSeconds(11));
-        public override bool keepWaiting => !isDone;
 
-        async Task Fetch()
+        async Task Fetch(string url)
         {
             var headers = new Dictionary<string, string>();
             try
@@ -46,11 +37,8 @@ namespace UnityEngine
                 headers["STATUS"] = $"HTTP/{resp.Version} {(int)resp.StatusCode} {resp.ReasonPhrase}";
                 foreach (var h in resp.Headers) headers[h.Key.ToUpperInvariant()] = string.Join(", ", h.Value);
                 foreach (var h in resp.Content.Headers) headers[h.Key.ToUpperInvariant()] = string.Join(", ", h.Value);
-                bytes = await resp.Content.ReadAsByteArrayAsync();
-                text = Encoding.UTF8.GetString(bytes);
-                if (!resp.IsSuccessStatusCode) error = $"{(int)resp.StatusCode} {resp.ReasonPhrase}";
             }
-            catch (Exception e) { error = e.Message; }
+            catch (Exception) { }
             responseHeaders = headers;
         }
 
