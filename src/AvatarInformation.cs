@@ -6,6 +6,8 @@ using System.IO;
 /// The player profile, kept across scene loads and saved apart from the game state: level and
 /// experience, stars, claimed prizes, tutorials seen, power-ups, prize clock, and the mode lists.
 /// The field initializers are the first-launch values; a broken save file goes back to them.
+/// Start-page prizes and matches change it away from the game page's saves, so, like ExtraSaves,
+/// it also saves itself when focus is lost and when it is destroyed.
 /// </summary>
 public class AvatarInformation : MonoBehaviour
 {
@@ -77,6 +79,21 @@ public class AvatarInformation : MonoBehaviour
     public void SaveAvatars()
     {
         File.WriteAllText(SavePath, JsonUtility.ToJson(this));
+    }
+
+    void OnApplicationFocus(bool hasFocus)
+    {
+        if (hasFocus == false) {
+            SaveAvatars();
+        }
+    }
+
+    void OnDestroy()
+    {
+        // A duplicate removed in Awake holds no loaded values, so only the kept instance saves.
+        if (information == this) {
+            SaveAvatars();
+        }
     }
 
     /// <summary>

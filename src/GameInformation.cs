@@ -1,4 +1,6 @@
 using UnityEngine;
+using UnityEngine.SceneManagement;
+using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 
@@ -163,7 +165,12 @@ public class GameInformation : MonoBehaviour
 
         // Taken before loading, so it holds the new-game values.
         defaults = JsonUtility.ToJson(this);
+        Load();
+    }
 
+    void Load()
+    {
+        LoadDefaults();
         if (File.Exists(SavePath)) {
             try {
                 JsonUtility.FromJsonOverwrite(File.ReadAllText(SavePath), this);
@@ -172,6 +179,22 @@ public class GameInformation : MonoBehaviour
                 LoadDefaults();
             }
         }
+    }
+
+    /// <summary>
+    /// Goes back to the saved game (or a new one where none is saved) once the start page has
+    /// replaced the game page, so neither a match nor the game page's own teardown (CastleLevels
+    /// clears newGame as it goes) carries over into the next Play.
+    /// </summary>
+    public void LoadOnStartPage()
+    {
+        StartCoroutine(LoadWhenOnStartPage());
+    }
+
+    IEnumerator LoadWhenOnStartPage()
+    {
+        yield return new WaitUntil(() => SceneManager.GetActiveScene().buildIndex == 0);
+        Load();
     }
 
     /// <summary>

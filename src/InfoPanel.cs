@@ -108,6 +108,8 @@ public class InfoPanel : MonoBehaviour
         if (prize == 0)
         {
             GameInformation.information.goldCoins += goldPrize;
+            // Won away from the game page, whose saves would not keep it.
+            GameInformation.information.Save();
             ShowInfo("Prize : + " + goldPrize + " Gold Coins", 3f);
         }
         else if (prize == 1)

@@ -3,7 +3,8 @@ using UnityEngine;
 /// <summary>
 /// Leaves the game page for the start page. A running single-player game is saved so it resumes;
 /// a finished one (either castle down) is not resumed but saved as a new game. A multiplayer match
-/// is left and, as everywhere, not saved.
+/// is left and, as everywhere, not saved; the lobby connects anew. The start page then goes on from
+/// what is saved.
 /// </summary>
 public class QuitToMainMenu : MonoBehaviour
 {
@@ -12,7 +13,7 @@ public class QuitToMainMenu : MonoBehaviour
         if (GameInformation.information.multiPlayer)
         {
             GameInformation.information.multiPlayer = false;
-            PhotonNetwork.LeaveRoom();
+            PhotonNetwork.Disconnect();
         }
         else if (GameInformation.information.castleHealth <= 0 || GameInformation.information.enemCastleHealth <= 0)
         {
@@ -23,6 +24,7 @@ public class QuitToMainMenu : MonoBehaviour
         {
             SaveUpgrades.info.SaveUpgradesMainMenu();
         }
+        GameInformation.information.LoadOnStartPage();
         LoadingPanel.info.LoadLevel(0);
     }
 }

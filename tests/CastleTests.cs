@@ -343,6 +343,24 @@ public class CastleTests : GameTest
         Assert.Equal(1, AvatarInformation.information.avatarIDstars[0][0]);
     }
 
+    // From the lost game's menu button, Play starts a clean new game.
+    [Fact]
+    public void AfterALostGame_PlayStartsANewGame()
+    {
+        Host.Load(1);
+        CastleTo(2);
+        G.castleHealth = 0;
+        Host.Wait(0.1f);
+        Assert.True(Host.Tap("LoseMenuButton"));
+        Host.Wait(0.1f);
+        Assert.True(Host.Tap("PlayButton"));
+        Host.Wait(0.1f);
+        Assert.Equal((1, 0), (G.newGame, G.currentcastlelvl));
+        Assert.Equal(SaveUpgrades.info.turretBases.Length, G.turretBase.Count);
+        BuildTurret(0);
+        Assert.Empty(PlayerLoop.Errors);
+    }
+
     [Theory]
     [InlineData(0, ShowResult.Finished, 1, 1)]
     [InlineData(0, ShowResult.Skipped, 1, 0)]

@@ -354,6 +354,27 @@ public class EconomyTests : GameTest
         Assert.Equal(1f, G.pick);
     }
 
+    // Leaving the game (jobs 27 and 8), by the host's quit or the Exit button's Application.Quit, closes it as the engine
+    // does: the focus-loss save keeps the last tap, and the quit-time saves count the launch.
+    [Fact]
+    public void LeavingTheGame_KeepsTheLastTapAndCountsTheLaunch()
+    {
+        Host.Load(1);
+        Host.Tap("PickButton");
+        Host.Tap("SaveNowButton");
+        Host.Tap("PickButton");
+        Host.Quit();
+        PlayerLoop.Reset();
+        Host.Load(0);
+        Assert.True(Host.Tap("ExitButton"));
+        Assert.True(Application.QuitCalled);
+        Host.Quit();
+        PlayerLoop.Reset();
+        Host.Load(1);
+        Assert.Equal("2", Host.Read("PickText"));
+        Assert.Equal(3, ScoreManagerMy.info.gameOpened);
+    }
+
     // No save (first launch) or a broken one (read part way): a new game, one count per shop entry and turret base.
     [Theory]
     [InlineData(null)]

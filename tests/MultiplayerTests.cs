@@ -275,6 +275,31 @@ public class MultiplayerTests : GameTest
         Assert.Empty(PlayerLoop.Errors);
     }
 
+    // After a match, the lobby opens again as the first time, and Play resumes the single-player save.
+    [Fact]
+    public void AfterAMatch_LobbyOpensAgain_PlayResumesTheSave()
+    {
+        Host.Load(1);
+        Host.Tap("PickButton");
+        Host.Tap("WoodButton");
+        Host.Tap("SaveNowButton");
+        StartMatch();
+        Host.Tap("PickButton");
+        Op.Leave();
+        Host.Wait(8);
+        Assert.True(Host.Tap("WinMenuButton"));
+        Host.Wait(0.1f);
+        Assert.True(Host.Tap(LobbyButton));
+        Host.Wait(0.1f);
+        Assert.NotNull(Host.Find("RandomMode0"));
+        Host.Tap("CloseLobbyButton");
+        Assert.True(Host.Tap("PlayButton"));
+        Host.Wait(0.1f);
+        Assert.False(G.multiPlayer);
+        Assert.Equal(("1", "1"), (Host.Read("PickText"), Host.Read("WoodText")));
+        Assert.Empty(PlayerLoop.Errors);
+    }
+
     [Fact]
     public void FocusLoss_CountsDownAndTellsTheOpponent_RegainingCancels_AndTheOpponentsAbsenceLikewise()
     {

@@ -301,6 +301,23 @@ public class StartPageTests : GameTest
         Assert.Empty(PlayerLoop.Errors);
     }
 
+    // What the start page gives (a claimed prize's XP, the gold prize) is kept when the game is left and launched again.
+    [Fact]
+    public void StartPageWinnings_KeptAcrossARelaunch()
+    {
+        Launch();
+        AvatarInformation.information.avatarIDstarsMultiplayer = 15;
+        Host.Tap("AvatarButton");
+        Host.Tap("ClaimPrize0");
+        InfoPanel.info.GivePrize(0);
+        Host.Quit();
+        PlayerLoop.Reset();
+        Launch();
+        Assert.Equal("Level 1", Host.Read("LevelText"));
+        Assert.Equal(new[] { 0 }, AvatarInformation.information.multiplayerPrizesAquired);
+        Assert.Equal(100, GameInformation.information.goldCoins);
+    }
+
     [Fact]
     public void Job08_Extras_TargetsBullets_Console_Links_Tweet_ScreenShot_Exit()
     {

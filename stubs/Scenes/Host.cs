@@ -101,6 +101,15 @@ public static class Host
 
     public static void Wait(float seconds) => PlayerLoop.Step(seconds);
 
+    /// <summary>The app is left and closed, as the engine does it: focus is lost, the pending focus-loss work is given
+    /// its time, then every object is destroyed, so each OnDestroy runs.</summary>
+    public static void Quit()
+    {
+        Focus(false);
+        Wait(0.5f);
+        foreach (var root in All().Where(g => g.transform.parent == null).ToList()) UnityEngine.Object.DestroyImmediate(root);
+    }
+
     /// <summary>What a player reads: every active Text by its object's name.</summary>
     public static List<KeyValuePair<string, string>> Screen() =>
         All().Where(g => g.activeInHierarchy).Select(g => g.GetComponent<Text>()).Where(t => t != null && t.enabled)
