@@ -10,6 +10,11 @@ static class Program
     static void Main(string[] args)
     {
         Site.Start();
+        // How the stand-ins answer, as the user sets them: the viewer's end of a video ad, Play Games sign-in, the site's version.
+        if (Enum.TryParse(Environment.GetEnvironmentVariable("GAME_AD_RESULT"), out UnityEngine.Advertisements.ShowResult ad))
+            UnityEngine.Advertisements.Advertisement.viewerResult = ad;
+        GooglePlayGames.PlayGamesPlatform.SignInFails = Environment.GetEnvironmentVariable("GAME_SIGN_IN_FAILS") == "1";
+        Site.LatestVersion = Environment.GetEnvironmentVariable("GAME_SITE_VERSION");
         int scene = args.Length > 0 ? int.Parse(args[0]) : 0;
         Host.Load(scene);
         var shown = Show(new List<KeyValuePair<string, string>>());
@@ -39,13 +44,13 @@ static class Program
                         foreach (var p in Host.Screen()) Console.WriteLine("  " + p.Key + ": " + Flat(p.Value));
                         break;
                     case "opponent": Opponent(arg); break;
-                    case "quit": Host.Focus(false); Site.Stop(); return;
+                    case "quit": Host.Quit(); Site.Stop(); return;
                     default: Console.WriteLine("  commands: tap NAME, down NAME, up NAME, touch X Y, type NAME TEXT, focus on|off, scene N, wait SECONDS, screen, quit, opponent [create ROOM MODE|join [ROOM]|leave|rpc OBJECT METHOD ARGS|spawn PREFAB UPGRADE TIER]"); break;
                 }
             }
             catch (ArgumentException e) { Console.WriteLine("  " + e.Message); }
             shown = Show(shown);
-            if (UnityEngine.Application.QuitCalled) { Console.WriteLine("  (the game quits)"); break; }
+            if (UnityEngine.Application.QuitCalled) { Console.WriteLine("  (the game quits)"); Host.Quit(); break; }
         }
         Site.Stop();
     }

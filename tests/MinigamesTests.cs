@@ -1,5 +1,6 @@
 using System.Linq;
 using UnityEngine;
+using UnityEngine.Advertisements;
 using UnityEngine.UI;
 using Xunit;
 
@@ -156,35 +157,39 @@ public class MinigamesTests : GameTest
         Assert.Equal(gain, Res(prizeField));
     }
 
-    [Fact]
-    public void Job26_WheelSpinsPaysOnceAndCloses()
+    // The wheel opens after the rewarded video: watched to the end, it pays the large prize; skipped, the small one.
+    [Theory]
+    [InlineData(ShowResult.Finished, "+++")]
+    [InlineData(ShowResult.Skipped, "+")]
+    public void Job26_WheelAfterTheVideoSpinsPaysOnceAndCloses(ShowResult video, string mark)
     {
+        Advertisement.viewerResult = video;
         Host.Load(1);
         Assert.True(Host.Tap("WheelButton"));
+        Assert.Equal(new[] { "rewardedVideo" }, Advertisement.shown);
+        Assert.Equal(video == ShowResult.Finished ? 1 : 0, ScoreManagerMy.info.watchedAds);
         (GI.pick, GI.wood) = (8, 21);
         Assert.True(Host.Tap("ShuffleButton"));
         var options = new[] { "8 Picks", "4 Picks", "21 Wood", "10 Wood" };
         Assert.Equal(options, new[] { "ShufflePicks", "ShuffleHalfPicks", "ShuffleWood", "ShuffleHalfWood" }.Select(Host.Read));
         Assert.Contains(Host.Find("WheelPanel").GetComponent<Shuffle>().prize, options);
 
-        GI.rewardplayer = 1;                      // set as a watched rewarded video would
         float[] before = { GI.pick, GI.wood, GI.water, GI.stone, GI.iron, GI.gold, GI.diamond };
         Assert.True(Host.Tap("SpinButton"));
         Host.Wait(3f);
         Assert.NotEqual(0f, Host.Find("Wheel").transform.eulerAngles.z);   // turning
         Host.Wait(2.2f);
         string prize = Host.Read("WheelPrizeAmount");
-        Assert.StartsWith("+++", prize);
-        Assert.NotNull(Host.Find("WheelPrize"));
+        Assert.Equal(video == ShowResult.Finished, Host.Find("WheelPrize") != null);
         Host.Wait(1f);                            // later copies of the wait pay nothing more
         float[] after = { GI.pick, GI.wood, GI.water, GI.stone, GI.iron, GI.gold, GI.diamond };
         Assert.Equal(1, before.Zip(after, (a, c) => c > a ? 1 : 0).Sum());
         float gain = before.Zip(after, (a, c) => c - a).Sum();
-        Assert.StartsWith("+++" + CurrencyConverter.Instance.GetCurrencyIntoString(gain, false, false) + " ", prize);
+        Assert.StartsWith(mark + CurrencyConverter.Instance.GetCurrencyIntoString(gain, false, false) + " ", prize);
 
         Host.Wait(3.5f);                          // shown four seconds, then the wheel closes
         Assert.Null(Host.Find("WheelPanel"));
-        Assert.Equal(0, GI.rewardplayer);
+        Assert.Equal((0, 0), (GI.rewardplayer, GI.rewardplayerlow));
         Assert.Equal(0f, Host.All().First(g => g.name == "Wheel").transform.localEulerAngles.z);
         Assert.Empty(PlayerLoop.Errors);
     }
@@ -217,8 +222,9 @@ public class MinigamesTests : GameTest
     }
 
     [Fact]
-    public void WheelWithoutARewardFlagPaysNothing()
+    public void WheelAfterAFailedVideoPaysNothing()
     {
+        Advertisement.viewerResult = ShowResult.Failed;
         Host.Load(1);
         Host.Tap("WheelButton");
         float[] before = { GI.pick, GI.wood, GI.water, GI.stone, GI.iron, GI.gold, GI.diamond };

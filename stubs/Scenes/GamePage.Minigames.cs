@@ -127,7 +127,7 @@ public static partial class GamePage
         close.object1 = stonePanel;
         close.GetComponent<Button>().onClick.AddPersistentListener(close, "OpenCloseObject");
 
-        // The prize wheel: opened by WheelButton (blinking, its video-ad label flickering), spun by SpinButton.
+        // The prize wheel: opened by WheelButton (blinking, its video-ad label flickering) after the rewarded video, spun by SpinButton.
         var wheelPanel = Obj("WheelPanel", root, null, false);
         var wheelGo = Img("Wheel", wheelPanel).gameObject;
         Sound(wheelGo);
@@ -157,6 +157,7 @@ public static partial class GamePage
         shuffle.halfwood = Txt("ShuffleHalfWood", wheelPanel);
         Btn("ShuffleButton", wheelPanel, shuffle, "ShufflePrize");
 
+        wheelBut.onClick.AddPersistentListener(b.Get<AdManager>(), "RewardedVideoAd");
         var openWheel = wheelBut.gameObject.AddComponent<ActivateGameobject>();
         openWheel.object1 = wheelPanel;
         wheelBut.onClick.AddPersistentListener(openWheel, "OpenCloseObject");
