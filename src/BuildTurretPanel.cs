@@ -100,8 +100,8 @@ public class BuildTurretPanel : MonoBehaviour {
             turretLevelCosts.Add(turretPrefabs[i].GetComponent<ShootBullet>().levelCost);
         }
 
-        int count = 0;
         for (int i = 0; i < turretCosts.Count; i++) {
+            int count = 0;
             for (int a = 0; a < GameInformation.information.turretBase.Count; a++) {
                 if (GameInformation.information.turretBase[a] == i)
                     count ++;

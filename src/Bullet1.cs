@@ -55,7 +55,7 @@ public class Bullet1 : MonoBehaviour
         }
     }
 
-    void OnTriggerEnter(Collider col) { tempTarget = col.gameObject; }
+    void OnTriggerEnter(Collider col) { if (col.GetComponent<Enemy>() && !col.GetComponent<Enemy>().myMinion) tempTarget = col.gameObject; }
 
     void TargetHit()
     {

@@ -53,6 +53,7 @@ public class Click : MonoBehaviour
         GameInformation.information.goldAmount = CurrencyConverter.Instance.GetCurrencyIntoString(GameInformation.information.gold, false, false);
         GameInformation.information.pickAmount = CurrencyConverter.Instance.GetCurrencyIntoString(GameInformation.information.pick, false, false);
         GameInformation.information.ppc = CurrencyConverter.Instance.GetCurrencyIntoString(GameInformation.information.picksperclick, false, true);
+        ppc.text = GameInformation.information.ppc;
         if (mineLightOn)
         {
             // Inside FixedUpdate, deltaTime is the fixed step.

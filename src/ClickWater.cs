@@ -64,12 +64,13 @@ public class ClickWater : MonoBehaviour
 
 	/// <summary>
 	/// Formats the shared GameInformation totals, not the local water field, into strings stored on
-	/// GameInformation.
+	/// GameInformation, and shows the per-tap one.
 	/// </summary>
 	void FixedUpdate()
 	{
 		GameInformation.information.waterAmount = CurrencyConverter.Instance.GetCurrencyIntoString(GameInformation.information.water, false, false);
 		GameInformation.information.wapc = CurrencyConverter.Instance.GetCurrencyIntoString(GameInformation.information.waterperclick, false, true);
+		wapc.text = GameInformation.information.wapc;
 	}
 
 

@@ -28,6 +28,7 @@ public class ClickWood : MonoBehaviour
 		GameInformation.information.woodAmount = CurrencyConverter.Instance.GetCurrencyIntoString(GameInformation.information.wood, false, false);
 
 		GameInformation.information.wpc = CurrencyConverter.Instance.GetCurrencyIntoString(GameInformation.information.woodperclick, false, true);
+		wpc.text = GameInformation.information.wpc;
 	}
 
 

@@ -151,6 +151,18 @@ public class CastleTests : GameTest
         Assert.Equal(-1, G.turretBase[0]);
         Host.Wait(0.1f);
         Assert.Empty(Host.Find("TurretBase0").GetComponent<TurretBaseController>().turretHolder.Cast<Transform>());
+
+        // Each type is priced by its own count: beside one cannon, the glue gun stays 60 and a second cannon costs 160.
+        G.goldCoins = 80;
+        Assert.True(Host.Tap("TurretBase0"));
+        Assert.True(Host.Tap("BuildTurretButton"));
+        Assert.True(Host.Tap("BuildTurret1"));
+        G.currentcastlelvl = 4; G.stone = G.water = 40;
+        Assert.True(Host.Tap("BuyTurretBaseButton"));
+        Assert.True(Host.Tap("TurretBase1"));
+        Assert.True(Host.Tap("BuildTurretButton"));
+        Assert.Equal("60", Host.Read("TurretCost2"));
+        Assert.Equal("160", Host.Read("TurretCost1"));
         Assert.Empty(PlayerLoop.Errors);
     }
 

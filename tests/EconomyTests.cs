@@ -86,6 +86,11 @@ public class EconomyTests : GameTest
         Assert.Equal("1.50 K", Host.Read("WoodText"));
         Assert.Equal("2.35 M", Host.Read("WaterText"));
         Assert.Equal("12.5", Host.Read("GoldCoinsText"));
+
+        // The per-tap texts follow what a tap adds.
+        G.picksperclick = 22; G.woodperclick = 7; G.waterperclick = 3;
+        Host.Wait(0.1f);
+        Assert.Equal(new[] { "22", "7", "3" }, new[] { "PicksPerClickText", "WoodPerClickText", "WaterPerClickText" }.Select(Host.Read));
         Assert.Empty(PlayerLoop.Errors);
     }
 

@@ -156,6 +156,13 @@ public class EnemiesTests : GameTest
         // The sword's 1, then the bolt's 1 when it reaches the boss.
         Assert.Equal(7f, boss.health);
         Assert.Null(Host.Find("Bolt(Clone)"));
+        // A bolt shot at our own minion spares it.
+        var m = Spawned(() => SpawnManager.info.SpawnMinion(0, 0, 0));
+        Host.Wait(0.1f);
+        Host.Touch(m.transform.position.x, m.transform.position.y);
+        Assert.NotNull(Host.Find("Bolt(Clone)"));
+        Host.Wait(0.2f);
+        Assert.Equal(3f, m.health);
 
         Assert.True(Host.Tap("ArmButton"));
         Assert.Equal("DisArmed", Host.Read("ArmText"));
