@@ -252,7 +252,7 @@ public class MultiplayerTests : GameTest
         int icons = Host.Find("EnemyCastle").transform.childCount;
         Op.RPC("PickButton", "FloatResToEverybody", "Opponent", 2);
         Op.RPC("EnemyNukeSilo", "CreateEnemyNuke", "Opponent");
-        Op.Instantiate("Prefabs/Enemies/Slimes/BlueSlime", Vector3.zero, Quaternion.identity, "Opponent", 0, 1);
+        Op.Instantiate("Prefabs/Enemies/Slimes/GreenSlime", Vector3.zero, Quaternion.identity, "Opponent", 0, 1);
         Host.Wait(0.1f);
         Assert.Equal("14", Host.Read("MyCastleHealth"));
         Assert.Equal("18", Host.Read("EnemyCastleHealth"));
@@ -263,12 +263,13 @@ public class MultiplayerTests : GameTest
         Assert.False(Holder("EnemyTurretBase1").GetComponentInChildren<ShootBullet>().playerTurret);
         Assert.Equal(icons + 1, Host.Find("EnemyCastle").transform.childCount);
         Assert.Contains(Host.All().Select(g => g.GetComponent<NukeMovementMy>()), n => n != null && n.gameObject.activeInHierarchy && !n.myNuke);
-        Assert.Contains(Host.Find("Enemies").GetComponentsInChildren<Enemy>(), e => !e.myMinion && e.name == "BlueSlime(Clone)");
+        Assert.Contains(Host.Find("Enemies").GetComponentsInChildren<Enemy>(), e => !e.myMinion && e.name == "GreenSlime(Clone)");
 
         Op.Leave();
         Host.Wait(1.5f);
         Assert.NotNull(Host.Find("OpponentDisconnectedPanel"));
         Host.Wait(6);
+        Assert.Equal(12f, G.castleHealth);   // the opponent's slime (tier 1, damage 2) reached our castle at full speed
         Assert.Null(Host.Find("OpponentDisconnectedPanel"));
         Assert.NotNull(Host.Find("WinPanel"));
         Assert.Equal(2, AvatarInformation.information.avatarIDstarsMultiplayer);

@@ -196,6 +196,7 @@ public static partial class GamePage
         e.speed = s.speed;
         e.experience = s.xp;
         e.spawnStartResize = growIn;
+        e.startFullSpeed = !growIn;   // the minions (Photon's too): a remote unit never speeds up (Enemy.Update)
         e.sizex = size;
         EnSound(go);
         EnSound(go);
