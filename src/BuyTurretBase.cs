@@ -214,11 +214,11 @@ public class BuyTurretBase : MonoBehaviour
 			}
 			else if(count == 4)
 			{
-				castlelvlrequired = 10;
+				castlelvlrequired = 9;
 			}
 			else if(count == 5)
 			{
-				castlelvlrequired = 11;
+				castlelvlrequired = 10;
 			}
 			castleCosttxt.text = "" + castlelvlrequired;
 			stoneCosttxt.text = "" + CurrencyConverter.Instance.GetCurrencyIntoString(cost, false, false);

@@ -23,7 +23,7 @@ public class GearSpin : MonoBehaviour {
 
 		if (!spin && transform.localEulerAngles != startRot) {
 			// Eases back to the captured rest angle once spinning stops.
-			transform.localEulerAngles = Vector3.Lerp(transform.localEulerAngles, startRot, Time.deltaTime * 10);
+			transform.localRotation = Quaternion.Slerp(transform.localRotation, Quaternion.Euler(startRot), Time.deltaTime * 10);
 		}
 
 	}

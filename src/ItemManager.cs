@@ -84,7 +84,7 @@ public class ItemManager : MonoBehaviour
     {
         // An item counts as affordable only while below its cap and when every resource, the
         // castle level and the energy needs are met together; this mirrors the check in
-        // PurchasedItem, apart from the cap.
+        // PurchasedItem.
         if (count <= (maxCount - 1) && GameInformation.information.pick >= pickcost && GameInformation.information.wood >= woodcost && GameInformation.information.stone >= stonecost &&
             GameInformation.information.iron >= ironcost && GameInformation.information.gold >= goldcost && GameInformation.information.diamond >= diamondcost && 
             GameInformation.information.currentcastlelvl >= currentcastlelvlcost && GameInformation.information.energy >= energy)
@@ -162,9 +162,9 @@ public class ItemManager : MonoBehaviour
     // and the appropriate miner is activated on the player's castle as a visual aid
     public void PurchasedItem(bool free)
     {
-        // A free purchase skips every requirement check and also skips the deduction below, while
-        // still advancing the count and workers.
-        if (free || (GameInformation.information.pick >= pickcost && GameInformation.information.wood >= woodcost && GameInformation.information.stone >= stonecost && GameInformation.information.iron >= ironcost && GameInformation.information.gold >= goldcost && GameInformation.information.diamond >= diamondcost && GameInformation.information.currentcastlelvl >= currentcastlelvlcost && GameInformation.information.energy >= energy))
+        // A free purchase skips every requirement check but the cap and also skips the deduction
+        // below, while still advancing the count and workers.
+        if (count < maxCount && (free || (GameInformation.information.pick >= pickcost && GameInformation.information.wood >= woodcost && GameInformation.information.stone >= stonecost && GameInformation.information.iron >= ironcost && GameInformation.information.gold >= goldcost && GameInformation.information.diamond >= diamondcost && GameInformation.information.currentcastlelvl >= currentcastlelvlcost && GameInformation.information.energy >= energy)))
         {
             if (!miner.activeSelf)
                 miner.SetActive(true);

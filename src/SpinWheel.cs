@@ -104,6 +104,7 @@ public class SpinWheel : MonoBehaviour
 		ironprizetxt.text = null;
 		goldprizetxt.text = null;
 		diamondprizetxt.text = null;
+		fullPrize = null;
 		noPrizeThisTime = 0;
 
 		getprize = 0;

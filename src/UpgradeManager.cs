@@ -81,10 +81,11 @@ public class UpgradeManager : MonoBehaviour
 	private void Start()
 	{
 		count = GameInformation.information.pickaxeCounts[upgradeNumber];
-		// Already at maxCount when loaded: hide the upgradeFull object the same way a purchase
-		// that reaches the cap does.
+		// Already at maxCount when loaded: disable the button and hide the upgradeFull object the
+		// same way a purchase that reaches the cap does.
 		if ((float)count >= (float)maxCount)
 		{
+			disableButton.interactable = false;
 			upgradeFull.SetActive(false);
 		}
 		baseCosts = new List<float>();
@@ -374,31 +375,30 @@ public class UpgradeManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Differs from PurchaseUpgrade: no resource check or deduction, tool images are indexed by
-	/// upgradeNumber instead of upgradeNumber + 1, the level is not written to pickaxeCounts, and
-	/// achievements come from playGames IDs rather than ScoreManagerMy.
+	/// Differs from PurchaseUpgrade: no resource check or deduction, prices grow by 1.6 or 1.25 a
+	/// level instead of 2, and achievements come from playGames IDs rather than ScoreManagerMy.
 	/// </summary>
 	public void PurchaseUpgradeFree()
 	{
-		if (upgradeNumber >= GameInformation.information.currentPickaxe)
+		if (upgradeNumber + 1 >= GameInformation.information.currentPickaxe)
 		{
 			upgradeImages.currentUpgradeImage.SetActive(false);
-			GameInformation.information.currentPickaxe = upgradeNumber;
+			GameInformation.information.currentPickaxe = upgradeNumber + 1;
 			upgradeImages.currentUpgradeImage = upgradeImages.upgradeImages[GameInformation.information.currentPickaxe];
 			upgradeImages.currentUpgradeImage.SetActive(true);
 		}
 		base.gameObject.GetComponent<AudioSource>().Play();
 		count++;
 		GameInformation.information.picksperclick += clickPower;
-		// Multiplies the current price rather than baseCosts, so growth compounds: a 100 cost at
-		// new count 2 becomes round(100 * 1.6^2) = 256. Iron, gold and diamond grow by 1.25
-		// instead of 1.6.
-		pickcost = Mathf.Round(pickcost * Mathf.Pow(1.6f, count));
-		woodcost = Mathf.Round(woodcost * Mathf.Pow(1.6f, count));
-		stonecost = Mathf.Round(stonecost * Mathf.Pow(1.6f, count));
-		ironcost = Mathf.Round(ironcost * Mathf.Pow(1.25f, count));
-		goldcost = Mathf.Round(goldcost * Mathf.Pow(1.25f, count));
-		diamondcost = Mathf.Round(diamondcost * Mathf.Pow(1.25f, count));
+		GameInformation.information.pickaxeCounts[upgradeNumber] = count;
+		// Scales baseCosts by the new count: a base of 100 at new count 2 becomes
+		// round(100 * 1.6^2) = 256. Iron, gold and diamond grow by 1.25 instead of 1.6.
+		pickcost = Mathf.Round(baseCosts[0] * Mathf.Pow(1.6f, count));
+		woodcost = Mathf.Round(baseCosts[1] * Mathf.Pow(1.6f, count));
+		stonecost = Mathf.Round(baseCosts[2] * Mathf.Pow(1.6f, count));
+		ironcost = Mathf.Round(baseCosts[3] * Mathf.Pow(1.25f, count));
+		goldcost = Mathf.Round(baseCosts[4] * Mathf.Pow(1.25f, count));
+		diamondcost = Mathf.Round(baseCosts[5] * Mathf.Pow(1.25f, count));
 		if (base.gameObject.name == "Basic Pickaxe")
 		{
 			if (GameInformation.information.pickaxeTier < 1)

@@ -51,6 +51,7 @@ public class UpgradeManagerWood : MonoBehaviour
 
         if (count >= maxCount)
         {
+            disableButton.interactable = false;
             upgradeFull.SetActive(false);
         }
         // This list must be filled before the cost fields are overwritten below. Otherwise the

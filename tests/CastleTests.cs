@@ -185,6 +185,10 @@ public class CastleTests : GameTest
         Assert.Equal(40, stone - G.stone);
         Assert.Equal(3, G.turretBaseCount);
         Assert.Equal(7, shop.castlelvlrequired);
+        shop.PurchaseTurretBase();
+        Assert.Equal(9, shop.castlelvlrequired);   // the fifth base: the same level as a resumed game asks
+        Host.Load(1);
+        Assert.Equal(9, BuyTurretBase.info.castlelvlrequired);
     }
 
     [Fact]

@@ -131,8 +131,12 @@ public class EconomyTests : GameTest
         Assert.Equal(pick, G.pick);
         Assert.Equal(2, G.pickaxeTier);
         Assert.Equal(5, G.picksperclick);
-        Assert.True(Shown("PickaxeImage1"));   // free purchases use the entry's own picture index
+        Assert.True(Shown("PickaxeImage2"));   // the same picture index as a bought one
         Assert.Equal("64", Host.Read("Pickaxe1PickCost"));   // round(40 * 1.6)
+        Host.Tap("FreePickaxe1");
+        var better = Host.Find("Better Pickaxe").GetComponent<UpgradeManager>();
+        Assert.Equal(102f, better.pickcost);   // round(40 * 1.6^2), from the base price
+        Assert.Equal(2, G.pickaxeCounts[1]);   // the level is saved with the click power
         Assert.Empty(PlayerLoop.Errors);
     }
 
@@ -153,6 +157,7 @@ public class EconomyTests : GameTest
         Host.Wait(0.1f);
         Assert.Equal(want, texts.Select(Host.Read).ToArray());
         Assert.False(Shown("BuyPickaxe0"));
+        Assert.False(Host.Find("Basic Pickaxe").GetComponent<UpgradeManager>().disableButton.interactable);
         Assert.Empty(PlayerLoop.Errors);
     }
 
@@ -183,6 +188,21 @@ public class EconomyTests : GameTest
         Host.Wait(2f);
         Assert.Equal(water + 20, G.water);
         Assert.Empty(PlayerLoop.Errors);
+    }
+
+    // A worker at its cap is not bought again, free or paid.
+    [Fact]
+    public void Workers_StopAtTheirCap()
+    {
+        Host.Load(1);
+        Give(1000);
+        var miner = Host.Find("SmallAutoMiner").GetComponent<ItemManager>();
+        for (int i = 0; i < 3; i++) Assert.True(Host.Tap("BuyMiner0"));
+        Assert.False(Shown("BuyMiner0"));
+        miner.PurchasedItem(true);
+        miner.PurchasedItem(false);
+        Assert.Equal((3, 3), (G.minerCounts[0], G.workers));
+        Assert.Equal(1000 - 20 - 40 - 80, G.pick);
     }
 
     // Job 14: selling takes whole batches away; the coins arrive with the floater; the rate panel; selling everything.
