@@ -727,10 +727,9 @@ public class Enemy : MonoBehaviour
     {
         ranpitch = Random.Range(pitchMin, pitchMax);
 
-        if (AvatarInformation.information.useTouchPressure)
+        if (AvatarInformation.information.useTouchPressure && Input.touchCount > 0)
         {
-            // Uses the first touch, so with this option on a touch must be active when the sound
-            // plays.
+            // Uses the first touch; with no touch on the screen the random pitch stays.
             ranpitch = Mathf.Clamp(pitchMax * (Input.GetTouch(0).pressure / Input.GetTouch(0).maximumPossiblePressure), pitchMin, pitchMax);
         }
 
@@ -873,9 +872,9 @@ public class Enemy : MonoBehaviour
             System.Array.Reverse(destinations);
 
 
-            // Reflects the index onto the reversed array: with 12 destinations, index 4 becomes 8.
-            // An index of 0 becomes 12, which is one past the last element.
-            destinationNr = (destinationNr - destinations.Length) * -1;
+            // Turns back toward the waypoint last passed: with 12 destinations, index 4 becomes 8.
+            // An index of 0 has none behind it, so it becomes 11, the last element.
+            destinationNr = Mathf.Clamp((destinationNr - destinations.Length) * -1, 0, destinations.Length - 1);
 
             target = destinations[destinationNr];
         }
@@ -1117,10 +1116,12 @@ public class Enemy : MonoBehaviour
 
     private void OnEnable()
     {
-        // Restarts perk coroutines after the object is re-enabled, since disabling stops them.
-        // Before Start this is skipped because the upgrade data is not final yet.
+        // Restarts perk coroutines after the object is re-enabled, since disabling stops them and
+        // leaves their handles behind. Before Start this is skipped because the upgrade data is not
+        // final yet.
         if(startIsDone)
         {
+            FriendsAroundR = ThrowSlimeR = null;
             ActivateOnEnableAfterStart();
         }
     }

@@ -310,7 +310,7 @@ public class EnemyAIMy : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Only progress is stopped here; a running spawn coroutine ends with the object anyway.
+	/// Progress and a running wave are stopped here; OnEnable starts both again.
 	/// </summary>
 	private void OnDisable()
 	{
@@ -318,6 +318,11 @@ public class EnemyAIMy : MonoBehaviour
 		{
 			StopCoroutine(ProgressR);
 			ProgressR = null;
+		}
+		if (SpawningMinionsR != null)
+		{
+			StopCoroutine(SpawningMinionsR);
+			SpawningMinionsR = null;
 		}
 	}
 }

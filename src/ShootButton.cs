@@ -64,11 +64,12 @@ public class ShootButton : MonoBehaviour {
 
     public void Shoot(Transform targe, Vector3 pos)
     {
-        if (!armed)
+        if (!armed || !ReadyToFire)
         {
             return;
         }
 
+        ReadyToFire = false;
         animator.SetInteger("Crossbow", 1);
         Vector3 difference = pos - crossBow.position;
         difference.z = transform.position.z;

@@ -74,11 +74,10 @@ public class SpawnManager : MonoBehaviour
 
 	public void SpawnEnemy(int minion, int upgrad, int tier) {
 
-		// The upgrad argument is never applied to enemy minions here, so they keep the prefab's
-		// upgradeCount.
 		GameObject minionT =  (GameObject)Instantiate(minionPrefabs[minion], spawnPos[1].transform.position, spawnPos[1].transform.rotation);
 		minionT.transform.SetParent (spawnPos [1]);
 		minionT.GetComponent<Enemy> ().myMinion = false;
+		minionT.GetComponent<Enemy> ().upgradeCount = upgrad;
 		minionT.GetComponent<Enemy> ().bossMultiplier = tier;
 		minionT.transform.localScale = Vector3.one;
 

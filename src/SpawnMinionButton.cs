@@ -95,7 +95,7 @@ public class SpawnMinionButton : MonoBehaviour,
                     cooldownCounter = 0;
                     if (
                         holdingButton && 
-                        GameInformation.information.goldCoins >= spawnMinions.GetBossCost(spawnMinions.goldCosts[myNum], minionMultiplier)) {
+                        GameInformation.information.goldCoins >= spawnMinions.GetBossCost(spawnMinions.goldCosts[myNum], minionMultiplier + 1)) {
 
                         cooldownType = 2;
                         cooldownCounter = cooldownMax;
@@ -107,7 +107,7 @@ public class SpawnMinionButton : MonoBehaviour,
                             minionMultiplier = 5; 
                             EndSpawning();
                             return;
-                        } else if (GameInformation.information.goldCoins < spawnMinions.GetBossCost(spawnMinions.goldCosts[myNum], minionMultiplier)) { 
+                        } else if (GameInformation.information.goldCoins < spawnMinions.GetBossCost(spawnMinions.goldCosts[myNum], minionMultiplier + 1)) { 
                             EndSpawning();
                         }
                     } else {

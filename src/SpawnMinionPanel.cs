@@ -111,6 +111,8 @@ public class SpawnMinionPanel : MonoBehaviour {
 		for (int i = minionHolder.childCount - 1; i >= 0; i--) {
 
 			Destroy(minionHolder.GetChild (i).gameObject);
+			// Destroy waits for the frame's end; detached now, the old buttons no longer stop setup.
+			minionHolder.GetChild (i).SetParent (null);
 
 		}
 

@@ -119,6 +119,7 @@ public class UFMmovetoPos : MonoBehaviour {
 		{
 			actualTarget = targetaway3;
 		}
+		moveToPos = 0;
 		moveToPosAway = 1;
 	}
 

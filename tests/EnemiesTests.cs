@@ -196,6 +196,19 @@ public class EnemiesTests : GameTest
         Assert.True(panel.CheckCanSpawn(0));
     }
 
+    [Theory]
+    [InlineData(15f, 0, 5f)]     // enough for a minion, not for tier 1 (20)
+    [InlineData(45f, 2, 15f)]    // enough for tier 2 (30), not for tier 3 (50)
+    public void MinionCharge_SpawnsAtTheLastAffordableTier(float gold, int tier, float left)
+    {
+        Host.Load(1);
+        CastleLevel1AndOpenMinions(gold);
+        G.goldCoins = gold;
+        var boss = Spawned(() => Press(3.5f));
+        Assert.Equal(tier, boss.bossMultiplier);
+        Assert.Equal(left, G.goldCoins);
+    }
+
     // A minion (green slime: health 3, damage 1) walks into an upgraded opponent of the given type (health 6, damage 2).
     [Theory]
     [InlineData(0, 1f, 5f)]    // glue: the minion is stopped, blows are traded
@@ -207,9 +220,8 @@ public class EnemiesTests : GameTest
     {
         Host.Load(1);
         var m = Spawned(() => SpawnManager.info.SpawnMinion(0, 0, 0));
-        var e = Spawned(() => SpawnManager.info.SpawnEnemy(0, 0, 0));
+        var e = Spawned(() => SpawnManager.info.SpawnEnemy(0, 1, 0));
         e.enemyTypeNum = type;
-        e.upgradeCount = 1;
         Host.Wait(0.1f);
         Assert.Equal(6f, e.health);
         m.transform.position = e.transform.position;
@@ -243,6 +255,23 @@ public class EnemiesTests : GameTest
     }
 
     [Fact]
+    public void AIWave_GoesOnAfterTheAIIsSwitchedOffAndOnMidWave()
+    {
+        Host.Load(1);
+        Host.Wait(7.5f);
+        G.enemGoldCoins = 1000;
+        Host.Wait(1);
+        int left = G.enemsendingMinionWave.Count;
+        Assert.True(left > 1);
+        var ai = Host.Find("EnemyAI");
+        ai.SetActive(false);
+        Host.Wait(0.5f);
+        ai.SetActive(true);
+        Host.Wait(1.5f * left);
+        Assert.Empty(G.enemsendingMinionWave);
+    }
+
+    [Fact]
     public void AIChallengeTier_SkipsCastleLevels_AndScalesStartMoney()
     {
         Host.Load(1);
@@ -254,7 +283,7 @@ public class EnemiesTests : GameTest
     }
 
     [Fact]
-    public void TapToShoot_SparesOwnMinions_AndDropsTapsFasterThanItsRate()
+    public void TapToShoot_SparesOwnMinions_AndDropsTapsAndBoltsFasterThanTheirRates()
     {
         Host.Load(1);
         Host.Wait(0.5f);
@@ -268,6 +297,41 @@ public class EnemiesTests : GameTest
         Host.Touch(e.transform.position.x, e.transform.position.y);
         Host.Touch(e.transform.position.x, e.transform.position.y);
         Assert.Equal(1f, e.health);
+        // Armed, two taps 0.3 s apart: the crossbow (0.5 s) shoots only the first bolt.
+        Assert.True(Host.Tap("ArmButton"));
+        Host.Wait(0.3f);
+        Host.Touch(540, 300);
+        Host.Wait(0.3f);
+        Host.Touch(540, 300);
+        Assert.Single(Host.All(), g => g.name == "Bolt(Clone)");
+    }
+
+    [Fact]
+    public void UnitWonOverAtItsFirstPoint_GoesToTheOtherCastle()
+    {
+        Host.Load(1);
+        var e = Spawned(() => SpawnManager.info.SpawnEnemy(0, 0, 0));
+        PlayerLoop.Frame();
+        Assert.Equal(0, e.destinationNr);
+        float castle = G.enemCastleHealth;
+        e.JoinEnemyForces();
+        Host.Wait(0.1f);
+        Assert.Equal(castle - 1, G.enemCastleHealth);
+    }
+
+    [Fact]
+    public void TouchPressureOn_UnitKilledWithNoFingerDown_CountsAndGoes()
+    {
+        Host.Load(1);
+        AvatarInformation.information.useTouchPressure = true;
+        var e = Spawned(() => SpawnManager.info.SpawnEnemy(0, 0, 0));
+        Host.Wait(0.1f);
+        int kills = G.enemyKillCount;
+        e.TakeDamage(3);
+        Host.Wait(1.5f);
+        Assert.Equal(kills + 1, G.enemyKillCount);
+        Assert.True(e == null);
+        Assert.Empty(PlayerLoop.Errors);
     }
 
     [Fact]

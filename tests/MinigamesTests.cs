@@ -59,6 +59,21 @@ public class MinigamesTests : GameTest
     }
 
     [Fact]
+    public void RaiderDefeatedOnItsWayIn_FliesAwayAtItsSpeedWithNoWave()
+    {
+        Host.Load(1);
+        var move = Host.Find("UFM").GetComponent<UFMmovetoPos>();
+        while (move.moveToPos == 0) PlayerLoop.Frame();
+        Host.Wait(0.5f);
+        DefeatRaider();
+        Vector3 at = move.transform.position;
+        Host.Wait(0.2f);
+        Assert.Equal(80f, Vector3.Distance(at, move.transform.position), 0);   // 400 a second
+        Host.Wait(2);
+        Assert.Equal(0, move.waves.doWave);
+    }
+
+    [Fact]
     public void RaiderComesBackStrongerAfterADefeat()
     {
         Host.Load(1);
