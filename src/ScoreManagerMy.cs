@@ -67,8 +67,8 @@ public class ScoreManagerMy : MonoBehaviour
 
 
     /// <summary>
-    /// Keeps one instance alive across scene loads. A later copy destroys its own GameObject, but
-    /// the rest of Awake still runs for that copy in this frame.
+    /// Keeps one instance alive across scene loads. A later copy destroys its own GameObject and
+    /// stops there, so it neither signs in, counts a launch nor saves.
     /// </summary>
     void Awake(){
 
@@ -80,6 +80,7 @@ public class ScoreManagerMy : MonoBehaviour
         }else if (info != this) {
 
             Destroy (gameObject);
+            return;
 
         }
 
@@ -631,6 +632,7 @@ public class ScoreManagerMy : MonoBehaviour
         // scor is an index into leaderBoards and must be between 0 and 4.
         int sc = scor;
 
+        HighScores0 = new List<string> ();
         tempHighScores0 = new List<string> ();
         friendsList0 = new List<int> ();
         highScoreTexs0 = new List<Texture2D> ();
@@ -699,9 +701,9 @@ public class ScoreManagerMy : MonoBehaviour
 
                 IUserProfile temp = loadedUsers0 [i];
 
-                for (int j = 0; j < users0.Count; j++) {
+                for (int j = 0; j < loadedUsers0.Length; j++) {
 
-                    if (loadedUsers0 [i].id == users0 [j]) {
+                    if (loadedUsers0 [j].id == users0 [i]) {
 
                         loadedUsers0 [i] = loadedUsers0 [j];
                         loadedUsers0 [j] = temp;
@@ -729,9 +731,9 @@ public class ScoreManagerMy : MonoBehaviour
             text = profiles0 [i].image;
         }
 
-        // WaitUntil checks again every frame until every profile has an image. If one never
-        // arrives, the coroutine never resumes and scoresLoaded0 stays false, which blocks further
-        // fetches for this slot.
+        // WaitUntil checks again every frame until every profile has an image, for at most five
+        // seconds: a player without a picture gets a blank one below, and scoresLoaded0 is set again.
+        float waitEnd = Time.time + 5;
         yield return new WaitUntil (() => {
 
             int k = 0;
@@ -744,7 +746,7 @@ public class ScoreManagerMy : MonoBehaviour
 
             } 
 
-            return k == 0;
+            return k == 0 || Time.time > waitEnd;
 
         });
 
@@ -756,8 +758,10 @@ public class ScoreManagerMy : MonoBehaviour
 
             HighScores0.Add (s);
 
-            Texture2D t = new Texture2D (loadedUsers0 [i].image.width, loadedUsers0 [i].image.height);
-            t = loadedUsers0 [i].image;
+            Texture2D t = loadedUsers0 [i].image;
+            if (t == null) {
+                t = new Texture2D (96, 96);
+            }
 
             highScoreTexs0.Add (t);
 
@@ -792,6 +796,7 @@ public class ScoreManagerMy : MonoBehaviour
 
         int sc = scor;
 
+        HighScores1 = new List<string> ();
         tempHighScores1 = new List<string> ();
         friendsList1 = new List<int> ();
         highScoreTexs1 = new List<Texture2D> ();
@@ -853,9 +858,9 @@ public class ScoreManagerMy : MonoBehaviour
 
                 IUserProfile temp = loadedUsers1 [i];
 
-                for (int j = 0; j < users1.Count; j++) {
+                for (int j = 0; j < loadedUsers1.Length; j++) {
 
-                    if (loadedUsers1 [i].id == users1 [j]) {
+                    if (loadedUsers1 [j].id == users1 [i]) {
 
                         loadedUsers1 [i] = loadedUsers1 [j];
                         loadedUsers1 [j] = temp;
@@ -881,8 +886,8 @@ public class ScoreManagerMy : MonoBehaviour
             text = profiles1 [i].image;
         }
 
-        // Waits for every picture to arrive. A picture that never arrives leaves scoresLoaded1
-        // false.
+        // Waits for every picture to arrive, for at most five seconds; a missing one is left blank.
+        float waitEnd = Time.time + 5;
         yield return new WaitUntil (() => {
 
             int k = 0;
@@ -895,7 +900,7 @@ public class ScoreManagerMy : MonoBehaviour
 
             } 
 
-            return k == 0;
+            return k == 0 || Time.time > waitEnd;
 
         });
 
@@ -905,8 +910,10 @@ public class ScoreManagerMy : MonoBehaviour
 
             HighScores1.Add (s);
 
-            Texture2D t = new Texture2D (loadedUsers1 [i].image.width, loadedUsers1 [i].image.height);
-            t = loadedUsers1 [i].image;
+            Texture2D t = loadedUsers1 [i].image;
+            if (t == null) {
+                t = new Texture2D (96, 96);
+            }
 
             highScoreTexs1.Add (t);
 
@@ -942,6 +949,7 @@ public class ScoreManagerMy : MonoBehaviour
 
         int sc = scor;
 
+        HighScores2 = new List<string> ();
         tempHighScores2 = new List<string> ();
         friendsList2 = new List<int> ();
         highScoreTexs2 = new List<Texture2D> ();
@@ -1003,9 +1011,9 @@ public class ScoreManagerMy : MonoBehaviour
 
                 IUserProfile temp = loadedUsers2 [i];
 
-                for (int j = 0; j < users2.Count; j++) {
+                for (int j = 0; j < loadedUsers2.Length; j++) {
 
-                    if (loadedUsers2 [i].id == users2 [j]) {
+                    if (loadedUsers2 [j].id == users2 [i]) {
 
                         loadedUsers2 [i] = loadedUsers2 [j];
                         loadedUsers2 [j] = temp;
@@ -1031,8 +1039,8 @@ public class ScoreManagerMy : MonoBehaviour
             text = profiles2 [i].image;
         }
 
-        // Waits for every picture to arrive. A picture that never arrives leaves scoresLoaded2
-        // false.
+        // Waits for every picture to arrive, for at most five seconds; a missing one is left blank.
+        float waitEnd = Time.time + 5;
         yield return new WaitUntil (() => {
 
             int k = 0;
@@ -1045,7 +1053,7 @@ public class ScoreManagerMy : MonoBehaviour
 
             } 
 
-            return k == 0;
+            return k == 0 || Time.time > waitEnd;
 
         });
 
@@ -1055,8 +1063,10 @@ public class ScoreManagerMy : MonoBehaviour
 
             HighScores2.Add (s);
 
-            Texture2D t = new Texture2D (loadedUsers2 [i].image.width, loadedUsers2 [i].image.height);
-            t = loadedUsers2 [i].image;
+            Texture2D t = loadedUsers2 [i].image;
+            if (t == null) {
+                t = new Texture2D (96, 96);
+            }
 
             highScoreTexs2.Add (t);
 
@@ -1192,9 +1202,11 @@ public class ScoreManagerMy : MonoBehaviour
     }
 
     void OnDestroy() {
-        // Also saves when the object is destroyed. That includes a duplicate removed in Awake,
-        // which writes its own field values to the same file.
-        SaveScores ();
+        // Also saves when the object is destroyed. A duplicate removed in Awake has loaded nothing,
+        // so it leaves the file alone.
+        if (info == this) {
+            SaveScores ();
+        }
     }
 
 }

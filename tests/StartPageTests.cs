@@ -95,6 +95,7 @@ public class StartPageTests : GameTest
         Assert.Equal(new[] { "Daily", "Weekly", "All Time" }, new[] { 0, 1, 2 }.Select(i => Host.Read("TimeScope" + i)));
         Assert.Equal(new[] { "Ann\n50" }, Rows(0));
         Assert.Equal(new[] { "Ann\n50", "Bob\n30" }, Rows(1));
+        // The profiles come back in id order (ann, bob, cid) and are sorted back to the scores' order.
         Assert.Equal(new[] { "Cid\n80", "Ann\n50", "Bob\n30" }, Rows(2));
         Assert.Equal("", Host.Read("ReloadText2"));
         var nm = Host.Find("MultiplayerPanel").GetComponent<NetworkManager>();
@@ -137,6 +138,38 @@ public class StartPageTests : GameTest
         Assert.Equal(new[] { "Ann\n7" }, Rows(0));
     }
 
+    // A fetch made again without the panel's reset replaces the rows instead of adding to them.
+    [Fact]
+    public void GetTopScores_AgainDirectly_ReplacesTheRows()
+    {
+        PlayGamesPlatform.AddScore(Castle, "ann", "Ann", 50, DateTime.Now, false);
+        Launch();
+        for (int pass = 0; pass < 2; pass++)
+        {
+            Score.GetTopScores0(0);
+            Score.GetTopScores1(0);
+            Score.GetTopScores2(0);
+            Host.Wait(0.5f);
+        }
+        string[] one = { "Ann\n50" };
+        Assert.Equal(one, Score.HighScores0);
+        Assert.Equal(one, Score.HighScores1);
+        Assert.Equal(one, Score.HighScores2);
+    }
+
+    // A player without a picture: the rows come after a few seconds with a blank one, and the panel can load again.
+    [Fact]
+    public void GetTopScores_PlayerWithoutPicture_RowsStillCome()
+    {
+        PlayGamesPlatform.AddScore(Castle, "ann", "Ann", 50, DateTime.Now, false, false);
+        Launch();
+        Host.Tap("MultiplayerButton");
+        Host.Wait(10);
+        Assert.Equal(new[] { "Ann\n50" }, Rows(0));
+        Assert.True(Score.scoresLoaded0);
+        Assert.Empty(PlayerLoop.Errors);
+    }
+
     [Fact]
     public void Job03_StatsKeptAcrossLaunches_OnlyPositiveCountersPosted_Milestones()
     {
@@ -167,6 +200,11 @@ public class StartPageTests : GameTest
         Assert.False(Reported(GPGSIDs.achievement_acquired_50_stars));
         Assert.True(Reported(GPGSIDs.achievement_nuked));
         Assert.True(Reported(GPGSIDs.achievement_leveling_up));
+
+        // Loading the scenes again brings copies of the manager, which count no launch (the launch came before sign-in).
+        Host.Load(1);
+        Host.Load(0);
+        Assert.DoesNotContain(GPGSIDs.achievement_true_player, PlayGamesPlatform.AchievementSteps.Keys);
 
         // The next launch reads them back and counts itself.
         PlayerLoop.Reset();

@@ -35,10 +35,10 @@ namespace GooglePlayGames
             return Instance;
         }
 
-        /// <summary>Another player's score (and profile), kept as if reported at that date.</summary>
-        public static void AddScore(string leaderboardId, string userId, string userName, long value, DateTime date, bool isFriend)
+        /// <summary>Another player's score (and profile, with or without a picture), kept as if reported at that date.</summary>
+        public static void AddScore(string leaderboardId, string userId, string userName, long value, DateTime date, bool isFriend, bool picture = true)
         {
-            users[userId] = new PlayGamesUserProfile(userId, userName, isFriend);
+            users[userId] = new PlayGamesUserProfile(userId, userName, isFriend, picture);
             Keep(new PlayGamesScore(leaderboardId, userId, value, date));
         }
 
@@ -116,10 +116,11 @@ namespace GooglePlayGames
             Scores.Where(s => s.leaderboardID == leaderboardId && s.userID == UserId).OrderByDescending(s => s.value).FirstOrDefault()
             ?? new PlayGamesScore(leaderboardId, UserId, 0, DateTime.Now);
 
-        /// <summary>Profiles of the known ids (the players who reported or were added), each with a blank image.</summary>
+        /// <summary>Profiles of the known ids (the players who reported or were added), each with a blank image unless it has
+        /// no picture; in the order of their ids, as the service keeps no order of the request.</summary>
         public void LoadUsers(string[] userIDs, Action<IUserProfile[]> callback)
         {
-            IUserProfile[] found = userIDs.Select(id => id == UserId ? user : users.TryGetValue(id, out var u) ? u : null)
+            IUserProfile[] found = userIDs.OrderBy(id => id, StringComparer.Ordinal).Select(id => id == UserId ? user : users.TryGetValue(id, out var u) ? u : null)
                 .Where(u => u != null).ToArray();
             PlayGamesHelperObject.RunOnGameThread(() => callback?.Invoke(found));
         }
@@ -128,12 +129,14 @@ namespace GooglePlayGames
     public class PlayGamesUserProfile : IUserProfile
     {
         readonly string name, uid;
+        readonly bool picture;
         Texture2D img;
-        public PlayGamesUserProfile(string id, string userName, bool friend) { uid = id; name = userName; isFriend = friend; }
+        public PlayGamesUserProfile(string id, string userName, bool friend, bool hasPicture = true) { uid = id; name = userName; isFriend = friend; picture = hasPicture; }
         public virtual string userName => name;
         public virtual string id => uid;
         public bool isFriend { get; }
-        public Texture2D image => img ?? (img = new Texture2D(96, 96));
+        /// <summary>Null for a player without a picture, as the plugin gives for a profile with no avatar.</summary>
+        public Texture2D image => picture ? img ?? (img = new Texture2D(96, 96)) : null;
     }
 
     public class PlayGamesLocalUser : PlayGamesUserProfile, ILocalUser
