@@ -39,7 +39,8 @@ public class VersionCheckMY : MonoBehaviour
         curVersionTXT.text = curVersion;
 
         // An empty stored version means no check has run yet. A stored match skips the download,
-        // and any other value is treated as outdated.
+        // and any other value (an older version or "Old") is checked again, as the app may have
+        // been updated since.
         if (AvatarInformation.information.currentVersion == string.Empty)
         {
             searchString = curVersion;
@@ -59,6 +60,7 @@ public class VersionCheckMY : MonoBehaviour
             updateButton[0].SetActive(true);
             updateButton[1].SetActive(true);
             AvatarInformation.information.currentVersion = "Old";
+            CompareLatest();
         }
     }
 
@@ -157,7 +159,7 @@ public class VersionCheckMY : MonoBehaviour
         // Digits of "hh:mm:ss" are read as one number, so 13:45:30 becomes 134530. All prize times
         // use these units.
         times = IntParseFast(tim);
-        while (times == 0)
+        if (times == 0)
         {
             yield return null;
         }

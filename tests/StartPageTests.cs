@@ -252,6 +252,21 @@ public class StartPageTests : GameTest
         }
     }
 
+    // A version marked old is checked again at the next launch: once the page names this version, the buttons go.
+    [Fact]
+    public void VersionCheck_MarkedOld_CheckedAgain()
+    {
+        Site.Start();
+        Site.LatestVersion = "1.1";
+        Launch();
+        Host.Quit();
+        PlayerLoop.Reset();
+        Site.LatestVersion = null;
+        Launch();
+        Assert.Null(Host.Find("UpdateButton"));
+        Assert.Equal("Version : 1.0", AvatarInformation.information.currentVersion);
+    }
+
     [Fact]
     public void Job05_PrizeCycle_ServerTime_Countdown_PrizeEnemy_Prize_Restarts()
     {
@@ -297,6 +312,7 @@ public class StartPageTests : GameTest
     [InlineData(240010, 0, 0, 30, 240010, null)]     // set before midnight for just after it: now wraps to 240030, overdue
     [InlineData(130000, 12, 0, 0, 120020, "00.19")]  // too far ahead: capped to now + 20
     [InlineData(120010, 12, 0, 0, 120010, "00.09")]  // inside the interval: kept
+    [InlineData(0, 0, 0, 0, 20, "00.19")]            // exactly midnight reads as 0: a new target
     public void PrizeTime_StoredTarget_MidnightWrapAndCap(int target, int h, int m, int s, int kept, string timer)
     {
         Site.Start();
