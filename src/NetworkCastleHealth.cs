@@ -76,7 +76,7 @@ public class NetworkCastleHealth : Photon.MonoBehaviour
         while (true)
         {
             yield return new WaitForSeconds(1);
-            disconnectTimerYou = 30 - Mathf.FloorToInt(Time.time - pauseStart);
+            disconnectTimerYou = disconnectTimerMaxYou - Mathf.FloorToInt(Time.time - pauseStart);
             disConTimerYou.text = disconnectTimerYou.ToString();
             
             if (disconnectTimerYou <= 0)
@@ -84,7 +84,7 @@ public class NetworkCastleHealth : Photon.MonoBehaviour
                 disConTimerYou.text = "0";
                 yield return new WaitForSeconds(1);
                 disconnectedYou.SetActive(false);
-                waitingReconnect = false;
+                waitingReconnectYou = false;
                 castleHealth.LoseTheGame();
                 yield break;
             }
@@ -98,7 +98,8 @@ public class NetworkCastleHealth : Photon.MonoBehaviour
             yield return new WaitForSeconds(1);
             if (PhotonNetwork.room != null)
             {
-                if (PhotonNetwork.room.PlayerCount < 2 && !waitingReconnect)
+                // Once the match has ended (CastleHealth disabled), an opponent leaving gives no win.
+                if (PhotonNetwork.room.PlayerCount < 2 && !waitingReconnect && castleHealth.enabled)
                 {
                     waitingReconnect = true;
                     StartCoroutine("OpponentdisConnected");

@@ -118,16 +118,19 @@ public class MultiplayerTests : GameTest
     }
 
     [Fact]
-    public void PrivateMatch_NameOfAListedRoomWithSpace_JoinsIt()
+    public void PrivateMatch_NameOfAListedRoomWithSpace_JoinsIt_PlaysItsMode()
     {
         PhotonServer.Opponent.CreateRoom("open", Mode(1));
         OpenPrivateMatch("open");
         Assert.Equal("Choose Game Mode", Host.Read("CreatePrivateInfo"));
-        Host.Tap("RandomMode1");
+        Host.Tap("RandomMode2");
         Host.Tap("AcceptPrivateMatch");
         Host.Wait(0.1f);
         Assert.Same(PhotonServer.Opponent.Room, PhotonNetwork.room);
         Assert.Equal(2, PhotonNetwork.room.PlayerCount);
+        Op.RPC("MultiplayerPanel", "GoToGamePage");
+        Host.Wait(0.1f);
+        Assert.Equal(1, G.gameMode);
     }
 
     [Fact]
@@ -332,6 +335,11 @@ public class MultiplayerTests : GameTest
         Op.RPC("CastleHealth", "CloseThisGame");
         Host.Wait(0.1f);
         Assert.NotNull(Host.Find("LosePanel"));
+        Assert.Equal(1, AvatarInformation.information.avatarIDstarsMultiplayer);
+        // The opponent then leaves: the ended match gives no win.
+        Op.Leave();
+        Host.Wait(8);
+        Assert.Null(Host.Find("WinPanel"));
         Assert.Equal(1, AvatarInformation.information.avatarIDstarsMultiplayer);
     }
 }
