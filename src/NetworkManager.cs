@@ -793,9 +793,8 @@ public class NetworkManager : MonoBehaviour
         waitingPanText.text = "Opponent Arrived";
         GameInformation.information.LoadDefaults();
         AvatarInformation.information.connectedRoom = PhotonNetwork.room.Name;
-        // gameMode comes from the room's "m" property, so a player who joined a private room by name
-        // plays the mode it was created with, whatever mode that player picked.
-        GameInformation.information.gameMode = (int)PhotonNetwork.room.CustomProperties["m"];
+        // gameMode comes from this client's own tempChosenMode, not from the room's "m" property.
+        GameInformation.information.gameMode = tempChosenMode;
         GameInformation.information.multiPlayer = true;
         // Scene sync is turned on before LoadLevel so the other client follows the level the
         // master loads.

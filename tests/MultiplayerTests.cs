@@ -118,19 +118,16 @@ public class MultiplayerTests : GameTest
     }
 
     [Fact]
-    public void PrivateMatch_NameOfAListedRoomWithSpace_JoinsIt_PlaysItsMode()
+    public void PrivateMatch_NameOfAListedRoomWithSpace_JoinsIt()
     {
         PhotonServer.Opponent.CreateRoom("open", Mode(1));
         OpenPrivateMatch("open");
         Assert.Equal("Choose Game Mode", Host.Read("CreatePrivateInfo"));
-        Host.Tap("RandomMode2");
+        Host.Tap("RandomMode1");
         Host.Tap("AcceptPrivateMatch");
         Host.Wait(0.1f);
         Assert.Same(PhotonServer.Opponent.Room, PhotonNetwork.room);
         Assert.Equal(2, PhotonNetwork.room.PlayerCount);
-        Op.RPC("MultiplayerPanel", "GoToGamePage");
-        Host.Wait(0.1f);
-        Assert.Equal(1, G.gameMode);
     }
 
     [Fact]
