@@ -333,5 +333,10 @@ public class MultiplayerTests : GameTest
         Host.Wait(0.1f);
         Assert.NotNull(Host.Find("LosePanel"));
         Assert.Equal(1, AvatarInformation.information.avatarIDstarsMultiplayer);
+        // The opponent then leaves: the ended match gives no win.
+        Op.Leave();
+        Host.Wait(8);
+        Assert.Null(Host.Find("WinPanel"));
+        Assert.Equal(1, AvatarInformation.information.avatarIDstarsMultiplayer);
     }
 }
