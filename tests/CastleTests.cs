@@ -6,7 +6,7 @@ using UnityEngine;
 using UnityEngine.Advertisements;
 using Xunit;
 
-/// <summary>Jobs 13 (castle levels), 15 (turret bases and turrets), 16 (turrets fire), 20 (win and lose), 23 (nukes), and their rules.</summary>
+/// <summary>Castle levels, turret bases and turrets, turrets firing, win and lose, nukes, and their rules.</summary>
 public class CastleTests : GameTest
 {
     static GameInformation G => GameInformation.information;
@@ -51,7 +51,7 @@ public class CastleTests : GameTest
     }
 
     [Fact]
-    public void Job13_CastleLevels_BuildLevel_RaisesHealth_ShowsCastle_NextCosts_Achievement_SendMinions()
+    public void CastleLevels_BuildLevel_RaisesHealth_ShowsCastle_NextCosts_Achievement_SendMinions()
     {
         Host.Load(1);
         Assert.Equal("Build Castle Level 1", Host.Read("CastleName"));
@@ -108,7 +108,7 @@ public class CastleTests : GameTest
     }
 
     [Fact]
-    public void Job15_Turrets_BuyBase_Build_Upgrade_Sell()
+    public void Turrets_BuyBase_Build_Upgrade_Sell()
     {
         Host.Load(1);
         CastleTo(2);
@@ -166,7 +166,7 @@ public class CastleTests : GameTest
         Assert.Empty(PlayerLoop.Errors);
     }
 
-    // Price base x round(1.5^count): 20, 40, 40, 60; castle level 2, 4, 6, 7 needed (the first base: the job test).
+    // Price base x round(1.5^count): 20, 40, 40, 60; castle level 2, 4, 6, 7 needed (the first base: Turrets_BuyBase_Build_Upgrade_Sell).
     [Fact]
     public void TurretBases_ThirdBase_RoundedPrice_RefusedBelowItsCastleLevel()
     {
@@ -218,7 +218,7 @@ public class CastleTests : GameTest
     }
 
     [Fact]
-    public void Job16_TurretsFire_CrossbowShootsAnEnemyOnItsHalf()
+    public void TurretsFire_CrossbowShootsAnEnemyOnItsHalf()
     {
         Host.Load(1);
         BuildTurret(0);
@@ -309,7 +309,7 @@ public class CastleTests : GameTest
     }
 
     [Fact]
-    public void Job20_Win_GoldIncomeEvery5s_OpponentsCastleFalls_WinPanelStarsXp()
+    public void Win_GoldIncomeEvery5s_OpponentsCastleFalls_WinPanelStarsXp()
     {
         Host.Load(1);
         CastleTo(1);
@@ -331,7 +331,7 @@ public class CastleTests : GameTest
     }
 
     [Theory]
-    [InlineData(18, 0, new[] { 1, 2 }, 2, 1200)]  // below 75 %: 2 stars, (1+1)*(2+1)*100 a star (full castle: the job test)
+    [InlineData(18, 0, new[] { 1, 2 }, 2, 1200)]  // below 75 %: 2 stars, (1+1)*(2+1)*100 a star (full castle: Win_GoldIncomeEvery5s_OpponentsCastleFalls_WinPanelStarsXp)
     [InlineData(25, 3, new[] { 0, 0 }, 3, 0)]     // no better than before: no XP
     public void Win_StarsByCastleHealth_XpOnlyForABetterResult(float health, int had, int[] dif, int stars, float xp)
     {
@@ -393,7 +393,7 @@ public class CastleTests : GameTest
     }
 
     [Fact]
-    public void Job23_Nuke_SiloFires_NukeHitsTheOpponentsCastle_Explodes()
+    public void Nuke_SiloFires_NukeHitsTheOpponentsCastle_Explodes()
     {
         Host.Load(1);
         Host.Wait(0.1f);

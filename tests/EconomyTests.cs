@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 9-12 (taps, tools, workers), 14 (selling), 22 (power-ups) and 27 (save and resume), and their rules.</summary>
+/// <summary>Taps, tools, workers, selling, power-ups and save and resume, and their rules.</summary>
 public class EconomyTests : GameTest
 {
     static GameInformation G => GameInformation.information;
@@ -16,9 +16,9 @@ public class EconomyTests : GameTest
         G.pick = G.wood = G.water = G.stone = G.iron = G.gold = G.diamond = amount;
     }
 
-    // Job 9: tapping the mine gives picks, lights the mine and throws a floating find; a pickaxe lets taps find stone.
+    // tapping the mine gives picks, lights the mine and throws a floating find; a pickaxe lets taps find stone.
     [Fact]
-    public void Job09_TapForPicksAndFinds()
+    public void TapForPicksAndFinds()
     {
         Host.Load(1);
         Assert.True(Host.Tap("PickButton"));
@@ -47,7 +47,7 @@ public class EconomyTests : GameTest
     }
 
     // Finds by pickaxe tier: with every find certain (value 1), a tier finds its own rarest resource, as many as the picks
-    // (tier 1, stone, is the job test's find).
+    // (tier 1, stone, is TapForPicksAndFinds' find).
     [Theory]
     [InlineData(0, "Pick")]
     [InlineData(2, "Iron")]
@@ -66,9 +66,9 @@ public class EconomyTests : GameTest
             Assert.Equal(r == found ? "3" : "0", Host.Read(r + "Text"));
     }
 
-    // Job 10: wood and water taps, and the resource texts formatted by CurrencyConverter.
+    // wood and water taps, and the resource texts formatted by CurrencyConverter.
     [Fact]
-    public void Job10_TapWoodAndWater()
+    public void TapWoodAndWater()
     {
         Host.Load(1);
         Host.Tap("WoodButton");
@@ -94,9 +94,9 @@ public class EconomyTests : GameTest
         Assert.Empty(PlayerLoop.Errors);
     }
 
-    // Job 11: pickaxes and axes raise the per-tap values and swap the tool pictures; a full pair raises the sword.
+    // pickaxes and axes raise the per-tap values and swap the tool pictures; a full pair raises the sword.
     [Fact]
-    public void Job11_ToolUpgrades()
+    public void ToolUpgrades()
     {
         Host.Load(1);
         Give(1000);
@@ -161,9 +161,9 @@ public class EconomyTests : GameTest
         Assert.Empty(PlayerLoop.Errors);
     }
 
-    // Job 12: auto miners, harvesters and pumps are bought, shown on the castle and counted; pumps pour water each second.
+    // auto miners, harvesters and pumps are bought, shown on the castle and counted; pumps pour water each second.
     [Fact]
-    public void Job12_Workers()
+    public void Workers()
     {
         Host.Load(1);
         Give(100);
@@ -205,9 +205,9 @@ public class EconomyTests : GameTest
         Assert.Equal(1000 - 20 - 40 - 80, G.pick);
     }
 
-    // Job 14: selling takes whole batches away; the coins arrive with the floater; the rate panel; selling everything.
+    // selling takes whole batches away; the coins arrive with the floater; the rate panel; selling everything.
     [Fact]
-    public void Job14_Selling()
+    public void Selling()
     {
         Host.Load(1);
         G.pick = 120;
@@ -237,7 +237,7 @@ public class EconomyTests : GameTest
         Assert.Empty(PlayerLoop.Errors);
     }
 
-    // Sell batches: the batch is 50 * 2^castle level / the resource's value; only whole batches go (picks at level 0: the job test).
+    // Sell batches: the batch is 50 * 2^castle level / the resource's value; only whole batches go (picks at level 0: Selling).
     [Theory]
     [InlineData(3, "Pick", 95, 0, 95)]       // a batch of 400: nothing sold, no floater
     [InlineData(2, "Iron", 45, 2, 5)]        // 200 / 10 = 20 a coin
@@ -256,9 +256,9 @@ public class EconomyTests : GameTest
         Assert.Equal(coins, G.goldCoins);
     }
 
-    // Job 22: double tap doubles the per-tap values for its time; tower charge raises the turrets for its time.
+    // double tap doubles the per-tap values for its time; tower charge raises the turrets for its time.
     [Fact]
-    public void Job22_PowerUps()
+    public void PowerUps()
     {
         Host.Load(1);
         Assert.False(Shown("DoubleTapButton"));   // none owned
@@ -310,9 +310,9 @@ public class EconomyTests : GameTest
         Assert.Equal(3, G.picksperclick);
     }
 
-    // Job 27: play, save with the screenshot, then start again from nothing: the saved game resumes.
+    // play, save with the screenshot, then start again from nothing: the saved game resumes.
     [Fact]
-    public void Job27_SaveAndResume()
+    public void SaveAndResume()
     {
         Host.Load(1);
         Assert.Equal(1, G.newGame);
@@ -379,7 +379,7 @@ public class EconomyTests : GameTest
         Assert.Equal(1f, G.pick);
     }
 
-    // Leaving the game (jobs 27 and 8), by the host's quit or the Exit button's Application.Quit, closes it as the engine
+    // Leaving the game, by the host's quit or the Exit button's Application.Quit, closes it as the engine
     // does: the focus-loss save keeps the last tap, and the quit-time saves count the launch.
     [Fact]
     public void LeavingTheGame_KeepsTheLastTapAndCountsTheLaunch()
@@ -430,7 +430,7 @@ public class EconomyTests : GameTest
         Assert.Equal(1, G.newGame);
     }
 
-    // Level L is reached at 50 * L * (L + 1) experience; one gain may pass several levels (one level: job 7's claim).
+    // Level L is reached at 50 * L * (L + 1) experience; one gain may pass several levels (one level: the multiplayer prize panel's claim).
     [Fact]
     public void ExperienceCanRaiseSeveralLevelsAtOnce()
     {

@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 17 (waves and bosses), 18 (minions), 19 (enemy AI), 21 (tap to shoot and crossbow), and their rules.</summary>
+/// <summary>Waves and bosses, minions, the enemy AI, tap to shoot and the crossbow, and their rules.</summary>
 public class EnemiesTests : GameTest
 {
     static GameInformation G => GameInformation.information;
@@ -39,7 +39,7 @@ public class EnemiesTests : GameTest
     }
 
     [Fact]
-    public void Job17_WavesAndBossWalkTheLaneAndHitTheCastle()
+    public void WavesAndBossWalkTheLaneAndHitTheCastle()
     {
         Host.Load(1);
         Host.Wait(1.5f);
@@ -65,7 +65,7 @@ public class EnemiesTests : GameTest
     }
 
     [Fact]
-    public void Job18_MinionsSpawnChargeABossCoolDownUpgradeAndFight()
+    public void MinionsSpawnChargeABossCoolDownUpgradeAndFight()
     {
         Host.Load(1);
         CastleLevel1AndOpenMinions(200);
@@ -105,7 +105,7 @@ public class EnemiesTests : GameTest
     }
 
     [Fact]
-    public void Job19_EnemyAIBuildsCastleBasesTurretsUpgradesAndSendsWaves()
+    public void EnemyAIBuildsCastleBasesTurretsUpgradesAndSendsWaves()
     {
         Host.Load(1);
         G.enemTier = 5;
@@ -131,7 +131,7 @@ public class EnemiesTests : GameTest
     }
 
     [Fact]
-    public void Job21_TapStrikesWithTheSword_ArmedCrossbowShootsBolts()
+    public void TapStrikesWithTheSword_ArmedCrossbowShootsBolts()
     {
         Host.Load(1);
         Host.Wait(4.5f);

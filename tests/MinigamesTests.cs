@@ -4,7 +4,7 @@ using UnityEngine.Advertisements;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 24 (UFM raider and ores), 25 (stone bonus game), 26 (prize wheel), 29 (small UI behaviours) and their rules.</summary>
+/// <summary>The UFM raider and ores, the stone bonus game, the prize wheel, small UI behaviours, and their rules.</summary>
 public class MinigamesTests : GameTest
 {
     static GameInformation GI => GameInformation.information;
@@ -32,7 +32,7 @@ public class MinigamesTests : GameTest
     }
 
     [Fact]
-    public void Job24_RaiderArrivesIsDefeatedAndLeavesOresToCollect()
+    public void RaiderArrivesIsDefeatedAndLeavesOresToCollect()
     {
         Host.Load(1);
         var ufm = Host.Find("UFM");
@@ -95,7 +95,7 @@ public class MinigamesTests : GameTest
     }
 
     [Fact]
-    public void Job25_StoneBonusGameBreaksStonesForPrizesUntilTheTimerEnds()
+    public void StoneBonusGameBreaksStonesForPrizesUntilTheTimerEnds()
     {
         Host.Load(1);
         Assert.True(Host.Tap("BonusGameButton"));
@@ -176,7 +176,7 @@ public class MinigamesTests : GameTest
     [Theory]
     [InlineData(ShowResult.Finished, "+++")]
     [InlineData(ShowResult.Skipped, "+")]
-    public void Job26_WheelAfterTheVideoSpinsPaysOnceAndCloses(ShowResult video, string mark)
+    public void WheelAfterTheVideoSpinsPaysOnceAndCloses(ShowResult video, string mark)
     {
         Advertisement.viewerResult = video;
         Host.Load(1);
@@ -251,7 +251,7 @@ public class MinigamesTests : GameTest
     }
 
     [Fact]
-    public void Job29_SmallUiBehaviours()
+    public void SmallUiBehaviours()
     {
         Host.Load(1);
         var menu = Host.Find("DropDownMenu").transform;

@@ -4,7 +4,7 @@ using UnityEngine.SceneManagement;
 using Xunit;
 using Hashtable = ExitGames.Client.Photon.Hashtable;
 
-/// <summary>Jobs 6 (lobby) and 28 (match), the second player played by the Photon stand-in's opponent.</summary>
+/// <summary>The lobby and the match, the second player played by the Photon stand-in's opponent.</summary>
 public class MultiplayerTests : GameTest
 {
     const string LobbyButton = "MultiplayerButton";
@@ -23,7 +23,7 @@ public class MultiplayerTests : GameTest
     }
 
     [Fact]
-    public void Job06_Lobby_PlayersOnlinePerMode_RandomMatch_OpponentArrives_GamePageLoadsMultiplayer()
+    public void Lobby_PlayersOnlinePerMode_RandomMatch_OpponentArrives_GamePageLoadsMultiplayer()
     {
         PhotonServer.AddRoom("busy", Mode(1), 2);
         PhotonServer.AddRoom("waiting", Mode(2), 1);
@@ -213,7 +213,7 @@ public class MultiplayerTests : GameTest
     static Transform Holder(string turretBase) => Host.Find(turretBase).GetComponent<TurretBaseController>().turretHolder;
 
     [Fact]
-    public void Job28_Match_MovesGoBothWays_OpponentLeaves_CountdownEndsInAWin()
+    public void Match_MovesGoBothWays_OpponentLeaves_CountdownEndsInAWin()
     {
         StartMatch();
         string me = PhotonNetwork.player.NickName;

@@ -6,7 +6,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Start-page jobs 1-5, 7 and 8, played through scene 0, then the rules they rest on.</summary>
+/// <summary>The start page, played through scene 0, then the rules they rest on.</summary>
 public class StartPageTests : GameTest
 {
     const string Castle = GPGSIDs.leaderboard_castle_levels_built, Ufm = GPGSIDs.leaderboard_ufm_defeated;
@@ -28,7 +28,7 @@ public class StartPageTests : GameTest
     static bool Reported(string id) => PlayGamesPlatform.Achievements.TryGetValue(id, out double p) && p >= 100;
 
     [Fact]
-    public void Job01_SignInAtLaunch_AchievementAndLeaderboardScreens()
+    public void SignInAtLaunch_AchievementAndLeaderboardScreens()
     {
         Launch();
         Assert.True(Score.playerAuthenticated);
@@ -80,7 +80,7 @@ public class StartPageTests : GameTest
     }
 
     [Fact]
-    public void Job02_LeaderboardPanels_RowsByTimeScope_ChangeBoard_NoScoresYet()
+    public void LeaderboardPanels_RowsByTimeScope_ChangeBoard_NoScoresYet()
     {
         DateTime now = DateTime.Now;
         PlayGamesPlatform.AddScore(Castle, "ann", "Ann", 50, now, true);
@@ -171,7 +171,7 @@ public class StartPageTests : GameTest
     }
 
     [Fact]
-    public void Job03_StatsKeptAcrossLaunches_OnlyPositiveCountersPosted_Milestones()
+    public void StatsKeptAcrossLaunches_OnlyPositiveCountersPosted_Milestones()
     {
         Launch();
         Assert.Equal(1, Score.gameOpened);
@@ -230,7 +230,7 @@ public class StartPageTests : GameTest
     [InlineData("1.0", true, false, "Version : 1.0")] // latest: buttons hidden, version stored
     [InlineData("1.1", true, true, "Old")]            // older: buttons shown
     [InlineData(null, false, false, "")]              // no site: hidden, nothing stored, prize cycle idle
-    public void Job04_VersionCheck(string latest, bool site, bool buttons, string stored)
+    public void VersionCheck(string latest, bool site, bool buttons, string stored)
     {
         if (site) Site.Start();
         Site.LatestVersion = latest;
@@ -268,7 +268,7 @@ public class StartPageTests : GameTest
     }
 
     [Fact]
-    public void Job05_PrizeCycle_ServerTime_Countdown_PrizeEnemy_Prize_Restarts()
+    public void PrizeCycle_ServerTime_Countdown_PrizeEnemy_Prize_Restarts()
     {
         Site.Start();
         Site.Now = () => new DateTime(2026, 1, 5, 12, 0, 0, DateTimeKind.Local);
@@ -327,7 +327,7 @@ public class StartPageTests : GameTest
     }
 
     [Fact]
-    public void Job07_MultiplayerPrizePanel_ClaimGivesExperienceOnce()
+    public void MultiplayerPrizePanel_ClaimGivesExperienceOnce()
     {
         Launch();
         AvatarInformation.information.avatarIDstarsMultiplayer = 15;
@@ -373,7 +373,7 @@ public class StartPageTests : GameTest
     }
 
     [Fact]
-    public void Job08_Extras_TargetsBullets_Console_Links_Tweet_ScreenShot_Exit()
+    public void Extras_TargetsBullets_Console_Links_Tweet_ScreenShot_Exit()
     {
         Launch();
         Assert.True(Host.Tap("StartTarget1"));
