@@ -137,15 +137,15 @@ public class StartMenuPrizeManager : MonoBehaviour
         // Float Random.Range includes its max, and the 0.01 keeps the floor below Length. For
         // example, 3 prefabs give [0, 2.99], which floors to 0..2.
         int enemy = Mathf.FloorToInt(Random.Range(0, enemyPrefabs.Length - 0.01f));
-        GameObject tempPipe = Instantiate(enemyPrefabs[enemy], Vector3.zero, Quaternion.identity);
+        GameObject prizeEnemy = Instantiate(enemyPrefabs[enemy], Vector3.zero, Quaternion.identity);
         // worldPositionStays false keeps the prefab's local layout under the holder.
-        tempPipe.transform.SetParent(enemHolder, false);
-        tempPipe.transform.localScale = new Vector3(1, 1, 1);
+        prizeEnemy.transform.SetParent(enemHolder, false);
+        prizeEnemy.transform.localScale = new Vector3(1, 1, 1);
         // The slider range is set to the starting health so later health values map onto it.
-        tempPipe.GetComponent<Enemy>()._slider.maxValue = tempPipe.GetComponent<Enemy>().health;
-        InfoPanel.info.CreateEnemProp(5, tempPipe.GetComponent<Enemy>().myImage, 0, false);
-        tempPipe.GetComponent<Enemy>()._healthText.text = tempPipe.GetComponent<Enemy>().health.ToString("F1");
-        tempPipe.GetComponent<Enemy>().PlayAudio(1);
+        prizeEnemy.GetComponent<Enemy>()._slider.maxValue = prizeEnemy.GetComponent<Enemy>().health;
+        InfoPanel.info.CreateEnemProp(5, prizeEnemy.GetComponent<Enemy>().myImage, 0, false);
+        prizeEnemy.GetComponent<Enemy>()._healthText.text = prizeEnemy.GetComponent<Enemy>().health.ToString("F1");
+        prizeEnemy.GetComponent<Enemy>().PlayAudio(1);
     }
 
     public void DamageEnemy()
