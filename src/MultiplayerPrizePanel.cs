@@ -65,7 +65,7 @@ public class MultiplayerPrizePanel : MonoBehaviour
 
             InfoPanel.info.ThrowStars(butHolder.GetChild(but).position, 10);
 
-            GameObject newFloater = (GameObject)Instantiate(floaterPrefab, butHolder.GetChild(but).position, Quaternion.identity);
+            GameObject newFloater = Instantiate(floaterPrefab, butHolder.GetChild(but).position, Quaternion.identity);
             newFloater.transform.SetParent(transform);
             newFloater.transform.localScale = Vector3.one;
             newFloater.GetComponent<Text>().text = "+ " + prizes[but] + " XP";
