@@ -153,20 +153,20 @@ public class VersionCheckMY : MonoBehaviour
             yield break;
         }
 
-        System.TimeZone timmi = System.TimeZone.CurrentTimeZone;
-        int times = 0;
-        string tim = nuDate.TimeOfDay.ToString();
+        System.TimeZone timeZone = System.TimeZone.CurrentTimeZone;
+        int serverTime = 0;
+        string timeOfDay = nuDate.TimeOfDay.ToString();
         // Digits of "hh:mm:ss" are read as one number, so 13:45:30 becomes 134530. All prize times
         // use these units.
-        times = IntParseFast(tim);
-        if (times == 0)
+        serverTime = IntParseFast(timeOfDay);
+        if (serverTime == 0)
         {
             yield return null;
         }
 
-        AvatarInformation.information.prizeTimeNow = times;
-        ExtraSaves.info.internetStartTimeDifference = times - ExtraSaves.info.internetStartTimeLast;
-        ExtraSaves.info.internetStartTimeLast = times;
+        AvatarInformation.information.prizeTimeNow = serverTime;
+        ExtraSaves.info.internetStartTimeDifference = serverTime - ExtraSaves.info.internetStartTimeLast;
+        ExtraSaves.info.internetStartTimeLast = serverTime;
         // In these units 240000 is the value midnight would have if the day continued. A target
         // set before midnight stays ahead of an early-morning now.
         if (AvatarInformation.information.prizeTimeNow < 60000 && AvatarInformation.information.prizeTimeGet > 240000)
@@ -175,9 +175,9 @@ public class VersionCheckMY : MonoBehaviour
         }
         // A new target is set when none exists (0 or reset) or when the device time zone name has
         // changed.
-        if (AvatarInformation.information.prizeTimeGet <= 0 || AvatarInformation.information.prizeTimezone != timmi.StandardName)
+        if (AvatarInformation.information.prizeTimeGet <= 0 || AvatarInformation.information.prizeTimezone != timeZone.StandardName)
         {
-            AvatarInformation.information.prizeTimezone = timmi.StandardName;
+            AvatarInformation.information.prizeTimezone = timeZone.StandardName;
             AvatarInformation.information.prizeTimeGet = AvatarInformation.information.prizeTimeNow + prizeTime;
         }
         prizeMan.gotTime = true;
