@@ -142,11 +142,11 @@ public class ScoreManagerMy : MonoBehaviour
             playerAuthenticated = true;
             
 
-            string s = Social.localUser.userName;
+            string userName = Social.localUser.userName;
             // The name is added only if it is not already stored, so repeated sign-ins do not
             // create duplicate entries.
-            if (!ExtraSaves.info.userNames.Contains (s)) {
-                ExtraSaves.info.userNames.Add (s);
+            if (!ExtraSaves.info.userNames.Contains (userName)) {
+                ExtraSaves.info.userNames.Add (userName);
             }
 
             // Scores gathered while signed out are posted as soon as sign-in succeeds.
@@ -724,11 +724,11 @@ public class ScoreManagerMy : MonoBehaviour
     IEnumerator WaitPics0 (IUserProfile[] profiles0) {
 
         int i = 0;
-        Texture2D text = null;
+        Texture2D image = null;
 
         // Reads every profile image once before waiting on them below.
         for (i = 0; i < profiles0.Length; i++) {
-            text = profiles0 [i].image;
+            image = profiles0 [i].image;
         }
 
         // WaitUntil checks again every frame until every profile has an image, for at most five
@@ -736,17 +736,17 @@ public class ScoreManagerMy : MonoBehaviour
         float waitEnd = Time.time + 5;
         yield return new WaitUntil (() => {
 
-            int k = 0;
+            int missing = 0;
 
             for (i = 0; i < profiles0.Length; i++) {
 
                 if (profiles0 [i].image == null) {
-                    k++;
+                    missing++;
                 }
 
             } 
 
-            return k == 0 || Time.time > waitEnd;
+            return missing == 0 || Time.time > waitEnd;
 
         });
 
@@ -754,16 +754,16 @@ public class ScoreManagerMy : MonoBehaviour
 
             // Each row is the player name and the score on two lines, for example "Name\n1500". It
             // relies on the index alignment set up in UsersLoadedCallback0.
-            string s = loadedUsers0 [i].userName + "\n" + tempHighScores0[i];
+            string row = loadedUsers0 [i].userName + "\n" + tempHighScores0[i];
 
-            HighScores0.Add (s);
+            HighScores0.Add (row);
 
-            Texture2D t = loadedUsers0 [i].image;
-            if (t == null) {
-                t = new Texture2D (96, 96);
+            Texture2D picture = loadedUsers0 [i].image;
+            if (picture == null) {
+                picture = new Texture2D (96, 96);
             }
 
-            highScoreTexs0.Add (t);
+            highScoreTexs0.Add (picture);
 
             // friendsList0 holds 1 for a friend and 0 otherwise, at the same index as the row and
             // its picture.
@@ -880,42 +880,42 @@ public class ScoreManagerMy : MonoBehaviour
     IEnumerator WaitPics1 (IUserProfile[] profiles1) {
 
         int i = 0;
-        Texture2D text = null;
+        Texture2D image = null;
 
         for (i = 0; i < profiles1.Length; i++) {
-            text = profiles1 [i].image;
+            image = profiles1 [i].image;
         }
 
         // Waits for every picture to arrive, for at most five seconds; a missing one is left blank.
         float waitEnd = Time.time + 5;
         yield return new WaitUntil (() => {
 
-            int k = 0;
+            int missing = 0;
 
             for (i = 0; i < profiles1.Length; i++) {
 
                 if (profiles1 [i].image == null) {
-                    k++;
+                    missing++;
                 }
 
             } 
 
-            return k == 0 || Time.time > waitEnd;
+            return missing == 0 || Time.time > waitEnd;
 
         });
 
         for (i = 0; i < loadedUsers1.Length; i++) {
 
-            string s = loadedUsers1 [i].userName + "\n" + tempHighScores1[i];
+            string row = loadedUsers1 [i].userName + "\n" + tempHighScores1[i];
 
-            HighScores1.Add (s);
+            HighScores1.Add (row);
 
-            Texture2D t = loadedUsers1 [i].image;
-            if (t == null) {
-                t = new Texture2D (96, 96);
+            Texture2D picture = loadedUsers1 [i].image;
+            if (picture == null) {
+                picture = new Texture2D (96, 96);
             }
 
-            highScoreTexs1.Add (t);
+            highScoreTexs1.Add (picture);
 
             if (loadedUsers1 [i].isFriend) {
                 friendsList1.Add (1);
@@ -1033,42 +1033,42 @@ public class ScoreManagerMy : MonoBehaviour
     IEnumerator WaitPics2 (IUserProfile[] profiles2) {
 
         int i = 0;
-        Texture2D text = null;
+        Texture2D image = null;
 
         for (i = 0; i < profiles2.Length; i++) {
-            text = profiles2 [i].image;
+            image = profiles2 [i].image;
         }
 
         // Waits for every picture to arrive, for at most five seconds; a missing one is left blank.
         float waitEnd = Time.time + 5;
         yield return new WaitUntil (() => {
 
-            int k = 0;
+            int missing = 0;
 
             for (i = 0; i < profiles2.Length; i++) {
 
                 if (profiles2 [i].image == null) {
-                    k++;
+                    missing++;
                 }
 
             } 
 
-            return k == 0 || Time.time > waitEnd;
+            return missing == 0 || Time.time > waitEnd;
 
         });
 
         for (i = 0; i < loadedUsers2.Length; i++) {
 
-            string s = loadedUsers2 [i].userName + "\n" + tempHighScores2[i];
+            string row = loadedUsers2 [i].userName + "\n" + tempHighScores2[i];
 
-            HighScores2.Add (s);
+            HighScores2.Add (row);
 
-            Texture2D t = loadedUsers2 [i].image;
-            if (t == null) {
-                t = new Texture2D (96, 96);
+            Texture2D picture = loadedUsers2 [i].image;
+            if (picture == null) {
+                picture = new Texture2D (96, 96);
             }
 
-            highScoreTexs2.Add (t);
+            highScoreTexs2.Add (picture);
 
             if (loadedUsers2 [i].isFriend) {
                 friendsList2.Add (1);
