@@ -614,7 +614,7 @@ public class ScoreManagerMy : MonoBehaviour
     /// <summary>
     /// fetch top scores
     /// </summary>
-    public void GetTopScores0(int scor) {
+    public void GetTopScores0(int board) {
 
         if (IsAuthenticated () == false) {
             AuthenticatePlayer ();
@@ -629,8 +629,7 @@ public class ScoreManagerMy : MonoBehaviour
 
         scoresLoaded0 = false;
 
-        // scor is an index into leaderBoards and must be between 0 and 4.
-        int sc = scor;
+        // board is an index into leaderBoards and must be between 0 and 4.
 
         HighScores0 = new List<string> ();
         tempHighScores0 = new List<string> ();
@@ -641,7 +640,7 @@ public class ScoreManagerMy : MonoBehaviour
 
         ILeaderboard leaderboard0 = Social.CreateLeaderboard ();
 
-        leaderboard0.id = leaderBoards[sc];
+        leaderboard0.id = leaderBoards[board];
         // The three fetch methods differ only in time scope: 0 uses Today, 1 uses Week and 2 uses
         // AllTime.
         leaderboard0.timeScope = TimeScope.Today;
@@ -780,7 +779,7 @@ public class ScoreManagerMy : MonoBehaviour
     /// <summary>
     /// fetch top scores
     /// </summary>
-    public void GetTopScores1(int scor) {
+    public void GetTopScores1(int board) {
 
         if (IsAuthenticated () == false) {
             AuthenticatePlayer ();
@@ -794,8 +793,6 @@ public class ScoreManagerMy : MonoBehaviour
         // This is the busy flag for the weekly fetch. It follows the same rules as GetTopScores0.
         scoresLoaded1 = false;
 
-        int sc = scor;
-
         HighScores1 = new List<string> ();
         tempHighScores1 = new List<string> ();
         friendsList1 = new List<int> ();
@@ -805,7 +802,7 @@ public class ScoreManagerMy : MonoBehaviour
 
         ILeaderboard leaderboard1 = Social.CreateLeaderboard ();
 
-        leaderboard1.id = leaderBoards[sc];
+        leaderboard1.id = leaderBoards[board];
         leaderboard1.timeScope = TimeScope.Week;
         leaderboard1.userScope = UserScope.Global;
 
@@ -931,7 +928,7 @@ public class ScoreManagerMy : MonoBehaviour
     /// <summary>
     /// fetch top scores
     /// </summary>
-    public void GetTopScores2(int scor) {
+    public void GetTopScores2(int board) {
 
         if (IsAuthenticated () == false) {
             AuthenticatePlayer ();
@@ -947,8 +944,6 @@ public class ScoreManagerMy : MonoBehaviour
         // GetTopScores0.
         scoresLoaded2 = false;
 
-        int sc = scor;
-
         HighScores2 = new List<string> ();
         tempHighScores2 = new List<string> ();
         friendsList2 = new List<int> ();
@@ -958,7 +953,7 @@ public class ScoreManagerMy : MonoBehaviour
 
         ILeaderboard leaderboard2 = Social.CreateLeaderboard ();
 
-        leaderboard2.id = leaderBoards[sc];
+        leaderboard2.id = leaderBoards[board];
         leaderboard2.timeScope = TimeScope.AllTime;
         leaderboard2.userScope = UserScope.Global;
 
