@@ -325,10 +325,10 @@ public class ScoreManagerMy : MonoBehaviour
 
 
         LeaderboardScoreData ld = new LeaderboardScoreData (ldb);
-        long l = ld.PlayerScore.value;
+        long playerScore = ld.PlayerScore.value;
 
 
-        if (castleLevelsBuilt > l) {
+        if (castleLevelsBuilt > playerScore) {
             return true;
         }
 
@@ -341,10 +341,10 @@ public class ScoreManagerMy : MonoBehaviour
         string ldb = leaderBoards[1];
 
         LeaderboardScoreData ld = new LeaderboardScoreData (ldb);
-        long l = ld.PlayerScore.value;
+        long playerScore = ld.PlayerScore.value;
 
 
-        if (ufmDefeated > l) {
+        if (ufmDefeated > playerScore) {
             return true;
         }
 
@@ -357,10 +357,10 @@ public class ScoreManagerMy : MonoBehaviour
         string ldb = leaderBoards[2];
 
         LeaderboardScoreData ld = new LeaderboardScoreData (ldb);
-        long l = ld.PlayerScore.value;
+        long playerScore = ld.PlayerScore.value;
 
 
-        if (resourcesTapped > l) {
+        if (resourcesTapped > playerScore) {
             return true;
         }
 
@@ -373,10 +373,10 @@ public class ScoreManagerMy : MonoBehaviour
         string ldb = leaderBoards[3];
 
         LeaderboardScoreData ld = new LeaderboardScoreData (ldb);
-        long l = ld.PlayerScore.value;
+        long playerScore = ld.PlayerScore.value;
 
 
-        if (minionsDefeated > l) {
+        if (minionsDefeated > playerScore) {
             return true;
         }
 
@@ -389,10 +389,10 @@ public class ScoreManagerMy : MonoBehaviour
         string ldb = leaderBoards[4];
 
         LeaderboardScoreData ld = new LeaderboardScoreData (ldb);
-        long l = ld.PlayerScore.value;
+        long playerScore = ld.PlayerScore.value;
 
 
-        if (multiplayerOpsDefeated > l) {
+        if (multiplayerOpsDefeated > playerScore) {
             return true;
         }
 
