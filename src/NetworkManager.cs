@@ -7,7 +7,7 @@ using ExitGames.Client.Photon;
 
 public class NetworkManager : MonoBehaviour
 {
-    [UnityEngine.HeaderAttribute("Available Rooms")]
+    [Header("Available Rooms")]
     RoomInfo[] romInfo = new RoomInfo[0];
     public int readyPlayers;
     [SerializeField]
@@ -39,11 +39,11 @@ public class NetworkManager : MonoBehaviour
     int minCharAmount = 6;
     int maxCharAmount = 10;
 
-    [UnityEngine.HeaderAttribute("Google Play User")]
+    [Header("Google Play User")]
     string userName = string.Empty;
     string userID = string.Empty;
 
-    [UnityEngine.HeaderAttribute("Leaderboard")]
+    [Header("Leaderboard")]
     public Transform[] scoreHolder;
     public GameObject scoreButPrefab;
     List<List<string>> multiplayerGamesWon = new List<List<string>>();
@@ -108,8 +108,8 @@ public class NetworkManager : MonoBehaviour
 
     void GetPlayersInGamemode()
     {
-        RoomInfo[] rm = PhotonNetwork.GetRoomList();
-        Debug.Log("Checking Players in Rooms : " + rm.Length);
+        RoomInfo[] rooms = PhotonNetwork.GetRoomList();
+        Debug.Log("Checking Players in Rooms : " + rooms.Length);
         // Counts are rebuilt from zero each tick; without this reset they would accumulate every
         // second.
         for (int k = 0; k < curPlayersOnline.Length; k++)
@@ -118,16 +118,16 @@ public class NetworkManager : MonoBehaviour
         }
         // Only visible rooms are counted, so private rooms (created hidden) and random rooms
         // already hidden once full add nothing to the per-mode totals.
-        for (int j = 0; j < rm.Length; j++)
+        for (int j = 0; j < rooms.Length; j++)
         {
-            if (rm[j].IsVisible)
+            if (rooms[j].IsVisible)
             {
                 // The "m" value is read as an int and used directly as an index into
                 // curPlayersOnline, so every visible room must carry a mode in
                 // 0..playersOnline.Length-1 or this line throws.
-                int gamemode = (int)rm[j].CustomProperties[CreateRoomPropertiesForLobby()[0]];
+                int gamemode = (int)rooms[j].CustomProperties[CreateRoomPropertiesForLobby()[0]];
                 Debug.Log("Got gamemode : (" + gamemode + ")");
-                int players = rm[j].PlayerCount;
+                int players = rooms[j].PlayerCount;
                 curPlayersOnline[gamemode] += players;
                 Debug.Log("Adding player to room : " + gamemode + " / Players : " + players);
             }
@@ -176,7 +176,6 @@ public class NetworkManager : MonoBehaviour
 
     public void CreateRoom(string nam, int gamemode)
     {
-        int gamemodeK = gamemode;
         RoomOptions options = new RoomOptions();
         // Private rooms are hidden from the lobby list, so they can only be reached by typing the
         // exact name; JoinOrCreate lets both players enter the same name and the second one joins.
@@ -433,62 +432,62 @@ public class NetworkManager : MonoBehaviour
     }
 
 
-    public void ChangeUserName(int num)
+    public void ChangeUserName(int step)
     {
         // The index is kept within 0..Count-1; steps that would leave that range are ignored.
-        if (num < 0 && curUserInde <= 0)
+        if (step < 0 && curUserInde <= 0)
         {
             return;
         }
-        if (num > 0 && curUserInde >= ExtraSaves.info.userNames.Count - 1)
+        if (step > 0 && curUserInde >= ExtraSaves.info.userNames.Count - 1)
         {
             return;
         }
-        curUserInde += num;
+        curUserInde += step;
         userName = ExtraSaves.info.userNames[curUserInde];
         ExtraSaves.info.multiplayerNameMy = userName;
 
         userNameHolder.transform.GetChild(0).GetComponent<Text>().text = userName;
     }
 
-    string BoardNames(int num)
+    string BoardNames(int boardIndex)
     {
         string board = string.Empty;
-        if (num == 0)
+        if (boardIndex == 0)
         {
             board = "CastleLevel";
         }
-        else if (num == 1)
+        else if (boardIndex == 1)
         {
             board = "UFM Defeated";
         }
-        else if (num == 2)
+        else if (boardIndex == 2)
         {
             board = "Resources Tapped";
         }
-        else if (num == 3)
+        else if (boardIndex == 3)
         {
             board = "Minions Defeated";
         }
-        else if (num == 4)
+        else if (boardIndex == 4)
         {
             board = "Multiplayer Leader";
         }
         return board;
     }
 
-    string TimeScopeNames(int num)
+    string TimeScopeNames(int scopeIndex)
     {
         string scope = string.Empty;
-        if (num == 0)
+        if (scopeIndex == 0)
         {
             scope = "Daily";
         }
-        else if (num == 1)
+        else if (scopeIndex == 1)
         {
             scope = "Weekly";
         }
-        else if (num == 2)
+        else if (scopeIndex == 2)
         {
             scope = "All Time";
         }
