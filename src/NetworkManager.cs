@@ -46,7 +46,7 @@ public class NetworkManager : MonoBehaviour
     [Header("Leaderboard")]
     public Transform[] scoreHolder;
     public GameObject scoreButPrefab;
-    List<List<string>> multiplayerGamesWon = new List<List<string>>();
+    List<List<string>> shownScores = new List<List<string>>();
     public Text[] boardNumText;
     public Text[] reloadButTxt;
     int[] getBoard = new int[3];
@@ -61,7 +61,7 @@ public class NetworkManager : MonoBehaviour
         for (int i = 0; i < 3; i++)
         {
             getTimeScope[i] = i;
-            multiplayerGamesWon.Add(new List<string>());
+            shownScores.Add(new List<string>());
         }
         curPlayersOnline = new int[playersOnline.Length];
     }
@@ -564,7 +564,7 @@ public class NetworkManager : MonoBehaviour
         // The time scope shown comes from the panel index, not from getTimeScope.
         timeScopeTxt[boar].text = TimeScopeNames(boar);
         ClearScoreHolder(boar);
-        multiplayerGamesWon[boar].Clear();
+        shownScores[boar].Clear();
         if (boar == 0)
         {
             // The high-score list is replaced with an empty one, so the CheckingScores loop for
@@ -613,16 +613,16 @@ public class NetworkManager : MonoBehaviour
             yield return new WaitForSeconds(0.2F);
             // New entries are appended from the first index not yet shown, so each score gets
             // exactly one button; a fresh list from CreateTopList restarts at 0.
-            if (ScoreManagerMy.info.HighScores0.Count > multiplayerGamesWon[0].Count)
+            if (ScoreManagerMy.info.HighScores0.Count > shownScores[0].Count)
             {
-                for (int i = multiplayerGamesWon[0].Count; i < ScoreManagerMy.info.HighScores0.Count; i++)
+                for (int i = shownScores[0].Count; i < ScoreManagerMy.info.HighScores0.Count; i++)
                 {
-                    multiplayerGamesWon[0].Add(ScoreManagerMy.info.HighScores0[i]);
+                    shownScores[0].Add(ScoreManagerMy.info.HighScores0[i]);
                     GameObject nuBut = Instantiate(scoreButPrefab, Vector3.zero, Quaternion.identity);
                     nuBut.transform.SetParent(scoreHolder[0]);
                     nuBut.transform.localScale = Vector3.one;
                     nuBut.transform.localPosition = Vector3.zero;
-                    nuBut.transform.GetChild(0).GetComponent<Text>().text = multiplayerGamesWon[0][i]; // names
+                    nuBut.transform.GetChild(0).GetComponent<Text>().text = shownScores[0][i]; // names
                     // highScoreTexs0 must have at least as many entries as HighScores0, or this
                     // index fails.
                     nuBut.transform.GetChild(1).GetComponent<Image>().sprite = Sprite.Create(ScoreManagerMy.info.highScoreTexs0[i], new Rect(0, 0, ScoreManagerMy.info.highScoreTexs0[i].width, ScoreManagerMy.info.highScoreTexs0[i].height), new Vector2(0.5f, 0.5f));
@@ -637,7 +637,7 @@ public class NetworkManager : MonoBehaviour
                     yield return new WaitForSeconds(0.2F);
                 }
             }
-            if ((multiplayerGamesWon[0].Count == 0) && !ScoreManagerMy.info.scoresLoaded0)
+            if ((shownScores[0].Count == 0) && !ScoreManagerMy.info.scoresLoaded0)
             {
                 reloadButTxt[0].text = "Loading" + dots;
                 dots += ".";
@@ -648,11 +648,11 @@ public class NetworkManager : MonoBehaviour
                     dots = string.Empty;
                 }
             }
-            else if ((multiplayerGamesWon[0].Count > 0) && (ScoreManagerMy.info.HighScores0.Count == multiplayerGamesWon[0].Count))
+            else if ((shownScores[0].Count > 0) && (ScoreManagerMy.info.HighScores0.Count == shownScores[0].Count))
             {
                 reloadButTxt[0].text = string.Empty;
             }
-            else if ((multiplayerGamesWon[0].Count == 0) && ScoreManagerMy.info.scoresLoaded0)
+            else if ((shownScores[0].Count == 0) && ScoreManagerMy.info.scoresLoaded0)
             {
                 reloadButTxt[0].text = "No Scores Yet";
             }
@@ -665,16 +665,16 @@ public class NetworkManager : MonoBehaviour
         while (true)
         {
             yield return new WaitForSeconds(0.2F);
-            if (ScoreManagerMy.info.HighScores1.Count > multiplayerGamesWon[1].Count)
+            if (ScoreManagerMy.info.HighScores1.Count > shownScores[1].Count)
             {
-                for (int i = multiplayerGamesWon[1].Count; i < ScoreManagerMy.info.HighScores1.Count; i++)
+                for (int i = shownScores[1].Count; i < ScoreManagerMy.info.HighScores1.Count; i++)
                 {
-                    multiplayerGamesWon[1].Add(ScoreManagerMy.info.HighScores1[i]);
+                    shownScores[1].Add(ScoreManagerMy.info.HighScores1[i]);
                     GameObject nuBut = Instantiate(scoreButPrefab, Vector3.zero, Quaternion.identity);
                     nuBut.transform.SetParent(scoreHolder[1]);
                     nuBut.transform.localScale = Vector3.one;
                     nuBut.transform.localPosition = Vector3.zero;
-                    nuBut.transform.GetChild(0).GetComponent<Text>().text = multiplayerGamesWon[1][i]; // names
+                    nuBut.transform.GetChild(0).GetComponent<Text>().text = shownScores[1][i]; // names
                     nuBut.transform.GetChild(1).GetComponent<Image>().sprite = Sprite.Create(ScoreManagerMy.info.highScoreTexs1[i], new Rect(0, 0, ScoreManagerMy.info.highScoreTexs1[i].width, ScoreManagerMy.info.highScoreTexs1[i].height), new Vector2(0.5f, 0.5f));
                     nuBut.transform.GetChild(1).GetChild(0).GetComponent<Text>().text = (i + 1).ToString();
                     if (ScoreManagerMy.info.friendsList1.Count >= i + 1)
@@ -684,7 +684,7 @@ public class NetworkManager : MonoBehaviour
                     yield return new WaitForSeconds(0.2F);
                 }
             }
-            if ((multiplayerGamesWon[1].Count == 0) && !ScoreManagerMy.info.scoresLoaded1)
+            if ((shownScores[1].Count == 0) && !ScoreManagerMy.info.scoresLoaded1)
             {
                 reloadButTxt[1].text = "Loading" + dots;
                 dots += ".";
@@ -693,11 +693,11 @@ public class NetworkManager : MonoBehaviour
                     dots = string.Empty;
                 }
             }
-            else if ((multiplayerGamesWon[1].Count > 0) && (ScoreManagerMy.info.HighScores1.Count == multiplayerGamesWon[1].Count))
+            else if ((shownScores[1].Count > 0) && (ScoreManagerMy.info.HighScores1.Count == shownScores[1].Count))
             {
                 reloadButTxt[1].text = string.Empty;
             }
-            else if ((multiplayerGamesWon[1].Count == 0) && ScoreManagerMy.info.scoresLoaded1)
+            else if ((shownScores[1].Count == 0) && ScoreManagerMy.info.scoresLoaded1)
             {
                 reloadButTxt[1].text = "No Scores Yet";
             }
@@ -710,16 +710,16 @@ public class NetworkManager : MonoBehaviour
         while (true)
         {
             yield return new WaitForSeconds(0.2F);
-            if (ScoreManagerMy.info.HighScores2.Count > multiplayerGamesWon[2].Count)
+            if (ScoreManagerMy.info.HighScores2.Count > shownScores[2].Count)
             {
-                for (int i = multiplayerGamesWon[2].Count; i < ScoreManagerMy.info.HighScores2.Count; i++)
+                for (int i = shownScores[2].Count; i < ScoreManagerMy.info.HighScores2.Count; i++)
                 {
-                    multiplayerGamesWon[2].Add(ScoreManagerMy.info.HighScores2[i]);
+                    shownScores[2].Add(ScoreManagerMy.info.HighScores2[i]);
                     GameObject nuBut = Instantiate(scoreButPrefab, Vector3.zero, Quaternion.identity);
                     nuBut.transform.SetParent(scoreHolder[2]);
                     nuBut.transform.localScale = Vector3.one;
                     nuBut.transform.localPosition = Vector3.zero;
-                    nuBut.transform.GetChild(0).GetComponent<Text>().text = multiplayerGamesWon[2][i]; // names
+                    nuBut.transform.GetChild(0).GetComponent<Text>().text = shownScores[2][i]; // names
                     nuBut.transform.GetChild(1).GetComponent<Image>().sprite = Sprite.Create(ScoreManagerMy.info.highScoreTexs2[i], new Rect(0, 0, ScoreManagerMy.info.highScoreTexs2[i].width, ScoreManagerMy.info.highScoreTexs2[i].height), new Vector2(0.5f, 0.5f));
                     nuBut.transform.GetChild(1).GetChild(0).GetComponent<Text>().text = (i + 1).ToString();
                     if (ScoreManagerMy.info.friendsList2.Count >= i + 1)
@@ -729,7 +729,7 @@ public class NetworkManager : MonoBehaviour
                     yield return new WaitForSeconds(0.2F);
                 }
             }
-            if ((multiplayerGamesWon[2].Count == 0) && !ScoreManagerMy.info.scoresLoaded2)
+            if ((shownScores[2].Count == 0) && !ScoreManagerMy.info.scoresLoaded2)
             {
                 reloadButTxt[2].text = "Loading" + dots;
                 dots += ".";
@@ -738,11 +738,11 @@ public class NetworkManager : MonoBehaviour
                     dots = string.Empty;
                 }
             }
-            else if ((multiplayerGamesWon[2].Count > 0) && (ScoreManagerMy.info.HighScores2.Count == multiplayerGamesWon[2].Count))
+            else if ((shownScores[2].Count > 0) && (ScoreManagerMy.info.HighScores2.Count == shownScores[2].Count))
             {
                 reloadButTxt[2].text = string.Empty;
             }
-            else if ((multiplayerGamesWon[2].Count == 0) && ScoreManagerMy.info.scoresLoaded2)
+            else if ((shownScores[2].Count == 0) && ScoreManagerMy.info.scoresLoaded2)
             {
                 reloadButTxt[2].text = "No Scores Yet";
             }
