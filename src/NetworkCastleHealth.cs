@@ -109,9 +109,9 @@ public class NetworkCastleHealth : Photon.MonoBehaviour
         }
     }
 
-    void OnApplicationFocus(bool pause)
+    void OnApplicationFocus(bool hasFocus)
     {
-        bool leave = !pause;
+        bool leave = !hasFocus;
         if (GameInformation.information.multiPlayer) 
         {
             photonView.RPC("OpponentLeft", PhotonTargets.Others, leave);
