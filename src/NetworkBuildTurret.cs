@@ -34,7 +34,7 @@ public class NetworkBuildTurret : Photon.MonoBehaviour
             if (!InRange(BuyTurretBase.info.turretBaseObjs, turretPos) || !InRange(GameInformation.information.turretBase, turretPos))
                 return;
 
-            GameObject go = (GameObject)Instantiate(buildTurret.turretPrefabs[tur], Vector3.zero, Quaternion.identity);
+            GameObject go = Instantiate(buildTurret.turretPrefabs[tur], Vector3.zero, Quaternion.identity);
 
             go.transform.SetParent(BuyTurretBase.info.turretBaseObjs[turretPos].GetComponent<TurretBaseController>().turretHolder, false);
             go.transform.localScale = Vector3.one;
@@ -47,7 +47,7 @@ public class NetworkBuildTurret : Photon.MonoBehaviour
             if (!InRange(BuyTurretBase.info.turretBaseObjsEnemy, turretPos) || !InRange(GameInformation.information.enemturretBase, turretPos))
                 return;
 
-            GameObject go = (GameObject)Instantiate(buildTurret.turretPrefabs[tur], Vector3.zero, Quaternion.identity);
+            GameObject go = Instantiate(buildTurret.turretPrefabs[tur], Vector3.zero, Quaternion.identity);
 
             go.transform.SetParent(BuyTurretBase.info.turretBaseObjsEnemy[turretPos].GetComponent<TurretBaseController>().turretHolder, false);
             go.transform.localScale = Vector3.one;

@@ -61,7 +61,7 @@ public class SpawnManager : MonoBehaviour
 
 		// The prefab index must be valid for minionPrefabs; the same index is used into the
 		// panel's cost lists.
-		GameObject minionT =  (GameObject)Instantiate(minionPrefabs[minion], spawnPos[0].transform.position, spawnPos[0].transform.rotation);
+		GameObject minionT =  Instantiate(minionPrefabs[minion], spawnPos[0].transform.position, spawnPos[0].transform.rotation);
 		minionT.transform.SetParent (spawnPos [0]);
 		minionT.GetComponent<Enemy> ().myMinion = true;
 		minionT.GetComponent<Enemy> ().upgradeCount = upgrad;
@@ -74,7 +74,7 @@ public class SpawnManager : MonoBehaviour
 
 	public void SpawnEnemy(int minion, int upgrad, int tier) {
 
-		GameObject minionT =  (GameObject)Instantiate(minionPrefabs[minion], spawnPos[1].transform.position, spawnPos[1].transform.rotation);
+		GameObject minionT =  Instantiate(minionPrefabs[minion], spawnPos[1].transform.position, spawnPos[1].transform.rotation);
 		minionT.transform.SetParent (spawnPos [1]);
 		minionT.GetComponent<Enemy> ().myMinion = false;
 		minionT.GetComponent<Enemy> ().upgradeCount = upgrad;
