@@ -89,14 +89,10 @@ public class SpawnManager : MonoBehaviour
 
 		string spawningEnemy = minionPrefabs [minion].name;
 
-		int minUpgrade = upgrad;
-
-		int minTier = tier;
-
 		// Path built from the prefab name, so each minion prefab must sit under this resource
 		// folder with the same name. Sender nickname, upgrade and tier go out as instantiation
 		// data.
-		PhotonNetwork.Instantiate("Prefabs/Enemies/Slimes/"+spawningEnemy, spawnPos[1].transform.position, spawnPos[1].transform.rotation, 0, new object[] { PhotonNetwork.player.NickName, minUpgrade, minTier } );
+		PhotonNetwork.Instantiate("Prefabs/Enemies/Slimes/"+spawningEnemy, spawnPos[1].transform.position, spawnPos[1].transform.rotation, 0, new object[] { PhotonNetwork.player.NickName, upgrad, tier } );
 
 
 
