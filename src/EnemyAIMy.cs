@@ -1,4 +1,5 @@
 using System.Collections;
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -34,24 +35,24 @@ public class EnemyAIMy : MonoBehaviour
 			GameInformation.information.enemCastleHealth = 20f;
 			GameInformation.information.enemCastleLvl = 0;
 			GameInformation.information.enemturretBaseCount = 0;
-			GameInformation.information.enemturretBase = new System.Collections.Generic.List<int>();
-			GameInformation.information.enemsendingMinionWave = new System.Collections.Generic.List<int>();
+			GameInformation.information.enemturretBase = new List<int>();
+			GameInformation.information.enemsendingMinionWave = new List<int>();
 		}
 		if (GameInformation.information.gameMode == 2 && GameInformation.information.enemTier != 0)
 		{
 			// Skips castle levels already bought for the tier: tier 5 gives 5*0.6=3, so progress
 			// starts at castleLevels[3], clamped to the last index.
-			GameInformation.information.enemProgress = castleLevels[Mathf.RoundToInt(Mathf.Clamp((float)GameInformation.information.enemTier * 0.6f, 0f, castleLevels.Length - 1))];
+			GameInformation.information.enemProgress = castleLevels[Mathf.RoundToInt(Mathf.Clamp(GameInformation.information.enemTier * 0.6f, 0f, castleLevels.Length - 1))];
 		}
 		// Each tier shortens the gap between waves by three progress ticks.
 		waveCooldownMax -= GameInformation.information.enemTier * 3;
 		waveCooldown = waveCooldownMax;
 		// Wave size lies between tier*0.5 (kept within 1..5) and tier*2 (kept within 5..20); tier
 		// 4 gives Random.Range(2, 8), floored to 2..7.
-		nextWaveCount = Mathf.FloorToInt(Random.Range(Mathf.Clamp((float)GameInformation.information.enemTier * 0.5f, 1f, 5f), Mathf.Clamp(GameInformation.information.enemTier * 2, 5, 20)));
+		nextWaveCount = Mathf.FloorToInt(Random.Range(Mathf.Clamp(GameInformation.information.enemTier * 0.5f, 1f, 5f), Mathf.Clamp(GameInformation.information.enemTier * 2, 5, 20)));
 		if (GameInformation.information.gameMode == 2)
 		{
-			startMoney *= (float)GameInformation.information.enemTier;
+			startMoney *= GameInformation.information.enemTier;
 			GameInformation.information.enemGoldCoins = startMoney;
 		}
 		// Both challenge difficulties are offset by one, so zero settings still give level 1; this
@@ -128,15 +129,15 @@ public class EnemyAIMy : MonoBehaviour
 			}
 			// Picks the turret type at index i-1 or i (the int Range max is exclusive), so later
 			// bases can get stronger turrets.
-			int num = Mathf.FloorToInt(Mathf.Clamp(Random.Range(i - 1, i + 1), 0, BuildTurretPanel.info.turretPrefabs.Length - 1));
-			if (GameInformation.information.enemGoldCoins >= (float)BuildTurretPanel.info.turretPrefabs[num].GetComponent<ShootBullet>().cost)
+			int turretType = Mathf.FloorToInt(Mathf.Clamp(Random.Range(i - 1, i + 1), 0, BuildTurretPanel.info.turretPrefabs.Length - 1));
+			if (GameInformation.information.enemGoldCoins >= BuildTurretPanel.info.turretPrefabs[turretType].GetComponent<ShootBullet>().cost)
 			{
-				GameInformation.information.enemGoldCoins -= BuildTurretPanel.info.turretPrefabs[num].GetComponent<ShootBullet>().cost;
-				GameObject gameObject = Object.Instantiate(BuildTurretPanel.info.turretPrefabs[num], Vector3.zero, Quaternion.identity);
-				gameObject.transform.SetParent(turretBases[i].GetChild(0), worldPositionStays: false);
-				gameObject.transform.localScale = Vector3.one;
-				GameInformation.information.enemturretBase[i] = num;
-				gameObject.GetComponent<ShootBullet>().playerTurret = false;
+				GameInformation.information.enemGoldCoins -= BuildTurretPanel.info.turretPrefabs[turretType].GetComponent<ShootBullet>().cost;
+				GameObject turret = Object.Instantiate(BuildTurretPanel.info.turretPrefabs[turretType], Vector3.zero, Quaternion.identity);
+				turret.transform.SetParent(turretBases[i].GetChild(0), worldPositionStays: false);
+				turret.transform.localScale = Vector3.one;
+				GameInformation.information.enemturretBase[i] = turretType;
+				turret.GetComponent<ShootBullet>().playerTurret = false;
 				// Only one turret is bought per tick.
 				return;
 			}
@@ -151,15 +152,15 @@ public class EnemyAIMy : MonoBehaviour
 			}
 			// Rolls the next one or two upgrade levels: from level 2, Range(3, 4.99) floors to 3
 			// or 4.
-			int num2 = Mathf.FloorToInt(Random.Range(GameInformation.information.enemturretUpgrades[i][0] + 1, (float)GameInformation.information.enemturretUpgrades[i][0] + 2.99f));
-			Debug.Log("Enemy Upgrade turret up :" + num2 + "... Current : " + GameInformation.information.enemturretUpgrades[i][0]);
+			int upgradeLevel = Mathf.FloorToInt(Random.Range(GameInformation.information.enemturretUpgrades[i][0] + 1, GameInformation.information.enemturretUpgrades[i][0] + 2.99f));
+			Debug.Log("Enemy Upgrade turret up :" + upgradeLevel + "... Current : " + GameInformation.information.enemturretUpgrades[i][0]);
 			int myNum = turretBases[i].GetChild(0).GetChild(0).GetComponent<ShootBullet>()
 				.myNum;
-			int num3 = BuildTurretPanel.info.turretPrefabs[myNum].GetComponent<ShootBullet>().upgradeCost[num2 - 1];
-			if (GameInformation.information.enemGoldCoins >= (float)num3 && CanBuyTurUpgrade(num2 - 1, i))
+			int upgradeCost = BuildTurretPanel.info.turretPrefabs[myNum].GetComponent<ShootBullet>().upgradeCost[upgradeLevel - 1];
+			if (GameInformation.information.enemGoldCoins >= upgradeCost && CanBuyTurUpgrade(upgradeLevel - 1, i))
 			{
-				GameInformation.information.enemGoldCoins -= num3;
-				GameInformation.information.enemturretUpgrades[i][num2] = 1;
+				GameInformation.information.enemGoldCoins -= upgradeCost;
+				GameInformation.information.enemturretUpgrades[i][upgradeLevel] = 1;
 				turretBases[i].GetChild(0).GetChild(0).GetComponent<ShootBullet>()
 					.ReloadTurretValues();
 			}
@@ -187,32 +188,32 @@ public class EnemyAIMy : MonoBehaviour
 	/// </summary>
 	private void CreateMinionWave()
 	{
-		int num = 0;
-		int num2 = 0;
-		GameInformation.information.enemsendingMinionWave = new System.Collections.Generic.List<int>();
-		bool flag = false;
+		int minionType = 0;
+		int waveCost = 0;
+		GameInformation.information.enemsendingMinionWave = new List<int>();
+		bool waveFull = false;
 		for (int i = 0; i < nextWaveCount; i++)
 		{
-			if (flag)
+			if (waveFull)
 			{
 				break;
 			}
-			num = Mathf.FloorToInt(Random.Range((float)GameInformation.information.enemCastleLvl * 0.5f, Mathf.Clamp(GameInformation.information.enemCastleLvl * 2, 0, spawnManager.minionPrefabs.Length - 1)));
-			num = Mathf.Clamp(num, 0, spawnManager.minionPrefabs.Length - 1);
-			num2 += spawnManager.minionPrefabs[num].GetComponent<Enemy>().cost;
-			if ((float)num2 > GameInformation.information.enemGoldCoins && GameInformation.information.enemsendingMinionWave.Count < 3)
+			minionType = Mathf.FloorToInt(Random.Range(GameInformation.information.enemCastleLvl * 0.5f, Mathf.Clamp(GameInformation.information.enemCastleLvl * 2, 0, spawnManager.minionPrefabs.Length - 1)));
+			minionType = Mathf.Clamp(minionType, 0, spawnManager.minionPrefabs.Length - 1);
+			waveCost += spawnManager.minionPrefabs[minionType].GetComponent<Enemy>().cost;
+			if (waveCost > GameInformation.information.enemGoldCoins && GameInformation.information.enemsendingMinionWave.Count < 3)
 			{
-				GameInformation.information.enemsendingMinionWave = new System.Collections.Generic.List<int>();
+				GameInformation.information.enemsendingMinionWave = new List<int>();
 				return;
 			}
-			if ((float)num2 <= GameInformation.information.enemGoldCoins)
+			if (waveCost <= GameInformation.information.enemGoldCoins)
 			{
-				GameInformation.information.enemsendingMinionWave.Add(num);
+				GameInformation.information.enemsendingMinionWave.Add(minionType);
 			}
 			else if (GameInformation.information.enemsendingMinionWave.Count >= 3)
 			{
 				// With at least three minions already queued, an unaffordable pick ends the wave.
-				flag = true;
+				waveFull = true;
 			}
 		}
 		// Gold is only taken once the whole wave is decided.
@@ -265,7 +266,7 @@ public class EnemyAIMy : MonoBehaviour
 				}
 				continue;
 			}
-			nextWaveCount = Mathf.FloorToInt(Random.Range(Mathf.Clamp((float)GameInformation.information.enemTier * 0.5f, 1f, 10f), Mathf.Clamp(GameInformation.information.enemTier * 2, 10, 20)));
+			nextWaveCount = Mathf.FloorToInt(Random.Range(Mathf.Clamp(GameInformation.information.enemTier * 0.5f, 1f, 10f), Mathf.Clamp(GameInformation.information.enemTier * 2, 10, 20)));
 			SpawningMinionsR = null;
 			break;
 		}
@@ -275,7 +276,7 @@ public class EnemyAIMy : MonoBehaviour
 	{
 		// Upgrades are split into two halves by the panel's child count; the condition rejects an
 		// upgrade that has not yet been bought in either half.
-		if ((upNum > 0 && upNum < Mathf.RoundToInt((float)TurretUpgradePanel.info.upgradeHolder.childCount * 0.5f) && GameInformation.information.enemturretUpgrades[turretPos][upNum] == 0) || (upNum > Mathf.RoundToInt((float)TurretUpgradePanel.info.upgradeHolder.childCount * 0.5f) && GameInformation.information.enemturretUpgrades[turretPos][upNum] == 0))
+		if ((upNum > 0 && upNum < Mathf.RoundToInt(TurretUpgradePanel.info.upgradeHolder.childCount * 0.5f) && GameInformation.information.enemturretUpgrades[turretPos][upNum] == 0) || (upNum > Mathf.RoundToInt(TurretUpgradePanel.info.upgradeHolder.childCount * 0.5f) && GameInformation.information.enemturretUpgrades[turretPos][upNum] == 0))
 		{
 			Debug.Log(upNum + " Canbuy = False at 0");
 			return false;
