@@ -91,11 +91,11 @@ public class EnemySpawner : MonoBehaviour
 
 	public void SpawnMinion(int num)
 	{
-		GameObject gameObject = Object.Instantiate(spawnManager.minionPrefabs[num], spawnLocation.transform.position, spawnLocation.transform.rotation);
-		gameObject.transform.SetParent(spawnLocation.transform);
-		gameObject.transform.SetAsFirstSibling();
-		gameObject.transform.localScale = new Vector3(1f, 1f, 1f);
-		gameObject.GetComponent<Enemy>().myMinion = playerSpawner;
+		GameObject minion = Object.Instantiate(spawnManager.minionPrefabs[num], spawnLocation.transform.position, spawnLocation.transform.rotation);
+		minion.transform.SetParent(spawnLocation.transform);
+		minion.transform.SetAsFirstSibling();
+		minion.transform.localScale = new Vector3(1f, 1f, 1f);
+		minion.GetComponent<Enemy>().myMinion = playerSpawner;
 		spawnManager.SpawnSound();
 	}
 
@@ -107,20 +107,20 @@ public class EnemySpawner : MonoBehaviour
 			if (wavecomps[i].spawned < wavecomps[i].num)
 			{
 				differentEnemies = wavecomps[0].enemyPrefab.Length;
-				int num = Random.Range(minRange, differentEnemies);
-				if (num > differentEnemies - 1)
+				int prefabIndex = Random.Range(minRange, differentEnemies);
+				if (prefabIndex > differentEnemies - 1)
 				{
-					num = differentEnemies - 1;
+					prefabIndex = differentEnemies - 1;
 				}
 				// Spawned counts total health, not units, so num is a health budget: a 5-health
 				// prefab uses 5 of it.
-				wavecomps[i].spawned += Mathf.RoundToInt(wavecomps[i].enemyPrefab[num].GetComponent<Enemy>().health);
-				GameObject gameObject = Object.Instantiate(wavecomps[i].enemyPrefab[num], spawnLocation.transform.position, spawnLocation.transform.rotation);
-				Debug.Log("Spawned : " + gameObject.name);
-				gameObject.transform.SetParent(spawnLocation.transform);
-				gameObject.transform.SetAsFirstSibling();
-				gameObject.transform.localScale = new Vector3(0.1f, 0.1f, 1f);
-				gameObject.GetComponent<Enemy>().myMinion = playerSpawner;
+				wavecomps[i].spawned += Mathf.RoundToInt(wavecomps[i].enemyPrefab[prefabIndex].GetComponent<Enemy>().health);
+				GameObject enemy = Object.Instantiate(wavecomps[i].enemyPrefab[prefabIndex], spawnLocation.transform.position, spawnLocation.transform.rotation);
+				Debug.Log("Spawned : " + enemy.name);
+				enemy.transform.SetParent(spawnLocation.transform);
+				enemy.transform.SetAsFirstSibling();
+				enemy.transform.localScale = new Vector3(0.1f, 0.1f, 1f);
+				enemy.GetComponent<Enemy>().myMinion = playerSpawner;
 				break;
 			}
 			// Saved after each finished component, so a restart continues the wave of component 0.
@@ -136,18 +136,18 @@ public class EnemySpawner : MonoBehaviour
 			if (wavecomps[i].spawned < wavecomps[i].num)
 			{
 				differentEnemies = wavecomps[0].enemyPrefab.Length;
-				int num = Random.Range(minRange, differentEnemies);
-				if (num > differentEnemies - 1)
+				int prefabIndex = Random.Range(minRange, differentEnemies);
+				if (prefabIndex > differentEnemies - 1)
 				{
-					num = differentEnemies - 1;
+					prefabIndex = differentEnemies - 1;
 				}
-				wavecomps[i].spawned += Mathf.RoundToInt(wavecomps[i].enemyPrefab[num].GetComponent<Enemy>().health);
-				GameObject gameObject = Object.Instantiate(wavecomps[i].enemyPrefab[num], spawnLocation.transform.position, spawnLocation.transform.rotation);
-				Debug.Log("Spawned : " + gameObject.name);
-				gameObject.transform.SetParent(spawnLocation.transform);
-				gameObject.transform.SetAsFirstSibling();
-				gameObject.transform.localScale = new Vector3(0.1f, 0.1f, 1f);
-				gameObject.GetComponent<Enemy>().myMinion = playerSpawner;
+				wavecomps[i].spawned += Mathf.RoundToInt(wavecomps[i].enemyPrefab[prefabIndex].GetComponent<Enemy>().health);
+				GameObject enemy = Object.Instantiate(wavecomps[i].enemyPrefab[prefabIndex], spawnLocation.transform.position, spawnLocation.transform.rotation);
+				Debug.Log("Spawned : " + enemy.name);
+				enemy.transform.SetParent(spawnLocation.transform);
+				enemy.transform.SetAsFirstSibling();
+				enemy.transform.localScale = new Vector3(0.1f, 0.1f, 1f);
+				enemy.GetComponent<Enemy>().myMinion = playerSpawner;
 				break;
 			}
 			// Same as SpawnIt, but saved to the enemy count.
