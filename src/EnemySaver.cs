@@ -20,26 +20,26 @@ public class EnemySaver : MonoBehaviour
 		{
 			for (int i = 0; i < GameInformation.information.enemyType.Count; i++)
 			{
-				GameObject gameObject = Object.Instantiate(enemyPrefabs[GameInformation.information.enemyType[i]], new Vector3(GameInformation.information.enemyPosX[i], GameInformation.information.enemyPosY[i], GameInformation.information.enemyPosZ[i]), Quaternion.identity);
+				GameObject enemy = Object.Instantiate(enemyPrefabs[GameInformation.information.enemyType[i]], new Vector3(GameInformation.information.enemyPosX[i], GameInformation.information.enemyPosY[i], GameInformation.information.enemyPosZ[i]), Quaternion.identity);
 				if (GameInformation.information.enemyIsPlayer[i])
 				{
-					gameObject.transform.SetParent(playerHolder, worldPositionStays: false);
+					enemy.transform.SetParent(playerHolder, worldPositionStays: false);
 					// Player units regain their upgrade if any upgrade is owned for that minion
 					// type.
 					if (GameInformation.information.minionUpgrades[GameInformation.information.enemyType[i]] > 0)
 					{
-						gameObject.GetComponent<Enemy>().upgradeCount = 1;
+						enemy.GetComponent<Enemy>().upgradeCount = 1;
 					}
 				}
 				else
 				{
-					gameObject.transform.SetParent(enemyHolder, worldPositionStays: false);
+					enemy.transform.SetParent(enemyHolder, worldPositionStays: false);
 				}
-				gameObject.GetComponent<Enemy>().myMinion = GameInformation.information.enemyIsPlayer[i];
-				gameObject.GetComponent<Enemy>().health = GameInformation.information.enemyHealths[i];
-				gameObject.GetComponent<Enemy>().destinationNr = GameInformation.information.enemyNextDes[i];
+				enemy.GetComponent<Enemy>().myMinion = GameInformation.information.enemyIsPlayer[i];
+				enemy.GetComponent<Enemy>().health = GameInformation.information.enemyHealths[i];
+				enemy.GetComponent<Enemy>().destinationNr = GameInformation.information.enemyNextDes[i];
 				// Restored units start at full speed instead of accelerating from a standstill.
-				gameObject.GetComponent<Enemy>().startFullSpeed = true;
+				enemy.GetComponent<Enemy>().startFullSpeed = true;
 			}
 		}
 	}
