@@ -68,22 +68,22 @@ public class SpawnMinionPanel : MonoBehaviour {
 		if (minionHolder.childCount > 0)
 			return;
 
-		Enemy c;
+		Enemy minion;
 
 		for (int i = 0; i < SpawnManager.info.minionPrefabs.Length; i++) {
 
-			GameObject spawnBut = (GameObject)Instantiate (minPrefab);
+			GameObject spawnBut = Instantiate (minPrefab);
 
-			c = SpawnManager.info.minionPrefabs [i].GetComponent<Enemy> ();
+			minion = SpawnManager.info.minionPrefabs [i].GetComponent<Enemy> ();
 
-			goldCosts.Add (c.cost);
+			goldCosts.Add (minion.cost);
 
-			levelCosts.Add (c.levelCost);
+			levelCosts.Add (minion.levelCost);
 
 			upgradeLvlCosts.Add (AvatarInformation.information.GetMinionUpgradeCost (i));
 
 			// Upgrade gold cost is eight times the base spawn cost.
-			upgradeGoldCosts.Add (c.cost * 8);
+			upgradeGoldCosts.Add (minion.cost * 8);
 
 			spawnBut.transform.SetParent (minionHolder);
 
@@ -183,10 +183,10 @@ public class SpawnMinionPanel : MonoBehaviour {
 	/// Blocks spawns below the required player level, and blocks when enough other buttons are
 	/// cooling down; the button asked about is not counted.
 	/// </summary>
-	public bool CheckCanSpawn(int min) {
+	public bool CheckCanSpawn(int minionNum) {
 
 
-		if (AvatarInformation.information.playerLevel < levelCosts [min])
+		if (AvatarInformation.information.playerLevel < levelCosts [minionNum])
 			return false;
 
 		bool canSpawn = true;
@@ -195,7 +195,7 @@ public class SpawnMinionPanel : MonoBehaviour {
 
 			for (int i = 0; i < minionHolder.childCount; i++) {
 				
-				if (minionHolder.GetChild (i).GetComponent<SpawnMinionButton> ().cooldownType > 0 && i != min) {
+				if (minionHolder.GetChild (i).GetComponent<SpawnMinionButton> ().cooldownType > 0 && i != minionNum) {
 					canSpawnChecker++;
 				}
 					
