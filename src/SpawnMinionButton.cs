@@ -35,7 +35,7 @@ public class SpawnMinionButton : MonoBehaviour,
     int minionMultiplier;
     bool holdingButton;
 
-    Coroutine CheckCanSpawn;
+    Coroutine CanBuyR;
 
     private Enemy enem;
 
@@ -72,7 +72,7 @@ public class SpawnMinionButton : MonoBehaviour,
         AssignStats();
 
         startSetupDone = true;
-        CheckCanSpawn = StartCoroutine(CanBuy());
+        CanBuyR = StartCoroutine(CanBuy());
     }
 
     void Update() {
@@ -304,13 +304,13 @@ public class SpawnMinionButton : MonoBehaviour,
         // Skips the first enable, before Start has set up enem, because Start launches the loop
         // itself.
         if (startSetupDone) {
-        CheckCanSpawn = StartCoroutine(CanBuy());
+        CanBuyR = StartCoroutine(CanBuy());
         }
     }
     void OnDisable() {
-        if (CheckCanSpawn != null) {
-            StopCoroutine(CheckCanSpawn);
-            CheckCanSpawn = null;
+        if (CanBuyR != null) {
+            StopCoroutine(CanBuyR);
+            CanBuyR = null;
         }
     }
 }
