@@ -51,8 +51,7 @@ public class BossSpawner : MonoBehaviour
         }
 
         GameObject go;
-        go = Instantiate(bossPrefab, spawnLocation.transform.position, spawnLocation.transform.rotation)
-            as GameObject;
+        go = Instantiate(bossPrefab, spawnLocation.transform.position, spawnLocation.transform.rotation);
         Vector3 pos = new Vector3(go.transform.position.x, (go.transform.position.y), go.transform.position.z);
         go.transform.position = new Vector3(pos.x, pos.y, pos.z);
         go.transform.SetParent(spawnLocation.transform);
