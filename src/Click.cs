@@ -92,10 +92,10 @@ public class Click : MonoBehaviour
     /// </summary>
     public void GetFloatingRes(float getPicks, bool audi)
     {
-        float ora = 1000;
+        float maxRoll = 1000;
         // Float overload, so rand is in [1, 1000]; values above 200 play the tap sound, about 80%
         // of taps.
-        float rand = Random.Range(1, ora);
+        float rand = Random.Range(1, maxRoll);
         if (rand > 200 && audi)
         {
             audioS[0].pitch = audPitch;
@@ -103,7 +103,7 @@ public class Click : MonoBehaviour
         }
         // Chance is 1000 / resourceValues[6] out of 1000, e.g. a value of 100 gives rand <= 10,
         // about 1%. The rarest resource is tested first and at most one resource drops per call.
-        if (GameInformation.information.pickaxeTier >= 4 && rand <= ora / GameInformation.information.resourceValues[6])
+        if (GameInformation.information.pickaxeTier >= 4 && rand <= maxRoll / GameInformation.information.resourceValues[6])
         {
             // Yield is picks divided by the resource value, at least 1: 300 picks at value 100
             // give 3, and 50 picks still give 1.
@@ -125,7 +125,7 @@ public class Click : MonoBehaviour
                 audioS[1].Play();
             }
         }
-        else if (GameInformation.information.pickaxeTier >= 3 && rand <= ora / GameInformation.information.resourceValues[5])
+        else if (GameInformation.information.pickaxeTier >= 3 && rand <= maxRoll / GameInformation.information.resourceValues[5])
         {
             GameInformation.information.gold += Mathf.RoundToInt(Mathf.Clamp(getPicks / GameInformation.information.resourceValues[5], 1, int.MaxValue));
             PlayerLevel.information.ExperienceGained(GameInformation.information.resourceValues[5]);
@@ -143,7 +143,7 @@ public class Click : MonoBehaviour
                 audioS[1].Play();
             }
         }
-        else if (GameInformation.information.pickaxeTier >= 2 && rand <= ora / GameInformation.information.resourceValues[4])
+        else if (GameInformation.information.pickaxeTier >= 2 && rand <= maxRoll / GameInformation.information.resourceValues[4])
         {
             GameInformation.information.iron += Mathf.RoundToInt(Mathf.Clamp(getPicks / GameInformation.information.resourceValues[4], 1, int.MaxValue));
             PlayerLevel.information.ExperienceGained(GameInformation.information.resourceValues[4]);
@@ -161,7 +161,7 @@ public class Click : MonoBehaviour
                 audioS[1].Play();
             }
         }
-        else if (GameInformation.information.pickaxeTier >= 1 && rand <= ora / GameInformation.information.resourceValues[3])
+        else if (GameInformation.information.pickaxeTier >= 1 && rand <= maxRoll / GameInformation.information.resourceValues[3])
         {
             GameInformation.information.stone += Mathf.RoundToInt(Mathf.Clamp(getPicks / GameInformation.information.resourceValues[3], 1, int.MaxValue));
             PlayerLevel.information.ExperienceGained(GameInformation.information.resourceValues[3]);
@@ -190,9 +190,9 @@ public class Click : MonoBehaviour
     private void CreateFloatingRes(int res, Transform par, float scal)
     {
         // Offset is applied in world space before parenting.
-        GameObject Actor = Instantiate(throwRes[res], new Vector3(par.position.x + 10, par.position.y + 25, par.position.z), par.rotation) as GameObject;
-        Actor.transform.SetParent(par);
-        Actor.transform.localScale = new Vector3(scal, scal, scal);
+        GameObject floatingRes = Instantiate(throwRes[res], new Vector3(par.position.x + 10, par.position.y + 25, par.position.z), par.rotation);
+        floatingRes.transform.SetParent(par);
+        floatingRes.transform.localScale = new Vector3(scal, scal, scal);
     }
 
     [PunRPC]
