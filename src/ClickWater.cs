@@ -96,10 +96,10 @@ public class ClickWater : MonoBehaviour
 	}
 	public void CreateFloatingRes(int res, float scal)
 	{
-		GameObject enemySmoke = (GameObject)Instantiate(throwRes[res], new Vector3(transform.position.x + 10f, transform.position.y + 25f, transform.position.z), transform.rotation);
-		enemySmoke.transform.SetParent(transform);
+		GameObject floatingRes = Instantiate(throwRes[res], new Vector3(transform.position.x + 10f, transform.position.y + 25f, transform.position.z), transform.rotation);
+		floatingRes.transform.SetParent(transform);
 
-		enemySmoke.transform.localScale = new Vector3(scal, scal, scal);
+		floatingRes.transform.localScale = new Vector3(scal, scal, scal);
 	}
 
 }
