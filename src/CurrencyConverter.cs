@@ -34,15 +34,15 @@ public class CurrencyConverter : MonoBehaviour
         string currencyText;
 
         if(valueToConvert >= 1000000000000000.0f)
-            currencyText =  (((float)(valueToConvert / 1000000000000000L)).ToString("f2") + " Q");
+            currencyText =  ((valueToConvert / 1000000000000000L).ToString("f2") + " Q");
   	    else if (valueToConvert >= 1000000000000.0f)
-    		currencyText =  (((float)(valueToConvert / 1000000000000L)).ToString("f2") + " T");
+    		currencyText =  ((valueToConvert / 1000000000000L).ToString("f2") + " T");
     	else if (valueToConvert >= 1000000000.0f)
-		    currencyText = (((float)(valueToConvert / 1000000000)).ToString("f2") + " B");
+		    currencyText = ((valueToConvert / 1000000000).ToString("f2") + " B");
   	    else if (valueToConvert >= 1000000.0)
-    		currencyText = (((float)(valueToConvert / 1000000)).ToString("f2") + " M");
+    		currencyText = ((valueToConvert / 1000000).ToString("f2") + " M");
     	else if (valueToConvert >= 1000.0f)
-    		currencyText = (((float)(valueToConvert / 1000)).ToString("f2") + " K");
+    		currencyText = ((valueToConvert / 1000).ToString("f2") + " K");
     	else
     		currencyText = (string.Empty + valueToConvert);
         return currencyText;
