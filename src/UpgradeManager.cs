@@ -83,7 +83,7 @@ public class UpgradeManager : MonoBehaviour
 		count = GameInformation.information.pickaxeCounts[upgradeNumber];
 		// Already at maxCount when loaded: disable the button and hide the upgradeFull object the
 		// same way a purchase that reaches the cap does.
-		if ((float)count >= (float)maxCount)
+		if (count >= maxCount)
 		{
 			disableButton.interactable = false;
 			upgradeFull.SetActive(false);
@@ -122,7 +122,7 @@ public class UpgradeManager : MonoBehaviour
 		// count <= maxCount - 1 is count < maxCount; the entry turns affordable only when below
 		// the cap, every resource covers its cost and the castle level is reached. The same test
 		// without the cap gates PurchaseUpgrade.
-		if ((float)count <= (float)maxCount - 1f && GameInformation.information.pick >= pickcost && GameInformation.information.wood >= woodcost && GameInformation.information.stone >= stonecost && GameInformation.information.iron >= ironcost && GameInformation.information.gold >= goldcost && GameInformation.information.diamond >= diamondcost && GameInformation.information.currentcastlelvl >= currentcastlelvlcost)
+		if (count <= maxCount - 1 && GameInformation.information.pick >= pickcost && GameInformation.information.wood >= woodcost && GameInformation.information.stone >= stonecost && GameInformation.information.iron >= ironcost && GameInformation.information.gold >= goldcost && GameInformation.information.diamond >= diamondcost && GameInformation.information.currentcastlelvl >= currentcastlelvlcost)
 		{
 			// Colour and lock state are only written when they change, since this runs every
 			// physics step.
@@ -150,7 +150,7 @@ public class UpgradeManager : MonoBehaviour
 	{
 		// Each cost text is optional here; a zero cost still passes the <= test and is coloured
 		// affordable even though GetCost hides that text.
-		if (pickCosttxt != null && (double)pickcost <= (double)GameInformation.information.pick && pickCosttxt.color != affordable)
+		if (pickCosttxt != null && pickcost <= GameInformation.information.pick && pickCosttxt.color != affordable)
 		{
 			pickCosttxt.color = affordable;
 		}
@@ -158,7 +158,7 @@ public class UpgradeManager : MonoBehaviour
 		{
 			pickCosttxt.color = standard;
 		}
-		if (woodCosttxt != null && (double)woodcost <= GameInformation.information.wood && woodCosttxt.color != affordable)
+		if (woodCosttxt != null && woodcost <= GameInformation.information.wood && woodCosttxt.color != affordable)
 		{
 			woodCosttxt.color = affordable;
 		}
@@ -166,7 +166,7 @@ public class UpgradeManager : MonoBehaviour
 		{
 			woodCosttxt.color = standard;
 		}
-		if (stoneCosttxt != null && (double)stonecost <= GameInformation.information.stone && stoneCosttxt.color != affordable)
+		if (stoneCosttxt != null && stonecost <= GameInformation.information.stone && stoneCosttxt.color != affordable)
 		{
 			stoneCosttxt.color = affordable;
 		}
@@ -174,7 +174,7 @@ public class UpgradeManager : MonoBehaviour
 		{
 			stoneCosttxt.color = standard;
 		}
-		if (ironCosttxt != null && (double)ironcost <= GameInformation.information.iron && ironCosttxt.color != affordable)
+		if (ironCosttxt != null && ironcost <= GameInformation.information.iron && ironCosttxt.color != affordable)
 		{
 			ironCosttxt.color = affordable;
 		}
@@ -182,7 +182,7 @@ public class UpgradeManager : MonoBehaviour
 		{
 			ironCosttxt.color = standard;
 		}
-		if (goldCosttxt != null && (double)goldcost <= GameInformation.information.gold && goldCosttxt.color != affordable)
+		if (goldCosttxt != null && goldcost <= GameInformation.information.gold && goldCosttxt.color != affordable)
 		{
 			goldCosttxt.color = affordable;
 		}
@@ -190,7 +190,7 @@ public class UpgradeManager : MonoBehaviour
 		{
 			goldCosttxt.color = standard;
 		}
-		if (diamondCosttxt != null && (double)diamondcost <= GameInformation.information.diamond && diamondCosttxt.color != affordable)
+		if (diamondCosttxt != null && diamondcost <= GameInformation.information.diamond && diamondCosttxt.color != affordable)
 		{
 			diamondCosttxt.color = affordable;
 		}
@@ -290,7 +290,7 @@ public class UpgradeManager : MonoBehaviour
 			itemInfo.text = itemName;
 			// Runs after click power and tier are updated so the check sees the new state.
 			SwordManagerMy.info.CheckSword();
-			if ((float)count >= (float)maxCount)
+			if (count >= maxCount)
 			{
 				disableButton.interactable = false;
 				upgradeFull.SetActive(false);
@@ -315,7 +315,7 @@ public class UpgradeManager : MonoBehaviour
 		}
 		// Zero-cost resources hide their text for good; GetCost never reactivates it, so a cost
 		// that later becomes positive stays hidden.
-		if ((double)pickcost > 0.0)
+		if (pickcost > 0)
 		{
 			pickCosttxt.text = CurrencyConverter.Instance.GetCurrencyIntoString(pickcost, false, false).ToString();
 		}
@@ -323,7 +323,7 @@ public class UpgradeManager : MonoBehaviour
 		{
 			pickCosttxt.gameObject.SetActive(false);
 		}
-		if ((double)woodcost > 0.0)
+		if (woodcost > 0)
 		{
 			woodCosttxt.text = CurrencyConverter.Instance.GetCurrencyIntoString(woodcost, false, false).ToString();
 		}
@@ -331,7 +331,7 @@ public class UpgradeManager : MonoBehaviour
 		{
 			woodCosttxt.gameObject.SetActive(false);
 		}
-		if ((double)stonecost > 0.0)
+		if (stonecost > 0)
 		{
 			stoneCosttxt.text = CurrencyConverter.Instance.GetCurrencyIntoString(stonecost, false, false).ToString();
 		}
@@ -339,7 +339,7 @@ public class UpgradeManager : MonoBehaviour
 		{
 			stoneCosttxt.gameObject.SetActive(false);
 		}
-		if ((double)ironcost > 0.0)
+		if (ironcost > 0)
 		{
 			ironCosttxt.text = CurrencyConverter.Instance.GetCurrencyIntoString(ironcost, false, false).ToString();
 		}
@@ -347,7 +347,7 @@ public class UpgradeManager : MonoBehaviour
 		{
 			ironCosttxt.gameObject.SetActive(false);
 		}
-		if ((double)goldcost > 0.0)
+		if (goldcost > 0)
 		{
 			goldCosttxt.text = CurrencyConverter.Instance.GetCurrencyIntoString(goldcost, false, false).ToString();
 		}
@@ -355,7 +355,7 @@ public class UpgradeManager : MonoBehaviour
 		{
 			goldCosttxt.gameObject.SetActive(false);
 		}
-		if ((double)diamondcost > 0.0)
+		if (diamondcost > 0)
 		{
 			diamondCosttxt.text = CurrencyConverter.Instance.GetCurrencyIntoString(diamondcost, false, false).ToString();
 		}
@@ -454,7 +454,7 @@ public class UpgradeManager : MonoBehaviour
 		itemInfo.text = itemName;
 		// Reaching the cap hides upgradeFull and disables the button; count is not capped, so a
 		// caller invoking this again can go past maxCount.
-		if ((float)count >= (float)maxCount)
+		if (count >= maxCount)
 		{
 			upgradeFull.SetActive(false);
 			disableButton.interactable = false;
