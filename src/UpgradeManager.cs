@@ -108,7 +108,7 @@ public class UpgradeManager : MonoBehaviour
 		{
 			// Same component as this; any bought level renames the entry from its inspector name
 			// to "Upgrade".
-			base.gameObject.GetComponent<UpgradeManager>().itemName = "Upgrade";
+			gameObject.GetComponent<UpgradeManager>().itemName = "Upgrade";
 		}
 		itemInfo.text = itemName;
 		if (GameInformation.information.currentcastlelvl < currentcastlelvlcost)
@@ -126,14 +126,14 @@ public class UpgradeManager : MonoBehaviour
 		{
 			// Colour and lock state are only written when they change, since this runs every
 			// physics step.
-			if (base.GetComponent<Image>().color != affordable)
+			if (GetComponent<Image>().color != affordable)
 			{
-				base.GetComponent<Image>().color = affordable;
+				GetComponent<Image>().color = affordable;
 			}
 		}
-		else if (base.GetComponent<Image>().color != standard)
+		else if (GetComponent<Image>().color != standard)
 		{
-			base.GetComponent<Image>().color = standard;
+			GetComponent<Image>().color = standard;
 		}
 		ColorCosts();
 		if (GameInformation.information.currentcastlelvl >= currentcastlelvlcost && locked.activeSelf)
@@ -215,7 +215,7 @@ public class UpgradeManager : MonoBehaviour
 				upgradeImages.currentUpgradeImage = upgradeImages.upgradeImages[GameInformation.information.currentPickaxe];
 				upgradeImages.currentUpgradeImage.SetActive(true);
 			}
-			base.gameObject.GetComponent<AudioSource>().Play();
+			gameObject.GetComponent<AudioSource>().Play();
 			// Deducted only after the full affordability check above, so no resource can be taken
 			// without the rest.
 			GameInformation.information.wood -= woodcost;
@@ -235,7 +235,7 @@ public class UpgradeManager : MonoBehaviour
 			ironcost = baseCosts[3] * Mathf.Round(Mathf.Pow(2f, GameInformation.information.pickaxeCounts[upgradeNumber]));
 			goldcost = baseCosts[4] * Mathf.Round(Mathf.Pow(2f, GameInformation.information.pickaxeCounts[upgradeNumber]));
 			diamondcost = baseCosts[5] * Mathf.Round(Mathf.Pow(2f, GameInformation.information.pickaxeCounts[upgradeNumber]));
-			if (base.gameObject.name == "Basic Pickaxe")
+			if (gameObject.name == "Basic Pickaxe")
 			{
 				// pickaxeTier only rises; buying a lower tool again never reports its achievement
 				// twice.
@@ -248,14 +248,14 @@ public class UpgradeManager : MonoBehaviour
 					});
 				}
 			}
-			else if (base.gameObject.name == "Better Pickaxe")
+			else if (gameObject.name == "Better Pickaxe")
 			{
 				if (GameInformation.information.pickaxeTier < 2)
 				{
 					GameInformation.information.pickaxeTier = 2;
 				}
 			}
-			else if (base.gameObject.name == "Advanced Pickaxe")
+			else if (gameObject.name == "Advanced Pickaxe")
 			{
 				if (GameInformation.information.pickaxeTier < 3)
 				{
@@ -266,7 +266,7 @@ public class UpgradeManager : MonoBehaviour
 					});
 				}
 			}
-			else if (base.gameObject.name == "Ultimate Pickaxe")
+			else if (gameObject.name == "Ultimate Pickaxe")
 			{
 				// Unlike the other tiers, this is reported on every purchase of this entry, with
 				// no tier guard.
@@ -275,7 +275,7 @@ public class UpgradeManager : MonoBehaviour
 					GameCenterPlatform.ShowDefaultAchievementCompletionBanner(true);
 				});
 			}
-			else if (base.gameObject.name == "Golden Pickaxe" && GameInformation.information.pickaxeTier < 4)
+			else if (gameObject.name == "Golden Pickaxe" && GameInformation.information.pickaxeTier < 4)
 			{
 				GameInformation.information.pickaxeTier = 4;
 				Social.ReportProgress(ScoreManagerMy.info.achievements[3], 100.0, delegate
@@ -387,7 +387,7 @@ public class UpgradeManager : MonoBehaviour
 			upgradeImages.currentUpgradeImage = upgradeImages.upgradeImages[GameInformation.information.currentPickaxe];
 			upgradeImages.currentUpgradeImage.SetActive(true);
 		}
-		base.gameObject.GetComponent<AudioSource>().Play();
+		gameObject.GetComponent<AudioSource>().Play();
 		count++;
 		GameInformation.information.picksperclick += clickPower;
 		GameInformation.information.pickaxeCounts[upgradeNumber] = count;
@@ -399,7 +399,7 @@ public class UpgradeManager : MonoBehaviour
 		ironcost = Mathf.Round(baseCosts[3] * Mathf.Pow(1.25f, count));
 		goldcost = Mathf.Round(baseCosts[4] * Mathf.Pow(1.25f, count));
 		diamondcost = Mathf.Round(baseCosts[5] * Mathf.Pow(1.25f, count));
-		if (base.gameObject.name == "Basic Pickaxe")
+		if (gameObject.name == "Basic Pickaxe")
 		{
 			if (GameInformation.information.pickaxeTier < 1)
 			{
@@ -412,14 +412,14 @@ public class UpgradeManager : MonoBehaviour
 				GameCenterPlatform.ShowDefaultAchievementCompletionBanner(true);
 			}
 		}
-		else if (base.gameObject.name == "Better Pickaxe")
+		else if (gameObject.name == "Better Pickaxe")
 		{
 			if (GameInformation.information.pickaxeTier < 2)
 			{
 				GameInformation.information.pickaxeTier = 2;
 			}
 		}
-		else if (base.gameObject.name == "Advanced Pickaxe")
+		else if (gameObject.name == "Advanced Pickaxe")
 		{
 			if (GameInformation.information.pickaxeTier < 3)
 			{
@@ -430,7 +430,7 @@ public class UpgradeManager : MonoBehaviour
 				GameCenterPlatform.ShowDefaultAchievementCompletionBanner(true);
 			}
 		}
-		else if (base.gameObject.name == "Golden Pickaxe")
+		else if (gameObject.name == "Golden Pickaxe")
 		{
 			if (GameInformation.information.pickaxeTier < 4)
 			{
@@ -441,14 +441,14 @@ public class UpgradeManager : MonoBehaviour
 				GameCenterPlatform.ShowDefaultAchievementCompletionBanner(true);
 			}
 		}
-		else if (base.gameObject.name == "Ultimate Pickaxe")
+		else if (gameObject.name == "Ultimate Pickaxe")
 		{
 			Social.ReportProgress(playGames.AchievementIdgottoolsburnreal, 100.0, delegate
 			{
 			});
 			GameCenterPlatform.ShowDefaultAchievementCompletionBanner(true);
 		}
-		base.gameObject.GetComponent<UpgradeManager>().itemName = "Upgrade";
+		gameObject.GetComponent<UpgradeManager>().itemName = "Upgrade";
 		maincost = null;
 		GetCost();
 		itemInfo.text = itemName;
