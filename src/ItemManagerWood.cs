@@ -53,8 +53,8 @@ public class ItemManagerWood : MonoBehaviour
     // The player's stock in the same order as costs
     float[] Stock()
     {
-        GameInformation g = GameInformation.information;
-        return new float[] { g.pick, g.wood, g.stone, g.iron, g.gold, g.diamond };
+        GameInformation gameInfo = GameInformation.information;
+        return new float[] { gameInfo.pick, gameInfo.wood, gameInfo.stone, gameInfo.iron, gameInfo.gold, gameInfo.diamond };
     }
 
     bool CanAfford()
@@ -87,19 +87,19 @@ public class ItemManagerWood : MonoBehaviour
     {
         if (count < maxCount && CanAfford())
         {
-            GameInformation g = GameInformation.information;
-            g.pick -= costs[0];
-            g.wood -= costs[1];
-            g.stone -= costs[2];
-            g.iron -= costs[3];
-            g.gold -= costs[4];
-            g.diamond -= costs[5];
+            GameInformation gameInfo = GameInformation.information;
+            gameInfo.pick -= costs[0];
+            gameInfo.wood -= costs[1];
+            gameInfo.stone -= costs[2];
+            gameInfo.iron -= costs[3];
+            gameInfo.gold -= costs[4];
+            gameInfo.diamond -= costs[5];
 
-            g.currentHarvester = itemNr; // Records this item as the latest harvester held
+            gameInfo.currentHarvester = itemNr; // Records this item as the latest harvester held
             GetComponent<AudioSource>().Play();
             count++;
-            g.harvesterCounts[itemNr] = count;
-            g.workers++;
+            gameInfo.harvesterCounts[itemNr] = count;
+            gameInfo.workers++;
 
             ScaleCosts();
             ShowHarvesters();
