@@ -89,23 +89,23 @@ public class CastleHealth : MonoBehaviour
 	}
 
 	public void WinTheGame(bool opLeft) {
-		int hhh = GetStars();
+		int stars = GetStars();
 		if (opLeft) {
-			hhh = 2;
+			stars = 2;
 		}
 
 		float xpEarner = 0;
 
-		winGamePanel.WinPanel(hhh);
+		winGamePanel.WinPanel(stars);
 		if (GameInformation.information.multiPlayer) {
-			AvatarInformation.information.avatarIDstarsMultiplayer += hhh;
-			xpEarner = Mathf.FloorToInt (500) * hhh;
+			AvatarInformation.information.avatarIDstarsMultiplayer += stars;
+			xpEarner = Mathf.FloorToInt (500) * stars;
 			ScoreManagerMy.info.IncrementMultiplayerWin ();
 		} else {
 
-			if (hhh > AvatarInformation.information.avatarIDstars [GameInformation.information.challengeDif [0]] [GameInformation.information.challengeDif [1]]) {
-				AvatarInformation.information.avatarIDstars [GameInformation.information.challengeDif [0]] [GameInformation.information.challengeDif [1]] = hhh;
-				xpEarner = Mathf.FloorToInt ((GameInformation.information.challengeDif [0] + 1) * (GameInformation.information.challengeDif [1] + 1) * 100) * hhh;
+			if (stars > AvatarInformation.information.avatarIDstars [GameInformation.information.challengeDif [0]] [GameInformation.information.challengeDif [1]]) {
+				AvatarInformation.information.avatarIDstars [GameInformation.information.challengeDif [0]] [GameInformation.information.challengeDif [1]] = stars;
+				xpEarner = Mathf.FloorToInt ((GameInformation.information.challengeDif [0] + 1) * (GameInformation.information.challengeDif [1] + 1) * 100) * stars;
 			}
 		}
 
@@ -125,35 +125,35 @@ public class CastleHealth : MonoBehaviour
 	}
 
 	public void LoseTheGame() {
-		int hhh = 1;
-		gameOverPanel.WinPanel(hhh);
+		int stars = 1;
+		gameOverPanel.WinPanel(stars);
 
 		if (GameInformation.information.multiPlayer) {
-			AvatarInformation.information.avatarIDstarsMultiplayer += hhh;
+			AvatarInformation.information.avatarIDstarsMultiplayer += stars;
 		} else {
-			if (hhh > AvatarInformation.information.avatarIDstars [GameInformation.information.challengeDif [0]] [GameInformation.information.challengeDif [1]]) {
-				AvatarInformation.information.avatarIDstars [GameInformation.information.challengeDif [0]] [GameInformation.information.challengeDif [1]] = hhh;
+			if (stars > AvatarInformation.information.avatarIDstars [GameInformation.information.challengeDif [0]] [GameInformation.information.challengeDif [1]]) {
+				AvatarInformation.information.avatarIDstars [GameInformation.information.challengeDif [0]] [GameInformation.information.challengeDif [1]] = stars;
 			}
 		}
 		ScoreManagerMy.info.IncrementStars ();
 
-		float x = Mathf.FloorToInt(AvatarInformation.information.playerNextLevel * 0.4f / (AvatarInformation.information.playerLevel+1) * hhh);
-		x = x + x * AvatarInformation.information.extraXP;
+		float xpEarner = Mathf.FloorToInt(AvatarInformation.information.playerNextLevel * 0.4f / (AvatarInformation.information.playerLevel+1) * stars);
+		xpEarner = xpEarner + xpEarner * AvatarInformation.information.extraXP;
 
-		gameOverPanel.xpAmountTxt.text = "+ " + CurrencyConverter.instance.GetCurrencyIntoString(x, false, false) + " XP";
-		PlayerLevel.information.ExperienceGained (x);
+		gameOverPanel.xpAmountTxt.text = "+ " + CurrencyConverter.instance.GetCurrencyIntoString(xpEarner, false, false) + " XP";
+		PlayerLevel.information.ExperienceGained (xpEarner);
 		enabled = false;
 	}
 
 	public int GetStars() {
-		int hhh = 3;
-		if ((float)GameInformation.information.castleHealth >= (castleHealthMax * 0.75f)) {
-			hhh = 3;
+		int stars = 3;
+		if (GameInformation.information.castleHealth >= (castleHealthMax * 0.75f)) {
+			stars = 3;
 		} else {
-			hhh = 2;
+			stars = 2;
 		}
 
-		return hhh;
+		return stars;
 	}
 
 	public void ShowCastleDamage(float dam, int pos) {
@@ -165,7 +165,7 @@ public class CastleHealth : MonoBehaviour
 			popUpFrame = new Vector2 (enemyHealthTxt.transform.position.x, enemyHealthTxt.transform.position.y - 25f);
 		}
 
-		GameObject ins = (GameObject)Instantiate(damagePrefab, popUpFrame, Quaternion.identity);
+		GameObject ins = Instantiate(damagePrefab, popUpFrame, Quaternion.identity);
 
 		ins.transform.SetParent(transform);
 		ins.transform.localScale = new Vector3(1, 1, 1);
