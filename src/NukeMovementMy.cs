@@ -58,9 +58,9 @@ public class NukeMovementMy : MonoBehaviour {
         }
         // Records whether the enemy castle was alive before the hit, so the nuke-kill score fires
         // only on the killing blow.
-        bool startedNuke = false;
+        bool enemyWasAlive = false;
         if (GameInformation.information.enemCastleHealth > 0)
-            startedNuke = true;
+            enemyWasAlive = true;
 
         if (myNuke)
             GameInformation.information.enemCastleHealth -= damage;
@@ -80,21 +80,21 @@ public class NukeMovementMy : MonoBehaviour {
             CastleHealth.info.ShowCastleDamage(damage, myenem);
         }
 
-        if (startedNuke && GameInformation.information.enemCastleHealth <= 0) {
+        if (enemyWasAlive && GameInformation.information.enemCastleHealth <= 0) {
             ScoreManagerMy.info.DefeatedEnemyWithNuke();
         }
         BlowNuke();
     }
 
     public void BlowNuke() {
-        GameObject obj = (GameObject)Instantiate(explosionPrefab, transform.position, Quaternion.identity);
-        obj.transform.SetParent(SpawnManager.info.transform);
+        GameObject explosion = Instantiate(explosionPrefab, transform.position, Quaternion.identity);
+        explosion.transform.SetParent(SpawnManager.info.transform);
         // The explosion is visual only and deals no area damage.
-        obj.GetComponent<ExplosionMy>().doDamage = false;
-        obj.GetComponent<ExplosionMy>().explosionDamage = 0f;
-        obj.transform.localScale = new Vector3(5f, 5f, 1f);
+        explosion.GetComponent<ExplosionMy>().doDamage = false;
+        explosion.GetComponent<ExplosionMy>().explosionDamage = 0f;
+        explosion.transform.localScale = new Vector3(5f, 5f, 1f);
         float pitch = Random.Range(0.2f, 0.4f);
-        obj.GetComponent<AudioSource>().pitch = pitch;
+        explosion.GetComponent<AudioSource>().pitch = pitch;
         Destroy(this.gameObject);
     }
 
