@@ -305,13 +305,13 @@ public class Bullet : MonoBehaviour
             // slow type 2.
             if (slow < 1.0f)
             {
-                int type = 1;
+                int slowType = 1;
 
                 if (turretType == 4)
                 {
-                    type = 2;
+                    slowType = 2;
                 }
-                enemy.SlowEffect(slow, type);
+                enemy.SlowEffect(slow, slowType);
             }
 
             if (fire > 0)

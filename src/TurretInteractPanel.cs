@@ -70,11 +70,11 @@ public class TurretInteractPanel : MonoBehaviour {
     }
 
     public void SellTurret(TurretBaseController tur) {
-        ShootBullet bullet = tur.turretHolder.GetChild(0).GetComponent<ShootBullet>();
+        ShootBullet turret = tur.turretHolder.GetChild(0).GetComponent<ShootBullet>();
 
         // Half the cost, plus half the cost for each unit of turretAmmo. With cost 100 and ammo
         // 0.4 that is 50 + 20 = 70 gold.
-        int goldReceived = Mathf.FloorToInt(bullet.cost * 0.5f + bullet.cost * 0.5f * bullet.turretAmmo);
+        int goldReceived = Mathf.FloorToInt(turret.cost * 0.5f + turret.cost * 0.5f * turret.turretAmmo);
         GameInformation.information.goldCoins += goldReceived;
         InfoPanel.info.ShowGoldCost(goldReceived, true);
 
