@@ -47,7 +47,7 @@ public class BuildTurretPanel : MonoBehaviour {
             if (GameInformation.information.multiPlayer) {
                 GetComponent<PhotonView> ().RPC ("BuildTurret", PhotonTargets.All, tur, turretPos, PhotonNetwork.player.NickName);
             } else {
-                GameObject curturret = GameObject.Instantiate(turretPrefabs[tur], Vector3.zero, Quaternion.identity) as GameObject;
+                GameObject curturret = GameObject.Instantiate(turretPrefabs[tur], Vector3.zero, Quaternion.identity);
                 curturret.transform.SetParent(turretHolder.turretHolder, false);
                 curturret.transform.localScale = Vector3.one; 
                 GameInformation.information.turretBase[turretPos] = tur;
@@ -68,7 +68,7 @@ public class BuildTurretPanel : MonoBehaviour {
     /// slot.
     /// </summary>
     public void StartCreateTurrets(TurretBaseController turHol, int tur) {
-        GameObject curturret = GameObject.Instantiate(turretPrefabs[tur], Vector3.zero, Quaternion.identity) as GameObject;
+        GameObject curturret = GameObject.Instantiate(turretPrefabs[tur], Vector3.zero, Quaternion.identity);
         curturret.transform.SetParent(turHol.turretHolder, false);
         curturret.transform.localScale = Vector3.one;
 		curturret.GetComponent<ShootBullet> ().playerTurret = turHol.playerTur;

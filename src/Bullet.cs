@@ -151,8 +151,7 @@ public class Bullet : MonoBehaviour
     public void Explode()
     {
         GameObject go;
-        go = Instantiate(explosionEffect, transform.position, Quaternion.identity)
-            as GameObject;
+        go = Instantiate(explosionEffect, transform.position, Quaternion.identity);
         go.transform.SetParent(transform.parent);
         go.transform.localScale = Vector3.one;
 
@@ -174,8 +173,7 @@ public class Bullet : MonoBehaviour
             GameObject go;
             // Start on the clone runs after the fields below are set, so its isBursting check sees
             // true.
-            go = Instantiate(gameObject, transform.position, Quaternion.Euler(0, 0, 0))
-                as GameObject;
+            go = Instantiate(gameObject, transform.position, Quaternion.Euler(0, 0, 0));
 
             Debug.Log("Created Bullet ... ismoving = " + go.GetComponent<Bullet>().isMoving);
 

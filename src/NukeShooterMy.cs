@@ -42,7 +42,7 @@ public class NukeShooterMy : Photon.MonoBehaviour {
     }
     public void CreateNuke() {
         GameObject curBul = GameObject.Instantiate(
-           bulletPrefab, Vector3.zero, Quaternion.identity) as GameObject;
+           bulletPrefab, Vector3.zero, Quaternion.identity);
         curBul.GetComponent<NukeMovementMy>().myNuke = MyTurret;
         curBul.transform.SetParent(SpawnManager.info.transform);
         curBul.transform.localScale = Vector3.one;

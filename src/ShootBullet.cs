@@ -139,7 +139,7 @@ public class ShootBullet : MonoBehaviour {
     {
         // The highest bought upgrade level picks the bullet prefab, so bulletPrefab needs one
         // entry per upgrade index.
-        GameObject item = Instantiate(bulletPrefab[turretAmmo], bulletLocation.transform.position, bulletLocation.transform.rotation) as GameObject;
+        GameObject item = Instantiate(bulletPrefab[turretAmmo], bulletLocation.transform.position, bulletLocation.transform.rotation);
         item.transform.SetParent(SpawnManager.info.transform);
         item.transform.localScale = new Vector3(1, 1, 1);
         Bullet bul = item.GetComponent<Bullet>();
