@@ -71,14 +71,14 @@ public class ExplosionMy : MonoBehaviour
 		}
 	}
 
-	private void OnTriggerEnter(Collider col)
+	private void OnTriggerEnter(Collider other)
 	{
 		// Each enemy is damaged once per explosion, even if it re-enters the trigger while the
 		// radius changes.
-		if ((bool)col.GetComponent<Enemy>() && !hits.Contains(col.transform))
+		if (other.GetComponent<Enemy>() && !hits.Contains(other.transform))
 		{
-			col.GetComponent<Enemy>().TakeDamage(explosionDamage);
-			hits.Add(col.transform);
+			other.GetComponent<Enemy>().TakeDamage(explosionDamage);
+			hits.Add(other.transform);
 		}
 	}
 }
