@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections.Generic;
 using UnityEngine.UI;
 
 /// <summary>
@@ -50,7 +51,7 @@ public class TurretUpgradePanel : MonoBehaviour {
     /// already bought is not sold again.
     /// </summary>
     bool CanBuyUpgrade(int n) {
-        System.Collections.Generic.List<int> ups = GameInformation.information.turretUpgrades[turretBase.turretPos];
+        List<int> ups = GameInformation.information.turretUpgrades[turretBase.turretPos];
         int half = Mathf.RoundToInt(upgradeHolder.childCount * 0.5f);
         if (ups[n + 1] > 0 || ((n > 0 && n < half || n > half) && ups[n] == 0))
             return false;
