@@ -76,7 +76,7 @@ public class ShootButton : MonoBehaviour {
         Quaternion desiredRotation = Quaternion.LookRotation(Vector3.forward, difference);
         // A step of 900 degrees exceeds any turn, so the crossbow snaps straight to the tap point.
         crossBow.rotation = Quaternion.RotateTowards(transform.rotation, desiredRotation, 900f);
-        GameObject item = Instantiate(bulletPrefab, bulletLocation.transform.position, crossBow.rotation) as GameObject;
+        GameObject item = Instantiate(bulletPrefab, bulletLocation.transform.position, crossBow.rotation);
         item.transform.SetParent(bulletLocation.transform);
         item.GetComponent<Bullet1>().target = targe;
         item.transform.localScale = new Vector3(1, 1, 1);

@@ -21,7 +21,7 @@ public class StoneBonusGame : MonoBehaviour
 
 	void Start()
 	{
-		Transform stone = (Transform)Instantiate (stonePrefab, transform.position, transform.rotation);
+		Transform stone = Instantiate (stonePrefab, transform.position, transform.rotation);
 		stone.SetParent (location.transform);
 		stone.transform.localScale = new Vector3 (1,1,1);
 		stone.GetComponent<StoneDamage> ().stoneNR = stoneNR;
@@ -50,7 +50,7 @@ public class StoneBonusGame : MonoBehaviour
 		winningText.SetActive (false);
 		// The replacement stone appears three seconds after the break, which is also how long the
 		// prize text shows.
-		Transform newstone = (Transform)Instantiate (stonePrefab, this.transform.position, this.transform.rotation);
+		Transform newstone = Instantiate (stonePrefab, this.transform.position, this.transform.rotation);
 		newstone.SetParent (location.transform);
 		newstone.transform.localScale = new Vector3 (1,1,1);
 		newstone.GetComponent<StoneDamage> ().stoneNR = stoneNR;

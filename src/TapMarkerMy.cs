@@ -14,7 +14,7 @@ public class TapMarkerMy : MonoBehaviour {
     private float destroyTime = 3;
 
 	 void Awake(){
-		anim = GetComponent<Animator>() as Animator;
+		anim = GetComponent<Animator>();
 	}
 
     void Start () {
