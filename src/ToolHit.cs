@@ -5,24 +5,24 @@ public class ToolHit : MonoBehaviour
 	public float angle;
 	public float period;
 	private float time;
-	private float randomNum;
+	private float startDelay;
 	// Use this for initialization
 	void Start () {
 		// Int overload excludes the upper bound, so the swing starts after 0 or 1 second.
-		randomNum = Random.Range (0, 2);
+		startDelay = Random.Range (0, 2);
 		Animation ();
 	}
 	
 	// Update is called once per frame
 	void Update () {
 
-		if (randomNum <= 0) 
+		if (startDelay <= 0) 
 		{
 			Animation ();
 		} 
 		else 
 		{
-			randomNum -= Time.deltaTime;	
+			startDelay -= Time.deltaTime;	
 		}
 		
 	}
@@ -32,8 +32,8 @@ public class ToolHit : MonoBehaviour
 	{
 		// Time only advances while animating, so each swing starts at zero phase.
 		time = time+Time.deltaTime;
-		float tval = Mathf.Sin (time / period);
-		transform.localRotation = Quaternion.Euler (new Vector3 (0, 0, tval * angle));
+		float swing = Mathf.Sin (time / period);
+		transform.localRotation = Quaternion.Euler (new Vector3 (0, 0, swing * angle));
 	}
 		
 }
