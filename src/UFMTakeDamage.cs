@@ -38,8 +38,8 @@ public class UFMTakeDamage : MonoBehaviour {
 
 		// Each hit advances the wobble phase; time accumulates only across hits.
 		time = time+Time.deltaTime;
-		float tval = Mathf.Sin (time / period);
-		transform.localRotation = Quaternion.Euler (new Vector3 (0, 0, tval * angle));
+		float swing = Mathf.Sin (time / period);
+		transform.localRotation = Quaternion.Euler (new Vector3 (0, 0, swing * angle));
 
 		// Disabling the button stops further hits until RandomPos re-enables it and restores
 		// health to 100 + extrahealth, which grows by 10 per defeat.
