@@ -174,9 +174,9 @@ public class SpinWheel : MonoBehaviour
 			// Random.Range with int arguments leaves out the maximum, so the value runs 1 to 99.
 			// Bands: 1 diamonds, 2-3 gold, 4-10 iron, 11-20 stone, 21-40 water, 41-70 picks, 71-99
 			// wood.
-			int iran = UnityEngine.Random.Range (1, 100);
+			int roll = UnityEngine.Random.Range (1, 100);
 
-			if (iran <= 1 && iran >= 0) {
+			if (roll <= 1 && roll >= 0) {
 				// Large reward is a quarter of the current amount plus a flat base; 0 diamonds
 				// gives (0+16)/4 = 4.
 				fullPrize = "+++" + CurrencyConverter.Instance.GetCurrencyIntoString(Mathf.Round((GameInformation.information.diamond + 16) / 4) ,false, false) + " Diamonds";
@@ -184,37 +184,37 @@ public class SpinWheel : MonoBehaviour
 				GameInformation.information.diamond += Mathf.Round((GameInformation.information.diamond + 16) / 4);
 			}
 
-			if (iran <= 3 && iran >= 2) {
+			if (roll <= 3 && roll >= 2) {
 				fullPrize = "+++" + CurrencyConverter.Instance.GetCurrencyIntoString(Mathf.Round((GameInformation.information.gold + 32) / 4) ,false, false) + " Gold";
 				goldprizetxt.text = fullPrize;
 				GameInformation.information.gold += Mathf.Round((GameInformation.information.gold + 32) / 4);
 			}
 
-			if (iran <= 10 && iran >= 4) {
+			if (roll <= 10 && roll >= 4) {
 				fullPrize = "+++" + CurrencyConverter.Instance.GetCurrencyIntoString(Mathf.Round((GameInformation.information.iron + 100) / 4) ,false, false) + " Iron";
 				ironprizetxt.text = fullPrize;
 				GameInformation.information.iron += Mathf.Round((GameInformation.information.iron + 100) / 4);
 			}
 
-			if (iran <= 20 && iran >= 11) {
+			if (roll <= 20 && roll >= 11) {
 				fullPrize = "+++" + CurrencyConverter.Instance.GetCurrencyIntoString(Mathf.Round((GameInformation.information.stone + 200) / 4) ,false, false) + " Stone";
 				stoneprizetxt.text = fullPrize;
 				GameInformation.information.stone += Mathf.Round((GameInformation.information.stone + 200) / 4);
 			}
 
-			if (iran <= 40 && iran >= 21) {
+			if (roll <= 40 && roll >= 21) {
 				fullPrize = "+++" + CurrencyConverter.Instance.GetCurrencyIntoString(Mathf.Round((GameInformation.information.water + 1200) / 4) ,false, false) + " Water";
 				waterprizetxt.text = fullPrize;
 				GameInformation.information.water += Mathf.Round((GameInformation.information.water + 1200) / 4);
 			}
 
-			if (iran <= 70 && iran >= 41) {
+			if (roll <= 70 && roll >= 41) {
 				fullPrize = "+++" + CurrencyConverter.Instance.GetCurrencyIntoString(Mathf.Round((GameInformation.information.pick + 1200) / 4) ,false, false) + " Picks";
 				pickprizetxt.text = fullPrize;
 				GameInformation.information.pick += Mathf.Round((GameInformation.information.pick + 1200) / 4);
 			}
 
-			if (iran <= 100 && iran >= 71) {
+			if (roll <= 100 && roll >= 71) {
 				fullPrize = "+++" + CurrencyConverter.Instance.GetCurrencyIntoString(Mathf.Round((GameInformation.information.wood + 1200) / 4) ,false, false) + " Wood";
 				woodprizetxt.text = fullPrize;
 				GameInformation.information.wood += Mathf.Round((GameInformation.information.wood + 1200) / 4);
@@ -224,9 +224,9 @@ public class SpinWheel : MonoBehaviour
 		if (getprize == 2) {
 
 			// Small reward is about a tenth of the current amount; 25 iron gives (25+10)/10 = 3.5.
-			int iran = UnityEngine.Random.Range (1, 100);
+			int roll = UnityEngine.Random.Range (1, 100);
 
-			if (iran <= 1 && iran >= 0) {
+			if (roll <= 1 && roll >= 0) {
 				fullPrize = "+" + CurrencyConverter.Instance.GetCurrencyIntoString(Mathf.Round((GameInformation.information.diamond + 10) / 10) ,false, false) + " Diamonds";
 				// Checks the text before anything is added; a formatted zero becomes no prize.
 				// This depends on the converter writing zero as "0".
@@ -239,7 +239,7 @@ public class SpinWheel : MonoBehaviour
 				}
 			}
 
-			if (iran <= 3 && iran >= 2) {
+			if (roll <= 3 && roll >= 2) {
 				fullPrize = "+" + CurrencyConverter.Instance.GetCurrencyIntoString(Mathf.Round((GameInformation.information.gold + 10) / 10) ,false, false) + " Gold";
 				if (fullPrize == "+0 Gold") {
 					goldprizetxt.text = string.Empty;
@@ -250,7 +250,7 @@ public class SpinWheel : MonoBehaviour
 				}
 			}
 
-			if (iran <= 10 && iran >= 4) {
+			if (roll <= 10 && roll >= 4) {
 				fullPrize = "+" + CurrencyConverter.Instance.GetCurrencyIntoString(Mathf.Round((GameInformation.information.iron + 10) / 10) ,false, false) + " Iron";
 				if (fullPrize == "+0 Iron") {
 					ironprizetxt.text = string.Empty;
@@ -261,7 +261,7 @@ public class SpinWheel : MonoBehaviour
 				}
 			}
 
-			if (iran <= 20 && iran >= 11) {
+			if (roll <= 20 && roll >= 11) {
 				fullPrize = "+" + CurrencyConverter.Instance.GetCurrencyIntoString(Mathf.Round((GameInformation.information.stone + 10) / 10) ,false, false) + " Stone";
 				if (fullPrize == "+0 Stone") {
 					stoneprizetxt.text = string.Empty;
@@ -272,7 +272,7 @@ public class SpinWheel : MonoBehaviour
 				}
 			}
 
-			if (iran <= 40 && iran >= 21) {
+			if (roll <= 40 && roll >= 21) {
 				fullPrize = "+" + CurrencyConverter.Instance.GetCurrencyIntoString(Mathf.Round((GameInformation.information.water + 10) / 10) ,false, false) + " Water";
 				if (fullPrize == "+0 Water") {
 					waterprizetxt.text = string.Empty;
@@ -283,7 +283,7 @@ public class SpinWheel : MonoBehaviour
 				}
 			}
 
-			if (iran <= 70 && iran >= 41) {
+			if (roll <= 70 && roll >= 41) {
 				fullPrize = "+" + CurrencyConverter.Instance.GetCurrencyIntoString(Mathf.Round((GameInformation.information.pick + 10) / 10) ,false, false) + " Picks";
 				if (fullPrize == "+0 Picks") {
 					pickprizetxt.text = string.Empty;
@@ -294,7 +294,7 @@ public class SpinWheel : MonoBehaviour
 				}
 			}
 
-			if (iran <= 100 && iran >= 71) {
+			if (roll <= 100 && roll >= 71) {
 				fullPrize = "+" + CurrencyConverter.Instance.GetCurrencyIntoString(Mathf.Round((GameInformation.information.wood + 10) / 10)  ,false, false) + " Wood";
 				if (fullPrize == "+0 Wood") {
 					woodprizetxt.text = string.Empty;
