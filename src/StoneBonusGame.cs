@@ -63,16 +63,16 @@ public class StoneBonusGame : MonoBehaviour
 	{
 		// The value runs 1 to 99 and uses the same bands as the wheel. The prize grows with
 		// picksperclick; water and wood use their own per-click rates.
-		int iran = UnityEngine.Random.Range (1, 100);
+		int roll = UnityEngine.Random.Range (1, 100);
 
-		if (iran <= 1 && iran >= 0) {
+		if (roll <= 1 && roll >= 0) {
 			fullPrize = "+++" + CurrencyConverter.Instance.GetCurrencyIntoString(Mathf.Round((GameInformation.information.picksperclick  / 60000 + 1)) ,false, false) + " Diamonds";
 			GameInformation.information.diamondprize += Mathf.Round((GameInformation.information.picksperclick / 60000 + 1));	
 			winningText.GetComponent<Text> ().text = fullPrize;
 			GameInformation.information.diamond += Mathf.Round ((GameInformation.information.picksperclick / 60000 + 1));
 		}
 
-		if (iran <= 3 && iran >= 2) {
+		if (roll <= 3 && roll >= 2) {
 			// The displayed amount adds 1 after rounding while the added amount rounds after
 			// adding 1; at whole values they match.
 			fullPrize = "+++" + CurrencyConverter.Instance.GetCurrencyIntoString(Mathf.Round((GameInformation.information.picksperclick / 5000)) + 1 ,false, false) + " Gold";
@@ -81,14 +81,14 @@ public class StoneBonusGame : MonoBehaviour
 			GameInformation.information.gold += Mathf.Round ((GameInformation.information.picksperclick / 5000 + 1));
 		}
 
-		if (iran <= 10 && iran >= 4) {
+		if (roll <= 10 && roll >= 4) {
 			fullPrize = "+++" + CurrencyConverter.Instance.GetCurrencyIntoString(Mathf.Round((GameInformation.information.picksperclick / 1000)) + 1 ,false, false) + " Iron";
 			GameInformation.information.ironprize += Mathf.Round((GameInformation.information.picksperclick / 1000 + 1));
 			winningText.GetComponent<Text> ().text = fullPrize;
 			GameInformation.information.iron += Mathf.Round ((GameInformation.information.picksperclick / 1000 + 1));
 		}
 
-		if (iran <= 20 && iran >= 11) {
+		if (roll <= 20 && roll >= 11) {
 			// Example: picksperclick 500 gives 500/100 + 10 = 15 stone.
 			fullPrize = "+++" + CurrencyConverter.Instance.GetCurrencyIntoString(Mathf.Round((GameInformation.information.picksperclick / 100)) + 10 ,false, false) + " Stone";
 			GameInformation.information.stoneprize += Mathf.Round((GameInformation.information.picksperclick / 100 + 10));
@@ -96,21 +96,21 @@ public class StoneBonusGame : MonoBehaviour
 			GameInformation.information.stone += Mathf.Round ((GameInformation.information.picksperclick / 100 + 10));
 		}
 
-		if (iran <= 40 && iran >= 21) {
+		if (roll <= 40 && roll >= 21) {
 			fullPrize = "+++" + CurrencyConverter.Instance.GetCurrencyIntoString(Mathf.Round((GameInformation.information.waterperclick * 4)) + 50 ,false, false) + " Water";
 			GameInformation.information.waterprize += Mathf.Round((GameInformation.information.waterperclick  * 4 + 50));
 			winningText.GetComponent<Text> ().text = fullPrize;
 			GameInformation.information.water += Mathf.Round ((GameInformation.information.waterperclick * 4 + 50));
 		}
 
-		if (iran <= 70 && iran >= 41) {
+		if (roll <= 70 && roll >= 41) {
 			fullPrize = "+++" + CurrencyConverter.Instance.GetCurrencyIntoString(Mathf.Round((GameInformation.information.picksperclick * 4)) + 50 ,false, false) + " Picks";
 			GameInformation.information.pickprize += Mathf.Round((GameInformation.information.picksperclick * 4 + 50));
 			winningText.GetComponent<Text> ().text = fullPrize;
 			GameInformation.information.pick += Mathf.Round ((GameInformation.information.picksperclick * 4 + 50));
 		}
 
-		if (iran <= 100 && iran >= 71) {
+		if (roll <= 100 && roll >= 71) {
 			fullPrize = "+++" + CurrencyConverter.Instance.GetCurrencyIntoString(Mathf.Round((GameInformation.information.woodperclick * 4)) + 50  ,false, false) + " Wood";
 			GameInformation.information.woodprize += Mathf.Round((GameInformation.information.woodperclick * 4 + 50));
 			winningText.GetComponent<Text> ().text = fullPrize;
