@@ -40,19 +40,19 @@ public class ExplosionMy : MonoBehaviour
 			float y = Input.acceleration.y;
 			float z = Input.acceleration.z;
 			InfoPanel.info.ShowInfo("AccelerationEvent :\n" + x + "\n" + y + "\n" + z, 3f);
-			Vector3 target = base.transform.position + Input.acceleration;
+			Vector3 target = transform.position + Input.acceleration;
 			target.z = 0f;
 			if (target.y < 0f)
 			{
 				target.y *= -1f;
 			}
-			base.transform.position = Vector3.MoveTowards(base.transform.position, target, Time.deltaTime * 500f);
+			transform.position = Vector3.MoveTowards(transform.position, target, Time.deltaTime * 500f);
 		}
 		destroyTime -= Time.deltaTime;
 		// Lasts until both the timer runs out and its sound has finished.
 		if (destroyTime <= 0f && !GetComponent<AudioSource>().isPlaying)
 		{
-			Object.Destroy(base.gameObject);
+			Object.Destroy(gameObject);
 		}
 		if (doDamage)
 		{
