@@ -494,54 +494,54 @@ public class NetworkManager : MonoBehaviour
         return scope;
     }
 
-    public void ChangeBoardMinus(int boar)
+    public void ChangeBoardMinus(int panel)
     {
-        if (boar == 0)
+        if (panel == 0)
         {
             if (!ScoreManagerMy.info.scoresLoaded0)
             {
                 return;
             }
         }
-        else if (boar == 1)
+        else if (panel == 1)
         {
             if (!ScoreManagerMy.info.scoresLoaded1)
             {
                 return;
             }
         }
-        else if (boar == 2)
+        else if (panel == 2)
         {
             if (!ScoreManagerMy.info.scoresLoaded2)
             {
                 return;
             }
         }
-        if (getBoard[boar] <= 0)
+        if (getBoard[panel] <= 0)
         {
             return;
         }
-        getBoard[boar]--;
-        CreateTopList(boar);
+        getBoard[panel]--;
+        CreateTopList(panel);
     }
 
-    public void ChangeBoardPlus(int boar)
+    public void ChangeBoardPlus(int panel)
     {
-        if (boar == 0)
+        if (panel == 0)
         {
             if (!ScoreManagerMy.info.scoresLoaded0)
             {
                 return;
             }
         }
-        else if (boar == 1)
+        else if (panel == 1)
         {
             if (!ScoreManagerMy.info.scoresLoaded1)
             {
                 return;
             }
         }
-        else if (boar == 2)
+        else if (panel == 2)
         {
             if (!ScoreManagerMy.info.scoresLoaded2)
             {
@@ -550,51 +550,51 @@ public class NetworkManager : MonoBehaviour
         }
         // The board index for each panel runs from 0 to leaderBoards.Count - 1; changes are
         // refused until that panel's scores have loaded.
-        if (getBoard[boar] >= ScoreManagerMy.info.leaderBoards.Count - 1)
+        if (getBoard[panel] >= ScoreManagerMy.info.leaderBoards.Count - 1)
         {
             return;
         }
-        getBoard[boar]++;
-        CreateTopList(boar);
+        getBoard[panel]++;
+        CreateTopList(panel);
     }
 
-    public void CreateTopList(int boar)
+    public void CreateTopList(int panel)
     {
-        boardNumText[boar].text = BoardNames(getBoard[boar]);
+        boardNumText[panel].text = BoardNames(getBoard[panel]);
         // The time scope shown comes from the panel index, not from getTimeScope.
-        timeScopeTxt[boar].text = TimeScopeNames(boar);
-        ClearScoreHolder(boar);
-        shownScores[boar].Clear();
-        if (boar == 0)
+        timeScopeTxt[panel].text = TimeScopeNames(panel);
+        ClearScoreHolder(panel);
+        shownScores[panel].Clear();
+        if (panel == 0)
         {
             // The high-score list is replaced with an empty one, so the CheckingScores loop for
             // this panel sees zero entries and shows "Loading" until new ones arrive.
             ScoreManagerMy.info.HighScores0 = new List<string>();
-            ScoreManagerMy.info.GetTopScores0(getBoard[boar]);
+            ScoreManagerMy.info.GetTopScores0(getBoard[panel]);
         }
-        else if (boar == 1)
+        else if (panel == 1)
         {
             ScoreManagerMy.info.HighScores1 = new List<string>();
-            ScoreManagerMy.info.GetTopScores1(getBoard[boar]);
+            ScoreManagerMy.info.GetTopScores1(getBoard[panel]);
         }
-        else if (boar == 2)
+        else if (panel == 2)
         {
             ScoreManagerMy.info.HighScores2 = new List<string>();
-            ScoreManagerMy.info.GetTopScores2(getBoard[boar]);
+            ScoreManagerMy.info.GetTopScores2(getBoard[panel]);
         }
-        reloadButTxt[boar].text = "Loading";
+        reloadButTxt[panel].text = "Loading";
     }
 
-    public void CreateButton(int boar)
+    public void CreateButton(int panel)
     {
         GameObject nuBut = Instantiate(scoreButPrefab, Vector3.zero, Quaternion.identity);
-        nuBut.transform.SetParent(scoreHolder[boar]);
+        nuBut.transform.SetParent(scoreHolder[panel]);
         nuBut.transform.localScale = Vector3.one;
         nuBut.transform.localPosition = Vector3.zero;
         // The label is the new child count, so the first button shows 1; the sprite index is that
         // count minus one clamped to the sprite array.
-        nuBut.transform.GetChild(0).GetComponent<Text>().text = scoreHolder[boar].childCount.ToString();
-        nuBut.transform.GetChild(1).GetComponent<Image>().sprite = ScoreManagerMy.info.minionSprites[Mathf.Clamp(scoreHolder[boar].childCount - 1, 0, ScoreManagerMy.info.minionSprites.Length - 1)];
+        nuBut.transform.GetChild(0).GetComponent<Text>().text = scoreHolder[panel].childCount.ToString();
+        nuBut.transform.GetChild(1).GetComponent<Image>().sprite = ScoreManagerMy.info.minionSprites[Mathf.Clamp(scoreHolder[panel].childCount - 1, 0, ScoreManagerMy.info.minionSprites.Length - 1)];
     }
 
     public void LoadAllScores()
@@ -770,13 +770,13 @@ public class NetworkManager : MonoBehaviour
         }
     }
 
-    void ClearScoreHolder(int boar)
+    void ClearScoreHolder(int panel)
     {
         // Children are destroyed from the last index down, so removal does not shift the ones
         // still to visit.
-        for (int i = scoreHolder[boar].childCount - 1; i >= 0; i--)
+        for (int i = scoreHolder[panel].childCount - 1; i >= 0; i--)
         {
-            Destroy(scoreHolder[boar].GetChild(i).gameObject);
+            Destroy(scoreHolder[panel].GetChild(i).gameObject);
         }
     }
 
